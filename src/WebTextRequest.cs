@@ -1,0 +1,97 @@
+using UnityEngine;
+using System.Collections;
+
+public class WebTextRequest : MonoBehaviour {
+	const float destroyDelay = 1.0f;
+
+	public System.Action<WebTextRequest> endAction;
+
+	public System.Action<WebTextRequest> failedAction;
+
+	float requestTime;
+
+	public string url = string.Empty;
+
+	public string text = string.Empty;
+
+	public string error = string.Empty;
+
+	float timeout = 5.0f;
+
+	public static void Request(string url , System.Action<WebTextRequest> endAction , System.Action<WebTextRequest> failedAction , float timeout){
+		GameObject go = new GameObject("WebTextRequest:" + url);
+		WebTextRequest req = go.AddComponent<WebTextRequest>();
+		req.url = url;
+		req.endAction = endAction;
+		req.failedAction = failedAction;
+		req.timeout = timeout;
+	}
+	
+	public static GameObject Request(string url , System.Action<WebTextRequest> endAction , System.Action<WebTextRequest> failedAction){
+		GameObject go = new GameObject("WebTextRequest:" + url);
+		WebTextRequest req = go.AddComponent<WebTextRequest>();
+		req.url = url;
+		req.endAction = endAction;
+		req.failedAction = failedAction;
+		return go;
+	}
+
+	void Start(){
+		requestTime = Time.realtimeSinceStartup;
+		StartCoroutine( RequestRoutine() );
+	}
+
+	IEnumerator RequestRoutine(){
+		WWW www = new WWW(url);
+		bool isForceStop = false;
+		while(!isForceStop && !www.isDone)
+		{
+			if(Time.realtimeSinceStartup - requestTime > this.timeout)
+			{
+				isForceStop = true;
+			}
+			yield return null;
+		}
+
+		if(isForceStop)
+		{
+			error = "Request Time Out";
+			if(failedAction != null)
+			{
+				failedAction(this);
+			}
+		}else{
+			if(www.error != null)
+			{
+				error = www.error;
+				if(failedAction != null)
+				{
+					failedAction(this);
+				}
+			}else{
+				text = www.text;
+				if(text.StartsWith("null"))
+				{
+					error = "No Data";
+					if(failedAction != null)
+					{
+						failedAction(this);
+					}
+				}else if(text.StartsWith("error")){
+					
+					error = text;
+					if(failedAction != null)
+					{
+						failedAction(this);
+					}	
+				}else if(endAction != null)
+				{
+					endAction(this);
+				}
+			}
+
+		}
+		yield return null;
+		Destroy(gameObject , destroyDelay);
+	}
+}
