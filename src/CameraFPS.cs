@@ -8,7 +8,7 @@ public class CameraFPS : IgnoreTimeScale{
 	
 	private void Awake() 
 	{
-		timer = Time.realtimeSinceStartup;
+		timer = 0f;
 	}
  
  

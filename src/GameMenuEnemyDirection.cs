@@ -42,7 +42,7 @@ public class GameMenuEnemyDirection : MonoBehaviour
 				float dist=viewList[i].dist;
 				// Picks the nearest zombie at least 80 degrees off the view. Hidden views carry
 				// dist float.MaxValue and never win.
-				if(Mathf.Abs(angle)>turnMinAngle && dist<near)
+				if(Mathf.Min(angle,360-angle)>turnMinAngle && dist<near)
 				{
 					near=dist;
 					maxZombieAngle=angle;

@@ -12,7 +12,7 @@ public class MenuArsenalFeature : MonoBehaviour
 {
 	public UILabel titleLabel;
 
-	public MenuLoadingCirlce loadingCircle;
+	public MenuLoadingCircle loadingCircle;
 
 	public UITexture featureTex;
 

@@ -513,7 +513,8 @@ public class MenuArsenalItem : MenuAbs
 		MessageBox.INSTANCE.setItemName(itemName);
 		ProfileItemData itemData = ProfileItemConfigs.GetItemData(itemName);
 		// This computes the same discounted price as ResetInfo, floored to at least 1.
-		int num = (int)Mathf.Max(1f, itemData.costInt.Value / (1f + MenuShop.discountData.GetPropsDiscount(itemName)));
+		float propsDiscount = MenuShop.discountData.GetPropsDiscount(itemName);
+		int num = (int)Mathf.Max(1f, itemData.costInt.Value / (1f + (propsDiscount > 0.01f ? propsDiscount : 0f)));
 		if (Profile.Gold >= num)
 		{
 			MessageBox.BuyItemFromTag = TAG;

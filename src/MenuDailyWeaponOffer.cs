@@ -13,7 +13,7 @@ public class MenuDailyWeaponOffer : MenuAbs
     public UIPanel panel;
     public TweenUIPanel panelTweener;
     public TweenScale scaleTweener;
-    public MenuLoadingCirlce loadingCircle;
+    public MenuLoadingCircle loadingCircle;
     public UILabel gunNameLabel;
     public UILabel origPriceLabel;
     public UILabel newPriceLabel;

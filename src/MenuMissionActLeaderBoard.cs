@@ -96,6 +96,7 @@ public class MenuMissionActLeaderBoard : MonoBehaviour {
 
     void LoadLeadBoardFailed(WebTextRequest textRequest) {
         Debug.LogError(textRequest.error);
+        opDataList.Clear();
         ResetPanel();
         loadingCirlce.Hide();
         for (int i = 0; i < itemList.Count; i++) {
@@ -131,15 +132,15 @@ public class MenuMissionActLeaderBoard : MonoBehaviour {
     }
 
     /// <summary>
-    /// Keeps only rows within about ten positions of the scrolled row active, 53 units apart; at
-    /// offset 530, index 10 keeps rows 0 to 20. Note maxLoop is inclusive.
+    /// Keeps only rows with data within about ten positions of the scrolled row active, 53 units
+    /// apart; at offset 530, index 10 keeps rows 0 to 20. Note maxLoop is inclusive.
     /// </summary>
     void Update() {
         float offsetY = Mathf.Abs(panel.clipRange.y);
         int index = Mathf.RoundToInt(offsetY / 53);
 
         int minLoop = Mathf.Max(index - 10, 0);
-        int maxLoop = Mathf.Min(index + 10, itemList.Count);
+        int maxLoop = Mathf.Min(index + 10, opDataList.Count - 1);
         for (int i = 0; i < itemList.Count; i++) {
             if (i < minLoop || i > maxLoop) {
                 itemList[i].gameObject.SetActive(false);

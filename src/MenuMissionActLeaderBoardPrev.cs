@@ -87,6 +87,7 @@ public class MenuMissionActLeaderBoardPrev : MonoBehaviour {
 
     void RequestLeadBoardFailed(WebTextRequest textRequest) {
         loadingCirlceBoard.Hide();
+        opDataList.Clear();
         ResetPanel();
 
         for (int i = 0; i < itemList.Count; i++) {
@@ -185,7 +186,7 @@ public class MenuMissionActLeaderBoardPrev : MonoBehaviour {
         int index = Mathf.RoundToInt(offsetY / 53);
 
         int minLoop = Mathf.Max(index - 10, 0);
-        int maxLoop = Mathf.Min(index + 10, itemList.Count);
+        int maxLoop = Mathf.Min(index + 10, opDataList.Count - 1);
         for (int i = 0; i < itemList.Count; i++) {
             if (i < minLoop || i > maxLoop) {
                 itemList[i].gameObject.SetActive(false);

@@ -125,7 +125,7 @@ public class MenuMissionMap : MonoBehaviour {
 				Clear();
 				mainLine.enabled=true;
 				break;
-			case CMissionName.MONEY:
+			case CMissionName.MoneyEasy:
 				Clear();
 				money.enabled=true;
 				break;
@@ -133,15 +133,15 @@ public class MenuMissionMap : MonoBehaviour {
 				Clear();
 				pvp.enabled=true;
 				break;
-			case CMissionName.BOSS:
+			case CMissionName.Boss:
 				Clear();
 				boss.enabled=true;
 				break;
-			case CMissionName.WEAPON_LEARN:
+			case CMissionName.WeaponLearn:
 				Clear();
 				weaponLearn.enabled=true;
 				break;
-			case CMissionName.SNIPER:
+			case CMissionName.Sniper:
 				Clear();
 				sniper.enabled=true;
 				break;

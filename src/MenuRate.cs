@@ -23,6 +23,7 @@ public class MenuRate : MenuAbs
 
     public override void Show()
     {
+        base.Show();
         // Menu touch is blocked while the dialog shows; re-enabling it is not done in this class.
         Menu.SetTouchable(false);
         gameObject.SetActive(true);

@@ -69,19 +69,19 @@ public class MenuSelectBuy : MonoBehaviour {
         Debug.Log("click " + index);
         switch (index) {
         case 2:
-            ActivityMessage.INSTANCE.SendClickRequest ("Pay," + currentSku + ",weixin");
+            ActivityMessage.INSTANCE.SendClickRequest ("Pay," + currentSku + ",weixin", AndroidUtil.acitivity, null, null, null);
             break;
         case 0:
             // Id 0 sends nothing here; the popup still closes after the delay.
             break;
         case 1:
-            ActivityMessage.INSTANCE.SendClickRequest ("Pay," + currentSku + ",ali");
+            ActivityMessage.INSTANCE.SendClickRequest ("Pay," + currentSku + ",ali", AndroidUtil.acitivity, null, null, null);
             break;
         case 3:
             Toast.Show ("银行卡未接入" + currentSku + ":" + currentPrice,1);
             break;
         case 4:
-            ActivityMessage.INSTANCE.SendClickRequest ("Pay," + currentSku + ",qq");
+            ActivityMessage.INSTANCE.SendClickRequest ("Pay," + currentSku + ",qq", AndroidUtil.acitivity, null, null, null);
             break;
         default:
             Debug.Log ("未接入" + index + ":" + currentSku + ":" + currentPrice);

@@ -48,6 +48,7 @@ public class MenuSetttings : MenuAbs
 	{
 		// Touch stays off until the open tween ends; the ShowEnd callback is where showEndDelegate
 		// is raised.
+		base.Show();
 		Menu.SetTouchable(false);
 		gameObject.SetActive(true);
 

@@ -156,7 +156,7 @@ public class ZombieTargetPersonPorter : ZombieTarget {
     protected virtual void Update()
     {
         // Nothing advances while the hero is still loading or after death.
-        if (isDead || HeroController.INSTANCE.isLoaded)
+        if (isDead || !HeroController.INSTANCE.isLoaded)
         {
             return;
         }

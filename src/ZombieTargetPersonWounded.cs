@@ -120,7 +120,7 @@ public class ZombieTargetPersonWounded : ZombieTarget {
 
     protected virtual void Update()
     {
-        if (isDead || HeroController.INSTANCE.isLoaded)
+        if (isDead || !HeroController.INSTANCE.isLoaded)
         {
             return;
         }

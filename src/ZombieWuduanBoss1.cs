@@ -688,7 +688,7 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
         state = STATE_HAMMER_HURT;
         bossDust.transform.position = transform.position;
         bossDust.SetRun(true);
-        GameMenu.INSTANCE.gameController.canControl = true;
+        GameMenu.INSTANCE.gameController.canControl = false;
         GameCameraController.INSTANCE.cameraShake.StartShake(0.3f, 0.9f, 0.3f, 0.08f, 2,3);
         GameCameraController.INSTANCE.gunShake.StartShake(0.015f, 0.015f, 0.01f, 0.05f, 2.0f, 3);
         GameMenu.INSTANCE.talkController.Talk("强大的风压让我几乎窒息!");

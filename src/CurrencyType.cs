@@ -1,0 +1,4 @@
+public enum CurrencyType {
+	Gold = 0,
+	Gem = 1
+}

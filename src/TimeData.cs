@@ -1,0 +1,6 @@
+using System;
+
+public class TimeData {
+	public static DateTime ApplicationNowTime;
+	public static bool isTimeSet = false;
+}

@@ -1,0 +1,325 @@
+// Stand-in of the Unity scene files: each scene's objects, components and inspector values built from code; the wiring stands for the references a scene file held.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static class Scenes
+{
+	// Builds the scene now: the scene's objects wake (Awake, OnEnable) in creation order once all are made and wired.
+	public static void Build(string name)
+	{
+		List<Component> outer = Engine.Suspend();
+		int first = Engine.objects.Count;
+		try
+		{
+			switch (name)
+			{
+				case "first": First(); break;
+				case "MenuScene": MenuScene(); break;
+				case "_gameLoader": GameLoader(); break;
+				case "Mission": Mission(); break;
+				default: Debug.LogError("Level '" + name + "' couldn't be loaded"); break;
+			}
+			foreach (GameObject go in Engine.objects.GetRange(first, Engine.objects.Count - first))
+				if (go.transform.parent == null)
+					Wire(go);
+		}
+		finally
+		{
+			Engine.Resume(outer);
+		}
+	}
+
+	// Owner: STORE (issue 7).
+	static void First()
+	{
+		CEncryptTool enc = Root("CEncryptTool", typeof(CEncryptTool)).GetComponent<CEncryptTool>();
+		enc.secretArray = new string[] { "abcdefghijklmnopqrstuvwxyzABCDEF" };
+		enc.operationsArray = new List<int> { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 25, 26, 27, 28, 29, 30, 31 };
+		enc.fillAmount = new string[] { "                                " };
+		Root("ActivityMessage", typeof(ActivityMessage));
+		Root("NoticeController", typeof(NoticeController));
+		Root("MonthCardController", typeof(MonthCardController));
+		Root("AtlasResources", typeof(AtlasResources)).GetComponent<AtlasResources>().atlasList = new UIAtlas[0];
+		Root("IabController", typeof(IabController));
+		Root("AudioManager", typeof(AudioManager));
+		Root("GiftController", typeof(GiftController));
+
+		GameObject splash = Root("GameSplash", typeof(UIPanel), typeof(GameSplashResource), typeof(GameSplash));
+		GameSplash gameSplash = splash.GetComponent<GameSplash>();
+		GameSplashBonjour bonjour = Add<GameSplashBonjour>(splash, "child", false);
+		bonjour.splashTitle = "激活码";
+		bonjour.splashContent = "请输入激活码";
+		bonjour.emptyCode = "请输入激活码";
+		gameSplash.child = bonjour.gameObject;
+		gameSplash.gameLoader = Add<GameStgLoader>(splash, "gameLoader", false);
+		gameSplash.menuLoader = Add<MenuLoader>(splash, "menuLoader", false);
+	}
+
+	// Owner: MENU (issue 4).
+	static void MenuScene()
+	{
+		GameObject root = Root("Menu", typeof(Menu));
+		Menu menu = root.GetComponent<Menu>();
+		MenuMain main = Add<MenuMain>(root, "mMain");
+		menu.mMain = main;
+		main.leftbar = Add<MenuLeftBar>(main.gameObject, "leftbar");
+		main.leftbar.yiJiaoSales = Add<YiJiaoSales>(root, "yiJiaoSales");
+		Add<MenuBossAppear>(root, "bossAppear");
+		Add<MenuBossDefeat>(root, "bossDefeat");
+		Add<MenuRate>(root, "rate");
+		Add<MenuDataRevert>(root, "dataRevert");
+		MenuMission mission = Add<MenuMission>(root, "mMission");
+		menu.mMission = mission;
+		mission.overlay = Add<MenuOverlay>(root, "overlay");
+		MenuVersionChecker checker = Add<MenuVersionChecker>(root, "versionChecker");
+		MenuCameraController cameras = Add<MenuCameraController>(root, "mCameraController");
+		menu.mCameraController = cameras;
+		cameras.gunCamera2 = Child(cameras.gameObject, "gunCamera2", false);
+		cameras.cam2Shake = cameras.gunCamera2.AddComponent<CameraShakeEffect>();
+		Wire(root);
+
+		// Screens start hidden: a screen's Show turns it on. The version checker polls while only its prompt is hidden.
+		foreach (MenuAbs screen in root.GetComponentsInChildren<MenuAbs>(true))
+			screen.gameObject.SetActive(screen == checker);
+		checker.obj.SetActive(false);
+		foreach (MenuLoadingCircle circle in root.GetComponentsInChildren<MenuLoadingCircle>(true))
+			circle.gameObject.SetActive(false);
+		menu.bigLoadingCircle.gameObject.SetActive(false);
+		menu.mBg.gameObject.SetActive(false);
+		menu.mSelectBuy.gameObject.SetActive(false);
+		cameras.humanCamera.SetActive(false);
+		cameras.gunCamera3.SetActive(false);
+		cameras.gunCamera4.SetActive(false);
+		menu.goldEffect.goldSample.gameObject.SetActive(false);
+		menu.goldEffect.jewelSample.gameObject.SetActive(false);
+		menu.goldEffect.goldTarget.localPosition = new Vector3(-300, 330, 0);
+		menu.goldEffect.jewelTarget.localPosition = new Vector3(0, 330, 0);
+
+		// Templates the screens clone: hidden, carrying the component the clones need.
+		Action<Component, Type> template = delegate(Component sample, Type type)
+		{
+			sample.gameObject.AddComponent(type);
+			Wire(sample.gameObject);
+			sample.gameObject.SetActive(false);
+		};
+		MenuBottomBar bars = menu.mBottomBar;
+		template(bars.bArsenalItem.itemSampleTrans, typeof(MenuArsenalItemTab));
+		template(bars.bArsenalWeapon.gunSampleTrans, typeof(MenuArsenalWeaponTab));
+		template(bars.bUpgradeWeapon.gunSampleTrans, typeof(MenuBottomUpgradeWeaponTab));
+		template(menu.mMenuConsume.progressPrefab.transform, typeof(ProgressRewardItem));
+		template(menu.mMenuRecharge.progressPrefab.transform, typeof(ProgressRewardItem));
+		foreach (MenuMissionActLeaderBoard board in root.GetComponentsInChildren<MenuMissionActLeaderBoard>(true))
+			template(board.itemSampleTrans, typeof(MenuMissionActLeaderBoarderItem));
+		foreach (MenuMissionActLeaderBoardPrev board in root.GetComponentsInChildren<MenuMissionActLeaderBoardPrev>(true))
+			template(board.itemSampleTrans, typeof(MenuMissionActLeaderBoarderItem));
+		foreach (MenuMissionActMilestone milestone in root.GetComponentsInChildren<MenuMissionActMilestone>(true))
+			template(milestone.itemSampleTrans, typeof(MenuMissionActMilestoneItem));
+		foreach (MenuMissionActRank rank in root.GetComponentsInChildren<MenuMissionActRank>(true))
+		{
+			template(rank.itemSampleTrans123, typeof(MenuMissionActRankItem));
+			template(rank.itemSampleTrans45678, typeof(MenuMissionActRankItem));
+		}
+		menu.mShop.packageObj.AddComponent<UIDraggablePanel>();
+		menu.mSelectBuy.sample.gameObject.AddComponent<UISprite>();
+
+		// Rows and tabs: the weapon types (4 guns and items), the six gun parts, three skins, five upgrade stars, the shop's
+		// coin and gem offers, the eleven achievements, the event's four tabs and eight reward slots, and the mission map's
+		// two pages (one per area shown, and the next) with a point per mission type.
+		bars.bWeaponTypeBar.tabs = new MenuBottomWeaponTypeTab[5];
+		bars.bUpgrade.upgradeTabs = new MenuUpgradeTab[6];
+		foreach (MenuUpgradeInfos infos in root.GetComponentsInChildren<MenuUpgradeInfos>(true))
+			infos.textureButtons = new MenuUpgradeTextureButton[3];
+		foreach (MenuUpgradeStars stars in root.GetComponentsInChildren<MenuUpgradeStars>(true))
+			stars.sprites = new UISprite[5];
+		menu.mShop.cashItems = new MenuShopItemCommon[5];
+		menu.mShop.goldItems = new MenuShopItemCommon[6];
+		menu.mAchivement.items = new MenuAchivementItem[11];
+		menu.mMissionAct.tabs = new MenuMissionActTab[4];
+		foreach (MenuMissionActLeaderBoardPrev board in root.GetComponentsInChildren<MenuMissionActLeaderBoardPrev>(true))
+			board.rewardItems = new MenuMissionActRewardItem[8];
+		mission.bgAtlas = new UIAtlas[ProfileStgData.totalMap];
+		mission.maps = new MenuMissionMap[2];
+		mission.indexBar.sprites = new UISprite[ProfileStgData.totalMap];
+		mission.indexBar.actSprites = new UISprite[4];
+		Wire(root);
+		for (int i = 0; i < bars.bUpgrade.upgradeTabs.Length; i++)
+			bars.bUpgrade.upgradeTabs[i].index = i;
+		for (int i = 0; i < menu.mShop.cashItems.Length; i++)
+			menu.mShop.cashItems[i].index = i;
+		for (int i = 0; i < menu.mShop.goldItems.Length; i++)
+		{
+			menu.mShop.goldItems[i].index = i;
+			menu.mShop.goldItems[i].type = 1;
+		}
+		for (int i = 0; i < menu.mAchivement.items.Length; i++)
+			menu.mAchivement.items[i].achiveType = i;
+		foreach (MenuMissionMap map in mission.maps)
+		{
+			map.missionPoints = new MenuMissionPoint[6];
+			map.bgSprites = new UISprite[1];
+			Wire(map.gameObject);
+			for (int i = 0; i < map.missionPoints.Length; i++)
+				map.missionPoints[i].missionName = (CMissionName)i;
+		}
+
+		menu.mSettings.sensitiveSlider.startX = -100f;
+		menu.mSettings.sensitiveSlider.endX = 100f;
+		// Labels in the player's language: the energy packs' names on their sales screen.
+		UILabel smallName = Add<UILabel>(menu.mEnergySales.gameObject, "smallName");
+		smallName.text = "energypacks";
+		smallName.gameObject.AddComponent<LocalizeSelf>();
+		Add<UILabel>(menu.mEnergySales.gameObject, "bigName").gameObject.AddComponent<LocalizationLabel>().wordId = "energypackb";
+
+		MenuSettingsLanguage language = menu.mSettings.mLanguage;
+		language.items = new MenuSettingsLanguageItem[ProfileLanguageConfigs.LanguagesAppearance.Length];
+		Wire(language.gameObject);
+		language.items[0].Language = "Chinese";
+		language.items[1].Language = "English";
+		for (int i = 0; i < language.items.Length; i++)
+			language.items[i].label.text = ProfileLanguageConfigs.LanguagesAppearance[i];
+
+		// The message box: its panels lie under rootObj, which shows while a message is open.
+		GameObject boxObj = Root("MessageBox", typeof(MessageBox));
+		MessageBox box = boxObj.GetComponent<MessageBox>();
+		box.rootObj = Child(boxObj, "rootObj", false);
+		foreach (FieldInfo f in typeof(MessageBox).GetFields())
+			if (f.Name.StartsWith("m") && typeof(MonoBehaviour).IsAssignableFrom(f.FieldType))
+				f.SetValue(box, Child(box.rootObj, f.Name, false).AddComponent(f.FieldType));
+		box.mReward.itemSampleTrans = Add<MenuMissionActRewardItem>(box.mReward.gameObject, "itemSample", false).transform;
+		Wire(boxObj);
+
+		// The screens' tweens wait for their Play; the code sets their duration where it differs.
+		foreach (GameObject tree in new GameObject[] { root, boxObj })
+			foreach (UITweener tween in tree.GetComponentsInChildren<UITweener>(true))
+			{
+				tween.duration = 0.3f;
+				tween.enabled = false;
+			}
+	}
+
+	// Owner: INGAME (issue 9).
+	static void GameLoader()
+	{
+		Root("GameStgLoader", typeof(GameStgLoader));
+	}
+
+	// Owner: INGAME (issue 9).
+	static void Mission()
+	{
+		Root("Hero", typeof(HeroController));
+		Root("Camera", typeof(GameCameraController));
+		Root("Stage", typeof(StgZombieBornDealer));
+
+		GameObject ui = Root("GameMenu", typeof(UIRoot), typeof(GameMenu));
+		GameMenu menu = ui.GetComponent<GameMenu>();
+		Add<GameMenuTopbarGun>(ui, "topbarGun");
+		GameMenuEnemyDirection direction = Add<GameMenuEnemyDirection>(ui, "enemyDirection");
+		direction.sampleView = Add<GameMenuEnemyDirectionView>(direction.gameObject, "sampleView", false).transform;
+		GameItemBloodBoxEffect bloodBox = Add<GameItemBloodBoxEffect>(ui, "bloodBoxEffect");
+		GameMenuKillSpecialEffect killEffect = Add<GameMenuKillSpecialEffect>(ui, "killSpecialEffect");
+		C_SCREEN_EFFECT.ScreenEffect screenEffect = Add<C_SCREEN_EFFECT.ScreenEffect>(ui, "screenEffect");
+		screenEffect.effects = new TweenUIAlpha[1];
+		GameMenuEndSniperSucceed succeed = Add<GameMenuEndSniperSucceed>(ui, "sniperSucceed", false);
+		menu.sniperSucceed = succeed;
+		if (Constants.isTutorial)
+		{
+			Tutorial tutorial = Add<Tutorial>(ui, "tutorial");
+			tutorial.steps = new GameObject[2];
+			for (int i = 0; i < tutorial.steps.Length; i++)
+			{
+				TutorialPress press = Add<TutorialPress>(tutorial.gameObject, "step" + i, false);
+				press.itemObj = press.gameObject;
+				tutorial.steps[i] = press.gameObject;
+			}
+		}
+		Wire(ui);
+
+		// What shows only when something happens starts hidden; the tweens wait to be played.
+		foreach (UITweener tweener in ui.GetComponentsInChildren<UITweener>(true))
+			tweener.enabled = false;
+		direction.turnButtonObj.SetActive(false);
+		bloodBox.effectObj.SetActive(false);
+		killEffect.nameSprite.gameObject.SetActive(false);
+		menu.talkController.talkLabel.gameObject.SetActive(false);
+		foreach (TweenUIAlpha effect in screenEffect.effects)
+			effect.gameObject.SetActive(false);
+		foreach (GameObject part in new GameObject[] { succeed.bloodBgObj, succeed.particleObj, succeed.titleObj, succeed.continueObj, succeed.countObj })
+			part.SetActive(false);
+	}
+
+	public static GameObject Root(string name, params Type[] components) { return Child(null, name, true, components); }
+
+	public static GameObject Child(GameObject parent, string name, bool active, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(active);
+		if (parent != null)
+			go.transform.parent = parent.transform;
+		foreach (Type t in components)
+			go.AddComponent(t);
+		return go;
+	}
+
+	public static T Add<T>(GameObject parent, string name, bool active = true) where T : Component
+	{
+		return Child(parent, name, active, typeof(T)).GetComponent<T>();
+	}
+
+	// Fills the inspector fields of every component in the tree that the scene code left empty.
+	public static void Wire(GameObject root)
+	{
+		foreach (Component c in root.GetComponentsInChildren<Component>(true))
+			WireFields(c);
+	}
+
+	static void WireFields(Component c)
+	{
+		for (Type t = c.GetType(); t != null && t.Namespace != "UnityEngine"; t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+					continue;
+				Type ft = f.FieldType;
+				object v = f.GetValue(c);
+				if (ft.IsArray && v == null)
+					f.SetValue(c, v = Array.CreateInstance(ft.GetElementType(), 0));
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && v == null)
+					f.SetValue(c, v = Activator.CreateInstance(ft));
+				else if (ft == typeof(string) && v == null)
+					f.SetValue(c, "");
+				if (f.IsDefined(typeof(HideInInspector), true))
+					continue;
+				if (ft.IsArray)
+				{
+					Array a = (Array)v;
+					for (int i = 0; i < a.Length; i++)
+						if (a.GetValue(i) == null)
+							a.SetValue(Target(c, ft.GetElementType(), f.Name + "[" + i + "]"), i);
+				}
+				else if (v == null)
+					f.SetValue(c, Target(c, ft, f.Name));
+			}
+	}
+
+	// What a reference of that type points at: the component on the object or an ancestor, else a new child carrying it.
+	static object Target(Component owner, Type type, string name)
+	{
+		if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract))
+			return null;
+		if (type != typeof(GameObject) && type != typeof(Transform))
+			for (Transform t = owner.transform; t != null; t = t.parent)
+			{
+				Component on = t.gameObject.Find(type);
+				if (on != null)
+					return on;
+			}
+		GameObject child = Child(owner.gameObject, name, true);
+		if (type == typeof(GameObject))
+			return child;
+		Component made = type == typeof(Transform) ? child.transform : child.AddComponent(type);
+		Wire(child);
+		return made;
+	}
+}

@@ -1,0 +1,178 @@
+// Stand-in of the Unity engine: the built-in components (Camera, Animator, NavMeshAgent, ParticleSystem, AudioSource, Renderer, Rigidbody) and Physics.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public float orthographicSize = 5f;
+
+		// Perspective projection from the camera's transform: (0,0) bottom left, (1,1) top right, z the distance along the view.
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float h = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * p.z;
+			float w = h * Screen.width / Screen.height;
+			return new Vector3(0.5f + 0.5f * p.x / w, 0.5f + 0.5f * p.y / h, p.z);
+		}
+	}
+
+	// Keeps its parameters and the state last played; the object's OnAnimatorMove runs every frame, as Unity calls it.
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		internal string state;
+
+		public float speed = 1f;
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+		public void Play(string stateName) { state = stateName; }
+
+		public void CrossFade(string stateName, float transitionDuration) { state = stateName; }
+
+		public float GetFloat(string name)
+		{
+			float v;
+			return floats.TryGetValue(name, out v) ? v : 0f;
+		}
+
+		public void SetFloat(string name, float value) { floats[name] = value; }
+
+		public void SetBool(string name, bool value) { bools[name] = value; }
+
+		internal override void EngineFrame() { gameObject.SendMessage("OnAnimatorMove", null, SendMessageOptions.DontRequireReceiver); }
+	}
+
+	// No navigation mesh: walks its transform straight toward the destination at speed, or by the velocity set this frame.
+	public class NavMeshAgent : Behaviour
+	{
+		public float speed = 3.5f;
+		Vector3 mDestination;
+		Vector3 mVelocity;
+		bool hasPath, stopped, velocitySet;
+
+		public Vector3 destination
+		{
+			get { return mDestination; }
+			set { SetDestination(value); }
+		}
+
+		public bool SetDestination(Vector3 target)
+		{
+			mDestination = target;
+			hasPath = true;
+			return true;
+		}
+
+		public void Stop()
+		{
+			stopped = true;
+			mVelocity = Vector3.zero;
+		}
+
+		public void Resume() { stopped = false; }
+
+		public Vector3 velocity
+		{
+			get { return mVelocity; }
+			set
+			{
+				mVelocity = value;
+				velocitySet = true;
+			}
+		}
+
+		public Vector3 desiredVelocity
+		{
+			get
+			{
+				if (!hasPath || stopped)
+					return Vector3.zero;
+				Vector3 d = mDestination - transform.position;
+				return d.sqrMagnitude > 1E-06f ? d.normalized * speed : Vector3.zero;
+			}
+		}
+
+		internal override void EngineFrame()
+		{
+			bool byVelocity = velocitySet;
+			velocitySet = false;
+			if (stopped)
+				return;
+			if (byVelocity)
+			{
+				transform.position = transform.position + mVelocity * Time.deltaTime;
+				return;
+			}
+			if (!hasPath)
+				return;
+			Vector3 d = mDestination - transform.position;
+			float step = speed * Time.deltaTime;
+			if (d.magnitude <= step)
+			{
+				transform.position = mDestination;
+				mVelocity = Vector3.zero;
+				hasPath = false;
+			}
+			else
+			{
+				mVelocity = d.normalized * speed;
+				transform.position = transform.position + d.normalized * step;
+			}
+		}
+	}
+
+	// Particles are art: emitting shows nothing.
+	public class ParticleSystem : Component
+	{
+		public bool enableEmission = true;
+
+		public void Emit(int count) { }
+	}
+
+	// Sounds are art: nothing plays.
+	public class AudioSource : Behaviour
+	{
+		public bool isPlaying { get { return false; } }
+		public AudioClip clip; public bool loop; public float volume; public float pitch; public void Play() { }
+
+		public void Stop() { }
+	}
+
+	public class Renderer : Component
+	{
+		public Material[] materials = new Material[0];
+	}
+
+	// There is no physics world: forces move nothing.
+	public class Rigidbody : Component
+	{
+		public bool isKinematic;
+
+		public void AddForce(Vector3 force) { }
+	}
+
+	public struct RaycastHit
+	{
+	}
+
+	public struct LayerMask
+	{
+		static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
+
+		public static int NameToLayer(string layerName) { return Array.IndexOf(builtIn, layerName); }
+	}
+
+	// There are no colliders: a ray hits nothing.
+	public static class Physics
+	{
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
+	}
+}

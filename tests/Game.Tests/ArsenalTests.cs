@@ -1,0 +1,260 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Team ARSENAL (issue 5): the arsenal, items and weapon upgrades, through the menu scene.
+public class ArsenalTests : IDisposable
+{
+	readonly StoreWorld world = new StoreWorld();
+
+	public ArsenalTests()
+	{
+		OpenMenu(world);
+	}
+
+	public void Dispose()
+	{
+		world.Dispose();
+	}
+
+	// The menu as the game opens it, with the data GameSplash.DoStart loads behind the activation gate.
+	internal static void OpenMenu(StoreWorld world)
+	{
+		WordResources.Load();
+		StgDataMapResource.LoadAll();
+		world.BuildMenu();
+		MissionActPlayerDatas.Set("act0", null);
+	}
+
+	// A tap on a button wired to method, then time for the tweens it starts.
+	internal static void Tap(Component target, string method, object value = null)
+	{
+		target.gameObject.SendMessage(method, value);
+		Engine.Step(15);
+	}
+
+	// From the main menu to the first page (arsenal, upgrades, missions).
+	internal static void OpenFirstPage()
+	{
+		Tap(Menu.INSTANCE.mMain, "PlayClick");
+	}
+
+	static MessageBox Box
+	{
+		get { return MessageBox.INSTANCE; }
+	}
+
+	[Fact]
+	public void J8_BuyRifleWithCoinsOrGemsAndEquipIt()
+	{
+		Menu menu = Menu.INSTANCE;
+		Profile.UpdateCash(5000 - Profile.Cash);
+		Profile.UpdateGold(10 - Profile.Gold);
+		OpenFirstPage();
+		Tap(menu.mFirstpage, "ArsenalClick");
+		Tap(menu.mArsenal, "AssaultRifleClick");
+		Assert.Equal("MP5", menu.mArsenalWeapon.weaponName);
+
+		// 30 gems for MP5 with 10: the offer to buy the missing 20.
+		Tap(menu.mArsenalWeapon.weaponInfos, "GoldBuyClick");
+		Assert.True(Box.mNoMoney.gameObject.activeSelf);
+		Tap(Box.mNoMoney, "CancelClick");
+
+		Tap(menu.mArsenalWeapon.weaponInfos, "CashBuyClick");
+		Assert.True(Box.mConfirm.gameObject.activeSelf);
+		Tap(Box.mConfirm, "OKClick");
+		Assert.Equal(2000, Profile.Cash);
+		Assert.True(ProfileGunData.GetGunData("MP5").isOwned);
+
+		// The equip box follows; slot 2 takes the new gun.
+		Assert.True(Box.mEquipGun.gameObject.activeSelf);
+		Tap(Box.mEquipGun, "Gun2Click");
+		Assert.Equal("M629", Profile.Gun1Name);
+		Assert.Equal("MP5", Profile.Gun2Name);
+		Assert.Equal(ProfileGunData.GetScore("MP5"), Profile.Gun2Power);
+		Assert.Equal("MP5", CEncryptTool.GetString("c07c63c6257c1ad4"));
+	}
+
+	[Fact]
+	public void J9_FeaturedWeaponAtItsCutAndDailyOfferAtEightTenths()
+	{
+		Menu menu = Menu.INSTANCE;
+		long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		FeatureWeaponDatas.MapJson("{'START_TIME':'" + (now - 1000) + "','END_TIME':'" + (now + 100000) + "','currTime':'" + now
+			+ "','WEAPON':[{'WEAPON_ID':'M4A1','PRIORITY':'5','CUTOFF_RATE':'0.5','IMG_NAME':'M4A1.png'},{'WEAPON_ID':'AK47','PRIORITY':'2','CUTOFF_RATE':'0.2','IMG_NAME':'AK47.png'}]}");
+		Profile.UpdateGold(1000 - Profile.Gold);
+		menu.mArsenal.Show();
+		MenuArsenalFeature feature = menu.mArsenal.arsenalFeature;
+		Assert.True(StoreWorld.Wait(() => feature.buttonObj.activeSelf));
+		Assert.Equal("AK47", feature.weaponData.WEAPON_ID);
+		Assert.NotNull(feature.featureTex.mainTexture);
+		Assert.Equal("8.0\u6298", feature.cutoffLabel.text);
+
+		Tap(feature, "FeatureBuyClick");
+		Tap(Box.mConfirm, "OKClick");
+		// AK47 costs 100 gems, 80 at a cut of 0.2; the empty second slot takes it.
+		Assert.Equal(920, Profile.Gold);
+		Assert.True(ProfileGunData.GetGunData("AK47").isOwned);
+		Assert.Equal("AK47", Profile.Gun2Name);
+		Assert.True(feature.ownedObj.activeSelf);
+
+		// The daily offer is the next weapon to learn (AK47 is owned now, so it shows XM1014 at 150 * 0.8 gems).
+		ProfileStgData.GetStgData(0).weaponLearnMissionIndex = 1;
+		menu.mDailyWeaponOffer.Show();
+		Assert.True(StoreWorld.Wait(() => menu.mDailyWeaponOffer.weaponObj != null));
+		Assert.Equal("120g", menu.mDailyWeaponOffer.newPriceLabel.text);
+		Tap(menu.mDailyWeaponOffer, "BuyClick");
+		Tap(Box.mConfirm, "OKClick");
+		Assert.Equal(800, Profile.Gold);
+		Assert.True(ProfileGunData.GetGunData("XM1014").isOwned);
+	}
+
+	[Fact]
+	public void J10_ItemsBoughtWithTheDiscountEquippedAndEaten()
+	{
+		Menu menu = Menu.INSTANCE;
+		MenuShop.discountData = DiscountData.MapJson("{\"grenade\":0.25}");
+		Profile.UpdateGold(100 - Profile.Gold);
+		ProfileItemData grenade = ProfileItemConfigs.GetItemData("grenade");
+		int count = grenade.countSafe.Value;
+		int price = (int)(grenade.costInt.Value / 1.25f);
+
+		menu.mArsenalItem.Show();
+		menu.mArsenalItem.ShowItem("grenade");
+		Engine.Step(15);
+		Tap(menu.mArsenalItem, "BuyClick");
+		Tap(Box.mConfirm, "OKClick");
+		Assert.Equal(100 - price, Profile.Gold);
+		Assert.Equal(count + 1, grenade.countSafe.Value);
+		// Not equipped yet: the equip box follows.
+		Assert.True(Box.mEquipItem.gameObject.activeSelf);
+		Tap(Box.mEquipItem, "Item1Click");
+		Assert.Equal("grenade", Profile.Item1Name);
+
+		// A small energy pack gives one energy.
+		ProfileItemConfigs.GetItemData("energypacks").countSafe.Value = 1;
+		Profile.Energy = 3;
+		menu.mArsenalItem.ShowItem("energypacks");
+		Engine.Step(5);
+		Tap(menu.mArsenalItem, "UseClick");
+		Tap(Box.mEatFood, "Item1Click");
+		Assert.Equal(4, Profile.Energy);
+		Assert.Equal(0, ProfileItemConfigs.GetItemData("energypacks").countSafe.Value);
+	}
+
+	[Fact]
+	public void ItemBoughtAtTheShownPriceWhenTheDiscountCountsAsNone()
+	{
+		Menu menu = Menu.INSTANCE;
+		// A discount of 0.01 or less counts as none: grenade shows its full 20 gems.
+		MenuShop.discountData = DiscountData.MapJson("{\"grenade\":0.01}");
+		Profile.UpdateGold(100 - Profile.Gold);
+		menu.mArsenalItem.Show();
+		menu.mArsenalItem.ShowItem("grenade");
+		Engine.Step(15);
+		Assert.Equal("20", menu.mArsenalItem.priceLabel.text);
+		Tap(menu.mArsenalItem, "BuyClick");
+		Tap(Box.mConfirm, "OKClick");
+		Assert.Equal(80, Profile.Gold);
+	}
+
+	static int Wealth()
+	{
+		int sum = Profile.Cash + Profile.Gold;
+		foreach (string item in new[] { "bloodbox", "grenade", "bullet", "ammobox", "inject", "energypacks", "energypackb" })
+			sum += ProfileItemConfigs.GetItemData(item).countSafe.Value;
+		return sum;
+	}
+
+	[Fact]
+	public void J10_FestivalGiftGivesOneOfItsPrizes()
+	{
+		Menu menu = Menu.INSTANCE;
+		ProfileItemConfigs.GetItemData("socks").countSafe.Value = 1;
+		menu.mArsenalItem.Show();
+		menu.mArsenalItem.ShowItem("socks");
+		Engine.Step(15);
+		int wealth = Wealth();
+		Tap(menu.mArsenalItem, "UseClick");
+		Assert.Equal(0, ProfileItemConfigs.GetItemData("socks").countSafe.Value);
+		Assert.True(Box.mReward.gameObject.activeSelf);
+		Assert.True(Wealth() > wealth);
+	}
+
+	[Fact]
+	public void J11_UpgradePartWithCoinsWaitOrFinishNowAndChooseSkin()
+	{
+		Menu menu = Menu.INSTANCE;
+		MenuUpgrade upgrade = menu.mUpgrade;
+		Profile.UpdateCash(10000 - Profile.Cash);
+		Profile.UpdateGold(100 - Profile.Gold);
+		OpenFirstPage();
+		Tap(menu.mFirstpage, "UpgradesClick");
+		Assert.Equal("M629", upgrade.weaponName);
+		ProfileGunData m629 = ProfileGunData.GetGunData("M629");
+
+		// Stock level 1 takes no time: coins raise it at once.
+		Tap(upgrade.weaponInfos, "CashUpgradeClick");
+		Assert.Equal(9500, Profile.Cash);
+		Assert.Equal(1, m629.levels[0]);
+
+		// Level 2 takes 60 s: coins start the clock, finishing now costs gems for the time left.
+		Tap(upgrade.weaponInfos, "CashUpgradeClick");
+		Assert.Equal(8500, Profile.Cash);
+		Assert.Equal(1, m629.levels[0]);
+		Assert.True(m629.IsUpgrading(0));
+		Assert.True(upgrade.weaponInfos.finishNowButtonObj.activeSelf);
+		Tap(upgrade.weaponInfos, "FinishClick");
+		Assert.Equal(90, Profile.Gold);
+		Assert.Equal(2, m629.levels[0]);
+		Assert.False(m629.IsUpgrading(0));
+		Assert.Equal(ProfileGunData.GetScore("M629"), Profile.Gun1Power);
+
+		// Muzzle: gems upgrade at once; then a coin upgrade whose time has run out is taken without gems.
+		Tap(menu.mBottomBar.bUpgrade, "MuzzleClick");
+		Tap(upgrade.weaponInfos, "GoldUpgradeClick");
+		Assert.Equal(85, Profile.Gold);
+		Assert.Equal(1, m629.levels[1]);
+		Tap(upgrade.weaponInfos, "CashUpgradeClick");
+		m629.upgradeStartTimeStrs[1] = DateTime.Now.AddSeconds(-61).ToString();
+		Tap(upgrade.weaponInfos, "EquipArrivedClick");
+		Assert.Equal(2, m629.levels[1]);
+		Assert.Equal(85, Profile.Gold);
+
+		// Skins: the second is locked until its bit is set.
+		Tap(upgrade.weaponInfos.textureButtons[1], "OnClick");
+		Assert.Equal(1, m629.textureLevel);
+		m629.textureState |= 2;
+		Tap(upgrade.weaponInfos.textureButtons[1], "OnClick");
+		Assert.Equal(2, m629.textureLevel);
+		Assert.True(upgrade.weaponInfos.textureButtons[1].checkedObj.activeSelf);
+	}
+
+	[Fact]
+	public void UpgradeShortOfCoinsOffersThemAndFullLevelUnlocksTheThirdSkin()
+	{
+		MenuUpgrade upgrade = Menu.INSTANCE.mUpgrade;
+		ProfileGunData m629 = ProfileGunData.GetGunData("M629");
+		m629.levels = new int[] { 5, 5, 5, 5, 5, 4 };
+		Profile.UpdateCash(100 - Profile.Cash);
+		Profile.UpdateGold(1000 - Profile.Gold);
+		OpenFirstPage();
+		Tap(Menu.INSTANCE.mFirstpage, "UpgradesClick");
+		Tap(Menu.INSTANCE.mBottomBar.bUpgrade, "ClipClick");
+
+		Tap(upgrade.weaponInfos, "CashUpgradeClick");
+		Assert.True(Box.mNoMoney.gameObject.activeSelf);
+		Assert.Equal(100, Profile.Cash);
+		Assert.Equal(4, m629.levels[5]);
+		Tap(Box.mNoMoney, "CancelClick");
+
+		Tap(upgrade.weaponInfos, "GoldUpgradeClick");
+		Assert.Equal(920, Profile.Gold);
+		Assert.Equal(5, m629.levels[5]);
+		Assert.True(upgrade.weaponInfos.lvMaxObj.activeSelf);
+		Assert.Equal(4 | 1, m629.textureState);
+		// The unlock box's OK puts the new skin on.
+		Tap(Box, "OKClick");
+		Assert.Equal(3, m629.textureLevel);
+	}
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Threading;
+
+// Starts the game server stand-in (stubs/GameServer, built once per test run) on a free port and points GAME_HOST at it.
+public sealed class GameServerHost : IDisposable
+{
+	static readonly object buildLock = new object();
+	static string serverDll;
+
+	readonly Process process;
+	public readonly string Host;
+
+	// dataDir: the server's data folder (default: its own data/).
+	public GameServerHost(string dataDir = null)
+	{
+		string dll = Build();
+		int port = FreePort();
+		ProcessStartInfo info = new ProcessStartInfo("dotnet");
+		info.ArgumentList.Add(dll);
+		info.ArgumentList.Add(port.ToString());
+		info.ArgumentList.Add(dataDir ?? Path.Combine(Path.GetDirectoryName(dll), "data"));
+		info.RedirectStandardOutput = true;
+		info.UseShellExecute = false;
+		process = Process.Start(info);
+		process.OutputDataReceived += (s, e) => { };
+		process.BeginOutputReadLine();
+		Host = "127.0.0.1:" + port;
+		// Waits until the server answers (a first answer takes it longest).
+		using (HttpClient client = new HttpClient()) {
+			for (int i = 0; i < 200; i++) {
+				try {
+					client.GetStringAsync("http://" + Host + "/webcache/Game/China/q?k=time").Wait();
+					break;
+				} catch (AggregateException) {
+					Thread.Sleep(50);
+				}
+			}
+		}
+		Environment.SetEnvironmentVariable("GAME_HOST", Host);
+	}
+
+	// A copy of the server's own data folder, for a test to change.
+	public static string CopyData()
+	{
+		string from = Path.Combine(Path.GetDirectoryName(Build()), "data");
+		string to = Path.Combine(Path.GetTempPath(), "gameserver-data-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(to);
+		foreach (string file in Directory.GetFiles(from))
+			File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+		return to;
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("GAME_HOST", null);
+		process.Kill();
+		process.WaitForExit();
+	}
+
+	static int FreePort()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	static string Build()
+	{
+		lock (buildLock) {
+			if (serverDll == null) {
+				string dir = AppContext.BaseDirectory;
+				while (!File.Exists(Path.Combine(dir, "stubs", "GameServer", "GameServer.csproj")))
+					dir = Path.GetDirectoryName(dir);
+				string output = Path.Combine(Path.GetTempPath(), "gameserver-" + Guid.NewGuid().ToString("N"));
+				ProcessStartInfo info = new ProcessStartInfo("dotnet", "build \"" + Path.Combine(dir, "stubs", "GameServer", "GameServer.csproj") + "\" -nologo -v:q -o \"" + output + "\"");
+				info.UseShellExecute = false;
+				info.RedirectStandardOutput = true;
+				using (Process p = Process.Start(info)) {
+					p.StandardOutput.ReadToEnd();
+					p.WaitForExit();
+				}
+				serverDll = Path.Combine(output, "GameServer.dll");
+			}
+			return serverDll;
+		}
+	}
+}

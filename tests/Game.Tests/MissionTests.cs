@@ -1,0 +1,167 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Team ARSENAL (issue 8): the mission map and the mission event, through the menu scene and the server stand-in.
+public class MissionTests : IDisposable
+{
+	readonly StoreWorld world = new StoreWorld();
+
+	public MissionTests()
+	{
+		ArsenalTests.OpenMenu(world);
+	}
+
+	public void Dispose()
+	{
+		world.Dispose();
+	}
+
+	static MenuMission Mission
+	{
+		get { return Menu.INSTANCE.mMission; }
+	}
+
+	static MenuMissionMap ShownMap()
+	{
+		foreach (MenuMissionMap map in Mission.maps)
+			if (map.gameObject.activeSelf && map.panelTweener.callWhenFinished != "HideEnd")
+				return map;
+		return null;
+	}
+
+	static void ShowMission()
+	{
+		ArsenalTests.OpenFirstPage();
+		ArsenalTests.Tap(Menu.INSTANCE.mFirstpage, "MissionsClick");
+	}
+
+	[Fact]
+	public void J20_PickMissionSeeGunFitAndStartDespiteLowPower()
+	{
+		ProfileStgData area0 = ProfileStgData.GetStgData(0);
+		area0.mainMissionIndex = 3;
+		area0.selectedMainMissionIndex = 2;
+		ShowMission();
+		MenuMissionMap map = ShownMap();
+		Assert.Equal(0, map.mapIndex);
+		Assert.True(map.missionPoints[(int)CMissionName.Sniper].gameObject.activeSelf);
+
+		// The sniper mission takes sniper rifles only: M629 does not suit it.
+		ArsenalTests.Tap(map.missionPoints[(int)CMissionName.Sniper], "OnClick");
+		Assert.Equal((int)CMissionName.Sniper, area0.selectedMissionType);
+		Assert.False(Mission.missionInfo.gun1Info.isOk);
+		Assert.False(GameWeaponController.isGun1Right);
+
+		// The third main mission asks for 200, M629 has 153: the warning, and a handicap (1.25 while the other slot is not
+		// below the power; 1.7 only when both are).
+		ArsenalTests.Tap(map.missionPoints[(int)CMissionName.MainLine], "OnClick");
+		Assert.True(Mission.missionInfo.gun1Info.isOk);
+		Assert.Equal(1.25f, GameWeaponController.gun1Reduce);
+		Assert.True(Mission.missionInfo.gun1WarningObj.activeSelf);
+
+		// Its bundles (and the guns') download from the point first.
+		MenuMissionPoint point = map.missionPoints[(int)CMissionName.MainLine];
+		Assert.True(point.downloadObj.activeSelf);
+		ArsenalTests.Tap(point, "DownloadClick");
+		Assert.True(StoreWorld.Wait(() => !point.downloadObj.activeSelf));
+
+		int energy = Profile.Energy;
+		ArsenalTests.Tap(Mission, "PlayClick");
+		Assert.True(MessageBox.INSTANCE.mSuggestion.gameObject.activeSelf);
+		Assert.Equal(energy, Profile.Energy);
+		ArsenalTests.Tap(MessageBox.INSTANCE.mSuggestion, "ProceedClick");
+		Assert.Equal(energy - 1, Profile.Energy);
+		Assert.Equal(CMissionName.MainLine, GameStgLoader.missionName);
+		Assert.Equal("siege_00_02", GameStgLoader.stgConfig.configureName);
+		Assert.Equal(2000, GameStgLoader.baseReward.Value);
+		Assert.Equal("M629", GameWeaponController.gun1Name);
+		// The overlay fades into the loading scene.
+		Assert.True(StoreWorld.Wait(() => GameObject.Find("Menu") == null));
+	}
+
+	[Fact]
+	public void LockedAreaCannotStartAndBundlesMissingAskForDownload()
+	{
+		ShowMission();
+		Mission.ShowNext();
+		Engine.Step(15);
+		MenuMissionMap map = ShownMap();
+		Assert.Equal(1, map.mapIndex);
+		Assert.True(map.lockedObj.activeSelf);
+		Assert.False(Mission.startButtonObj.activeSelf);
+		ArsenalTests.Tap(Mission, "PlayClick");
+		Assert.False(MessageBox.INSTANCE.rootObj.activeSelf);
+
+		// Back on area 0 the first mission (power 100, M629 has 153) needs its bundles: the download box opens, no energy is spent.
+		Mission.ShowPrevious();
+		Engine.Step(15);
+		int energy = Profile.Energy;
+		ArsenalTests.Tap(Mission, "PlayClick");
+		Assert.True(MessageBox.INSTANCE.mDownloadAssets.gameObject.activeSelf);
+		Assert.Equal(energy, Profile.Energy);
+	}
+
+	[Fact]
+	public void J21_LeaderboardOwnRankMilestoneAndLastEventRewards()
+	{
+		ProfileStgData.GetStgData(0).mainMissionIndex = 2;
+		ShowMission();
+		Assert.True(StoreWorld.Wait(() => MissionActPlayerDatas.Get("act0") != null));
+		MenuMissionAct act = Menu.INSTANCE.mMissionAct;
+		ArsenalTests.Tap(Mission, "ActClick");
+		Assert.True(act.gameObject.activeSelf);
+
+		// The board in the server's order, and the own rank from the record.
+		Assert.True(StoreWorld.Wait(() => act.leaderBoard.itemList.Count == 3 && act.leaderBoard.rankLabel.text == "排名: 2"));
+		Assert.Equal("1   狙击手", act.leaderBoard.itemList[0].nameLabel.text);
+		Assert.Equal("总分:6200", act.leaderBoard.totalScoreLabel.text);
+
+		// Total 6200 reaches the 1000 milestone: its claim goes to the server and grants cash and gems.
+		ArsenalTests.Tap(act, "MilestoneClick");
+		int cash = Profile.Cash;
+		int gold = Profile.Gold;
+		MenuMissionActMilestoneItem first = act.missionMilestone.itemList[0];
+		Assert.True(first.rewardObj.activeSelf);
+		ArsenalTests.Tap(first, "RewardClick");
+		Assert.True(StoreWorld.Wait(() => MissionActPlayerDatas.Get("act0").IsMilestoneRewarded(0)));
+		Engine.Step(15);
+		Assert.Equal(cash + 2000, Profile.Cash);
+		Assert.Equal(gold + 20, Profile.Gold);
+		Assert.True(first.rewardedObj.activeSelf);
+		ArsenalTests.Tap(MessageBox.INSTANCE, "OKClick");
+
+		// Last event: rank 3 and its rewards, claimed at once.
+		ArsenalTests.Tap(act, "PrevClick");
+		Assert.True(StoreWorld.Wait(() => act.leaderBoardPrev.rewardButtonObj.activeSelf && act.leaderBoardPrev.opDataList.Count == 3));
+		Assert.Equal("排名: 3", act.leaderBoardPrev.rankLabel.text);
+		Assert.Equal("狙击手", act.leaderBoardPrev.opDataList[0].playerName);
+		int boxes = ProfileItemConfigs.GetItemData("boxsilver").countSafe.Value;
+		ArsenalTests.Tap(act.leaderBoardPrev, "RewardClick");
+		Assert.True(StoreWorld.Wait(() => !act.leaderBoardPrev.rewardButtonObj.activeSelf));
+		Engine.Step(15);
+		Assert.Equal(gold + 220, Profile.Gold);
+		Assert.Equal(boxes + 1, ProfileItemConfigs.GetItemData("boxsilver").countSafe.Value);
+		Assert.Equal(string.Empty, act.leaderBoardPrev.historyData.GetRewardString());
+	}
+
+	[Fact]
+	public void LeaderboardThatFailsToLoadShowsNoOldRows()
+	{
+		ProfileStgData.GetStgData(0).mainMissionIndex = 2;
+		ShowMission();
+		Assert.True(StoreWorld.Wait(() => MissionActPlayerDatas.Get("act0") != null));
+		MenuMissionAct act = Menu.INSTANCE.mMissionAct;
+		ArsenalTests.Tap(Mission, "ActClick");
+		Assert.True(StoreWorld.Wait(() => act.leaderBoard.itemList.Count == 3));
+		ArsenalTests.Tap(act, "CloseClick");
+
+		// The server is gone: the board's request fails and its rows stay hidden.
+		world.server.Dispose();
+		world.server = null;
+		ArsenalTests.Tap(Mission, "ActClick");
+		Assert.True(StoreWorld.Wait(() => !act.leaderBoard.loadingCirlce.gameObject.activeSelf));
+		Engine.Step(5);
+		Assert.All(act.leaderBoard.itemList, item => Assert.False(item.gameObject.activeSelf));
+	}
+}
