@@ -63,6 +63,7 @@ public class Menu : MonoBehaviour
 
 	void Start()
 	{
+		AudioManager.INSTANCE.PlayBG("Bg/menu");
 		mMain.Show();
 		mBottomBar.Show();
 		mBottomBar.bMain.Show();

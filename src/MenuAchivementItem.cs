@@ -27,7 +27,6 @@ public class MenuAchivementItem : MonoBehaviour
 
 	public UISprite fillSprite;
 	public GameObject checkedObj;
-	public GameObject reachedObj;
 
 	public Action<MenuAchivementItem> checkItemDelegate;
 
@@ -45,7 +44,6 @@ public class MenuAchivementItem : MonoBehaviour
 		percent = Mathf.Clamp01((float)count / achiveCount);
 		isReached = count >= achiveCount;
 		fillSprite.fillAmount = percent;
-		reachedObj.SetActive(isReached && Profile.achivRewardState[achiveIndex, achiveType] != 1);
 	}
 
 	static int GetCount(int tier, int type)

@@ -12,6 +12,8 @@ public class MenuLoader : MonoBehaviour
 
 	public void StartLoad()
 	{
+		// The loader outlives the scene it starts from until the menu is in place.
+		DontDestroyOnLoad(transform.root.gameObject);
 		StartCoroutine(LoadRoutine());
 	}
 
@@ -22,11 +24,12 @@ public class MenuLoader : MonoBehaviour
 			loadRoutineDelegate(this, 0f);
 		}
 		Application.LoadLevel("MenuScene");
-		// The scene is there once its Menu is awake.
-		while (Menu.INSTANCE == null)
+		// The level loads at the end of the frame; it is there once its Menu is awake.
+		do
 		{
 			yield return null;
 		}
+		while (Menu.INSTANCE == null);
 		if (loadRoutineDelegate != null)
 		{
 			loadRoutineDelegate(this, 1f);

@@ -106,18 +106,6 @@ public class MenuMission : MenuAbs
 		maps[pageIndex].ShowFromLeft();
 	}
 
-	public void NextClick()
-	{
-		ShowNext();
-		AudioManager.INSTANCE.Play("UI/button1");
-	}
-
-	public void PreviousClick()
-	{
-		ShowPrevious();
-		AudioManager.INSTANCE.Play("UI/button1");
-	}
-
 	/// <summary>
 	/// A point was chosen on the shown area: its info, and the event button for an event mission.
 	/// </summary>

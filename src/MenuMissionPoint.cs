@@ -37,7 +37,7 @@ public class MenuMissionPoint : MonoBehaviour
 		return StgDataMapResource.INSTANCE().GetConfigure(map, missionName, index);
 	}
 
-	public bool IsAppeared()
+	private bool IsAppeared()
 	{
 		int mainLineIndex = ProfileStgData.GetStgData(mapIndex).GetIndex(CMissionName.MainLine);
 		int mainLineIndex0 = ProfileStgData.GetStgData(0).GetIndex(CMissionName.MainLine);

@@ -53,6 +53,10 @@ public class NoticeProgressDatas
 			data.startTime = steps.StartTime;
 			data.endTime = steps.EndTime;
 			events.Add(data);
+			TickCounter counter;
+			if (TickCounter.map.TryGetValue(data.noticeID + string.Empty, out counter) && counter != null) {
+				UnityEngine.Object.Destroy(counter.gameObject);
+			}
 			TickCounter.Create(data.noticeID + string.Empty, data.tag, data.startTime, data.endTime);
 		}
 		if (success) {

@@ -45,7 +45,7 @@ namespace UnityEngine
 	{
 		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
-		public Material() { }
+		Material() { }
 
 		public Material(Shader shader) { this.shader = shader; name = string.Empty; }
 

@@ -46,7 +46,8 @@ namespace UnityEngine
 		internal override void EngineFrame() { gameObject.SendMessage("OnAnimatorMove", null, SendMessageOptions.DontRequireReceiver); }
 	}
 
-	// No navigation mesh: walks its transform straight toward the destination at speed, or by the velocity set this frame.
+	// No navigation mesh: walks its transform straight toward the destination at speed, or by the velocity set this frame,
+	// turning it the way it goes.
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
@@ -102,26 +103,44 @@ namespace UnityEngine
 			velocitySet = false;
 			if (stopped)
 				return;
+			Vector3 heading = Vector3.zero;
 			if (byVelocity)
 			{
+				heading = mVelocity;
 				transform.position = transform.position + mVelocity * Time.deltaTime;
-				return;
 			}
-			if (!hasPath)
-				return;
-			Vector3 d = mDestination - transform.position;
-			float step = speed * Time.deltaTime;
-			if (d.magnitude <= step)
+			else if (hasPath)
 			{
-				transform.position = mDestination;
-				mVelocity = Vector3.zero;
-				hasPath = false;
+				Vector3 d = mDestination - transform.position;
+				float step = speed * Time.deltaTime;
+				heading = d;
+				if (d.magnitude <= step)
+				{
+					transform.position = mDestination;
+					mVelocity = Vector3.zero;
+					hasPath = false;
+				}
+				else
+				{
+					mVelocity = d.normalized * speed;
+					transform.position = transform.position + d.normalized * step;
+				}
 			}
-			else
-			{
-				mVelocity = d.normalized * speed;
-				transform.position = transform.position + d.normalized * step;
-			}
+			Turn(heading);
+		}
+
+		// Turns the transform toward the way it moves on the ground plane, at 120 degrees a second (Unity's default angular speed).
+		void Turn(Vector3 heading)
+		{
+			heading.y = 0f;
+			if (heading.sqrMagnitude < 1E-06f)
+				return;
+			Quaternion from = transform.rotation;
+			Quaternion to = Quaternion.LookRotation(heading);
+			float dot = Math.Abs(from.x * to.x + from.y * to.y + from.z * to.z + from.w * to.w);
+			float angle = 2f * Mathf.Acos(Mathf.Min(dot, 1f)) * Mathf.Rad2Deg;
+			float turn = 120f * Time.deltaTime;
+			transform.rotation = angle <= turn ? to : Quaternion.Slerp(from, to, turn / angle);
 		}
 	}
 

@@ -81,8 +81,6 @@ namespace UnityEngine
 
 		public string error { get { return done ? mError : null; } }
 
-		public byte[] bytes { get { return done && mBytes != null ? mBytes : new byte[0]; } }
-
 		public string text { get { return done && mBytes != null ? Encoding.UTF8.GetString(mBytes) : string.Empty; } }
 
 		// The downloaded image: art, a blank texture.

@@ -9,9 +9,11 @@ public class MenuTests : IDisposable
 	readonly string prefsPath = Path.Combine(Path.GetTempPath(), "menu-prefs-" + Guid.NewGuid().ToString("N") + ".json");
 	readonly TextWriter stdout = Console.Out;
 	readonly StringWriter log = new StringWriter();
+	float loadProgress = -1f;
+	bool loadEnded;
 
-	// The game as a player past the tutorial starts it: the first scene's singletons and profile, then the menu scene in
-	// place of the splash, as MenuLoader loads it.
+	// The game as a player past the tutorial starts it: the first scene's singletons and profile, then the splash's
+	// MenuLoader loads the menu scene.
 	public MenuTests()
 	{
 		Engine.Reset();
@@ -21,7 +23,11 @@ public class MenuTests : IDisposable
 		Console.SetOut(log);
 		Scenes.Build("first");
 		Constants.isTutorial = false;
-		Application.LoadLevel("MenuScene");
+		MenuLoader loader = GameObject.Find("GameSplash").GetComponent<GameSplash>().menuLoader;
+		loader.gameObject.SetActive(true);
+		loader.loadRoutineDelegate += (l, progress) => loadProgress = progress;
+		loader.loadEndDelegate += l => loadEnded = true;
+		loader.StartLoad();
 		Engine.Step(20);
 	}
 
@@ -62,11 +68,14 @@ public class MenuTests : IDisposable
 		Engine.Step(2);
 	}
 
-	// J7: the main menu's Play leads to the first page and its bar to the arsenal; the back key returns page by page, and
-	// the settings and achievements popups open over the main menu and close with the back key.
+	// J7: the loader reports the menu scene loaded; the hero preview spins with a drag; the main menu's Play leads to the
+	// first page and its bar to the arsenal and the missions; the back key returns page by page; the settings and
+	// achievements popups open over the main menu and close with the back key.
 	[Fact]
 	public void MainMenuLeadsToTheScreensAndTheBackKeyReturns()
 	{
+		Assert.True(loadEnded);
+		Assert.Equal(1f, loadProgress);
 		Assert.Equal(MenuMain.MTag, menu.currentMenuTag);
 		Assert.True(menu.mMain.gameObject.activeSelf);
 		Assert.True(menu.mBottomBar.bMain.gameObject.activeSelf);

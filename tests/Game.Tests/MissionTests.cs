@@ -36,6 +36,16 @@ public class MissionTests : IDisposable
 		ArsenalTests.Tap(Menu.INSTANCE.mFirstpage, "MissionsClick");
 	}
 
+	// A flick on the shown map: left shows the next area, right the previous one.
+	static void Swipe(float dx)
+	{
+		GameCameraTouchPad pad = ShownMap().touchpad;
+		pad.onDown(Vector2.zero);
+		pad.onDrag(new Vector2(dx, 0));
+		pad.onUp(Vector2.zero);
+		Engine.Step(15);
+	}
+
 	[Fact]
 	public void J20_PickMissionSeeGunFitAndStartDespiteLowPower()
 	{
@@ -84,8 +94,7 @@ public class MissionTests : IDisposable
 	public void LockedAreaCannotStartAndBundlesMissingAskForDownload()
 	{
 		ShowMission();
-		Mission.ShowNext();
-		Engine.Step(15);
+		Swipe(-300);
 		MenuMissionMap map = ShownMap();
 		Assert.Equal(1, map.mapIndex);
 		Assert.True(map.lockedObj.activeSelf);
@@ -94,8 +103,7 @@ public class MissionTests : IDisposable
 		Assert.False(MessageBox.INSTANCE.rootObj.activeSelf);
 
 		// Back on area 0 the first mission (power 100, M629 has 153) needs its bundles: the download box opens, no energy is spent.
-		Mission.ShowPrevious();
-		Engine.Step(15);
+		Swipe(300);
 		int energy = Profile.Energy;
 		ArsenalTests.Tap(Mission, "PlayClick");
 		Assert.True(MessageBox.INSTANCE.mDownloadAssets.gameObject.activeSelf);
