@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class IabController : MonoBehaviour
 {
-	public const float MonthCardPrice = 30f;
+	const float MonthCardPrice = 30f;
 	const string SkuHead = "zf3d_buy_";
 
 	public static IabController INSTANCE;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using LitJson;
 
@@ -58,11 +57,7 @@ public class MoneyRecords
 
 	static List<Record> Load(string key)
 	{
-		try {
-			return JsonMapper.ToObject<List<Record>>(CEncryptTool.GetString(key, string.Empty)) ?? new List<Record>();
-		} catch (Exception) {
-			return new List<Record>();
-		}
+		return JsonMapper.ToObject<List<Record>>(CEncryptTool.GetString(key, string.Empty)) ?? new List<Record>();
 	}
 
 	static void Add(List<Record> records, string key, double amount)

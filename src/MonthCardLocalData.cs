@@ -1,4 +1,3 @@
-using System;
 using LitJson;
 
 /// <summary>
@@ -15,12 +14,7 @@ public class MonthCardLocalData
 
 	public static MonthCardLocalData Load()
 	{
-		MonthCardLocalData data = null;
-		try {
-			data = JsonMapper.ToObject<MonthCardLocalData>(CEncryptTool.GetString(SaveKey, string.Empty));
-		} catch (Exception) {
-		}
-		return data ?? new MonthCardLocalData();
+		return JsonMapper.ToObject<MonthCardLocalData>(CEncryptTool.GetString(SaveKey, string.Empty)) ?? new MonthCardLocalData();
 	}
 
 	public static void Save(MonthCardLocalData data)

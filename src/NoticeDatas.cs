@@ -121,11 +121,8 @@ public class NoticeDatas
 		List<string> names = new List<string>();
 		long now = GetApplicationMilliSecond(ApplicationNowTime);
 		foreach (NoticeData_Steps steps in GetFestivals()) {
-			try {
-				if (now >= long.Parse(steps.StartTime) && now <= long.Parse(steps.EndTime)) {
-					names.Add(steps.tag);
-				}
-			} catch (Exception) {
+			if (now >= long.Parse(steps.StartTime) && now <= long.Parse(steps.EndTime)) {
+				names.Add(steps.tag);
 			}
 		}
 		return names;

@@ -15,10 +15,7 @@ public class NoticeProgressDatas
 		get {
 			if (_instance == null) {
 				_instance = new NoticeProgressDatas();
-				try {
-					_instance.list = JsonMapper.ToObject<List<NoticeProgressData>>(CEncryptTool.GetString(SaveKey, string.Empty)) ?? _instance.list;
-				} catch (Exception) {
-				}
+				_instance.list = JsonMapper.ToObject<List<NoticeProgressData>>(CEncryptTool.GetString(SaveKey, string.Empty)) ?? _instance.list;
 			}
 			return _instance;
 		}

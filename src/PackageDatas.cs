@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 /// <summary>
@@ -91,13 +90,10 @@ public class PackageDatas
 				data.haveDuration = false;
 				foreach (NoticeData_Steps steps in NoticeDatas.GetFestivals()) {
 					if (steps.tag == data.festival) {
-						try {
-							long start = long.Parse(steps.StartTime);
-							data.startDateValue = NoticeDatas.GetApplicationDate(start);
-							data.duration = (long.Parse(steps.EndTime) - start) / 1000;
-							data.haveDuration = true;
-						} catch (Exception) {
-						}
+						long start = long.Parse(steps.StartTime);
+						data.startDateValue = NoticeDatas.GetApplicationDate(start);
+						data.duration = (long.Parse(steps.EndTime) - start) / 1000;
+						data.haveDuration = true;
 					}
 				}
 			}

@@ -1,4 +1,3 @@
-using System;
 using LitJson;
 
 /// <summary>
@@ -20,13 +19,7 @@ public class PurchaseTimesData
 	public static PurchaseTimesData INSTANCE()
 	{
 		if (_instance == null) {
-			try {
-				_instance = JsonMapper.ToObject<PurchaseTimesData>(CEncryptTool.GetString(SaveKey, string.Empty));
-			} catch (Exception) {
-			}
-			if (_instance == null) {
-				_instance = new PurchaseTimesData();
-			}
+			_instance = JsonMapper.ToObject<PurchaseTimesData>(CEncryptTool.GetString(SaveKey, string.Empty)) ?? new PurchaseTimesData();
 		}
 		return _instance;
 	}

@@ -6,7 +6,7 @@ using System;
 /// </summary>
 public class SaleControl
 {
-	public const long SaleSeconds = 48 * 60 * 60;
+	const long SaleSeconds = 48 * 60 * 60;
 
 	public static SaleData current;
 	public static DateTime packageStartTime;

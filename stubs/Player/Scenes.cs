@@ -110,6 +110,16 @@ public static class Scenes
 		template(bars.bUpgradeWeapon.gunSampleTrans, typeof(MenuBottomUpgradeWeaponTab));
 		template(menu.mMenuConsume.progressPrefab.transform, typeof(ProgressRewardItem));
 		template(menu.mMenuRecharge.progressPrefab.transform, typeof(ProgressRewardItem));
+		menu.mMenuConsume.progressPrefab.GetComponent<ProgressRewardItem>().type = NoticeType.CONSUME;
+		menu.mMenuRecharge.progressPrefab.GetComponent<ProgressRewardItem>().type = NoticeType.RECHARGE;
+		// The main page's top-up and spending event buttons, and the top bar's pack button.
+		foreach (NoticeType type in new NoticeType[] { NoticeType.RECHARGE, NoticeType.CONSUME })
+		{
+			ChinaAct act = Add<ChinaAct>(main.gameObject, "act" + type);
+			act.type = type;
+			Wire(act.gameObject);
+		}
+		Add<MenuTopbarPack>(menu.mTopbar.gameObject, "pack");
 		foreach (MenuMissionActLeaderBoard board in root.GetComponentsInChildren<MenuMissionActLeaderBoard>(true))
 			template(board.itemSampleTrans, typeof(MenuMissionActLeaderBoarderItem));
 		foreach (MenuMissionActLeaderBoardPrev board in root.GetComponentsInChildren<MenuMissionActLeaderBoardPrev>(true))

@@ -52,7 +52,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
@@ -65,14 +65,10 @@ namespace UnityEngine
 				return null;
 			}
 			if (!gameObject.activeInHierarchy)
-				return Engine.StartCoroutine(this, null, methodName);
+				return Engine.StartCoroutine(this, null);
 			object r = m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : new object[0]);
-			return Engine.StartCoroutine(this, r as IEnumerator, methodName);
+			return Engine.StartCoroutine(this, r as IEnumerator);
 		}
-
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 	}
 
 	// The attributes of the editor's inspector.

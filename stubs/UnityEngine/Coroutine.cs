@@ -16,17 +16,15 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly string name;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitFor;
 		internal float until;
 		internal int frame;
 		internal bool done;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.name = name;
 			stack.Push(routine);
 		}
 	}

@@ -41,11 +41,8 @@ namespace UnityEngine
 			levelToLoad = null;
 			quit = false;
 			Input.backPending = Input.backDown = false;
-			lock (lines)
-			{
-				lines.Clear();
-				askers.Clear();
-			}
+			lines.Clear();
+			askers.Clear();
 			Time.Clear();
 			Screen.SetResolution(1280, 720, true);
 			frame = 0;
@@ -111,41 +108,19 @@ namespace UnityEngine
 		}
 
 		// A line typed on the console, for the next asker.
-		public static void Type(string line)
-		{
-			lock (lines)
-				lines.Enqueue(line);
-		}
+		public static void Type(string line) { lines.Enqueue(line); }
 
 		// An input box waiting for the next typed line.
-		public static void TakeLine(Action<string> onLine)
-		{
-			lock (lines)
-				askers.Enqueue(onLine);
-		}
+		public static void TakeLine(Action<string> onLine) { askers.Enqueue(onLine); }
 
-		public static bool LineWanted
-		{
-			get
-			{
-				lock (lines)
-					return askers.Count > 0;
-			}
-		}
+		public static bool LineWanted { get { return askers.Count > 0; } }
 
 		static void DeliverLines()
 		{
-			while (true)
+			while (askers.Count > 0 && lines.Count > 0)
 			{
-				Action<string> asker;
-				string line;
-				lock (lines)
-				{
-					if (askers.Count == 0 || lines.Count == 0)
-						return;
-					asker = askers.Dequeue();
-					line = lines.Dequeue();
-				}
+				Action<string> asker = askers.Dequeue();
+				string line = lines.Dequeue();
 				try
 				{
 					asker(line);
@@ -215,7 +190,7 @@ namespace UnityEngine
 				Callback(c, en ? "OnEnable" : "OnDisable");
 			}
 			if (!act && c.live && c is MonoBehaviour)
-				StopCoroutines((MonoBehaviour)c, null);
+				StopCoroutines((MonoBehaviour)c);
 			c.live = act;
 		}
 
@@ -272,28 +247,28 @@ namespace UnityEngine
 				return;
 			}
 			if (r is IEnumerator)
-				StartCoroutine(mb, (IEnumerator)r, null);
+				StartCoroutine(mb, (IEnumerator)r);
 		}
 
 		// Coroutines
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine(owner, routine, name);
+			Coroutine co = new Coroutine(owner, routine);
 			coroutines.Add(co);
 			Advance(co);
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string name)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in coroutines)
-				if (co.owner == (object)owner && (name == null || co.name == name))
+				if (co.owner == (object)owner)
 					co.done = true;
 		}
 
@@ -431,7 +406,7 @@ namespace UnityEngine
 			c.enabledLive = false;
 			components.Remove(c);
 			if (c is MonoBehaviour)
-				StopCoroutines((MonoBehaviour)c, null);
+				StopCoroutines((MonoBehaviour)c);
 		}
 
 		// Instantiate: a copy of the tree; fields are copied, references into the tree point at the copies.

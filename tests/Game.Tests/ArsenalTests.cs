@@ -5,7 +5,7 @@ using Xunit;
 // Team ARSENAL (issue 5): the arsenal, items and weapon upgrades, through the menu scene.
 public class ArsenalTests : IDisposable
 {
-	readonly StoreWorld world = new StoreWorld();
+	readonly GameWorld world = new GameWorld();
 
 	public ArsenalTests()
 	{
@@ -18,7 +18,7 @@ public class ArsenalTests : IDisposable
 	}
 
 	// The menu as the game opens it, with the data GameSplash.DoStart loads behind the activation gate.
-	internal static void OpenMenu(StoreWorld world)
+	internal static void OpenMenu(GameWorld world)
 	{
 		WordResources.Load();
 		StgDataMapResource.LoadAll();
@@ -85,7 +85,7 @@ public class ArsenalTests : IDisposable
 		Profile.UpdateGold(1000 - Profile.Gold);
 		menu.mArsenal.Show();
 		MenuArsenalFeature feature = menu.mArsenal.arsenalFeature;
-		Assert.True(StoreWorld.Wait(() => feature.buttonObj.activeSelf));
+		Assert.True(GameWorld.Wait(() => feature.buttonObj.activeSelf));
 		Assert.Equal("AK47", feature.weaponData.WEAPON_ID);
 		Assert.NotNull(feature.featureTex.mainTexture);
 		Assert.Equal("8.0\u6298", feature.cutoffLabel.text);
@@ -101,7 +101,7 @@ public class ArsenalTests : IDisposable
 		// The daily offer is the next weapon to learn (AK47 is owned now, so it shows XM1014 at 150 * 0.8 gems).
 		ProfileStgData.GetStgData(0).weaponLearnMissionIndex = 1;
 		menu.mDailyWeaponOffer.Show();
-		Assert.True(StoreWorld.Wait(() => menu.mDailyWeaponOffer.weaponObj != null));
+		Assert.True(GameWorld.Wait(() => menu.mDailyWeaponOffer.weaponObj != null));
 		Assert.Equal("120g", menu.mDailyWeaponOffer.newPriceLabel.text);
 		Tap(menu.mDailyWeaponOffer, "BuyClick");
 		Tap(Box.mConfirm, "OKClick");

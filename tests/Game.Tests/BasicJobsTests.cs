@@ -9,27 +9,16 @@ using Xunit;
 // Team LIBS (issue 2 item 7): the jobs that need only the engine and its libraries.
 public class BasicJobsTests : IDisposable
 {
-	readonly string prefsPath = Path.Combine(Path.GetTempPath(), "basic-prefs-" + Guid.NewGuid().ToString("N") + ".json");
+	readonly GameWorld world = new GameWorld(false);
 
 	public BasicJobsTests()
 	{
-		Boot();
+		Scenes.Build("first");
 	}
 
 	public void Dispose()
 	{
-		Engine.Reset();
-		File.Delete(prefsPath);
-	}
-
-	// A start of the game: a clean world, CEncryptTool's statics as a new process has them, the PlayerPrefs file read
-	// afresh, then the first scene, whose CEncryptTool wakes first.
-	void Boot()
-	{
-		Engine.Reset();
-		typeof(CEncryptTool).TypeInitializer.Invoke(null, null);
-		PlayerPrefs.path = prefsPath;
-		Scenes.Build("first");
+		world.Dispose();
 	}
 
 	public class Receiver : MonoBehaviour
@@ -111,9 +100,9 @@ public class BasicJobsTests : IDisposable
 	{
 		CEncryptTool.SetObject("score", 1234);
 		CEncryptTool.SetString("name", "玩家");
-		Assert.DoesNotContain("1234", File.ReadAllText(prefsPath));
+		Assert.DoesNotContain("1234", File.ReadAllText(world.prefsPath));
 
-		Boot();
+		world.Boot();
 
 		Assert.Equal(1234, CEncryptTool.GetInt("score"));
 		Assert.Equal("玩家", CEncryptTool.GetString("name"));

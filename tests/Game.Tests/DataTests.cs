@@ -1,41 +1,20 @@
 using System;
-using System.IO;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
 // Team DATA (issue 3): the profile (J2) and the data tables the screens read.
 public class DataTests : IDisposable
 {
-	readonly string prefsPath = Path.Combine(Path.GetTempPath(), "data-prefs-" + Guid.NewGuid().ToString("N") + ".json");
+	readonly GameWorld world = new GameWorld(false);
 
 	public DataTests()
 	{
-		Boot();
+		Scenes.Build("first");
 	}
 
 	public void Dispose()
 	{
-		Engine.Reset();
-		File.Delete(prefsPath);
-	}
-
-	// A start of the game: a clean world, the profile classes' statics as a new process has them, the PlayerPrefs file
-	// read afresh, then the first scene (its CEncryptTool, then ActivityMessage whose Awake runs Profile.LoadAll).
-	void Boot()
-	{
-		Engine.Reset();
-		foreach (Type t in new[] { typeof(Profile), typeof(ProfileGunData), typeof(ProfileItemConfigs), typeof(ProfileStgData), typeof(CEncryptTool) })
-		{
-			// TypeInitializer.Invoke does not run a static constructor again; a call from IL does.
-			DynamicMethod cctor = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
-			ILGenerator il = cctor.GetILGenerator();
-			il.Emit(OpCodes.Call, t.TypeInitializer);
-			il.Emit(OpCodes.Ret);
-			((Action)cctor.CreateDelegate(typeof(Action)))();
-		}
-		PlayerPrefs.path = prefsPath;
-		Scenes.Build("first");
+		world.Dispose();
 	}
 
 	[Fact]
@@ -45,7 +24,7 @@ public class DataTests : IDisposable
 		Assert.True(Guid.TryParse(id, out _));
 		Assert.Equal(AndroidUtil.MODEL, Profile.userDeviceName);
 
-		Boot();
+		world.Boot();
 
 		Assert.Equal(id, Profile.userID);
 		Assert.True(ProfileGunData.GetGunData("M629").isOwned);
@@ -101,7 +80,7 @@ public class DataTests : IDisposable
 		Profile.STutorial_Sniper = true;
 		Profile.UpdateSTutorial();
 
-		Boot();
+		world.Boot();
 
 		Assert.Equal(cash, Profile.Cash);
 		Assert.Equal(gold, Profile.Gold);
@@ -157,7 +136,7 @@ public class DataTests : IDisposable
 		}
 		bought.goldItem4 = 0;
 		bought.totalPrice = 0;
-		Boot();
+		world.Boot();
 		Assert.True(Profile.isCountBack);
 	}
 
@@ -168,7 +147,7 @@ public class DataTests : IDisposable
 		Assert.False(Profile.CheckAppData(false));
 		for (int i = 0; i < 19; i++)
 			Assert.False(Profile.CheckAppData(true));
-		Boot();
+		world.Boot();
 		Assert.Equal(1, Profile.CountBackCount);
 		string id = Profile.userID;
 
@@ -187,7 +166,7 @@ public class DataTests : IDisposable
 		Assert.Equal(text, CEncryptTool.DecodeString(CEncryptTool.EncodeString(text)));
 		Assert.Equal(string.Empty, CEncryptTool.DecodeString("xyz"));
 		CEncryptTool.Save();
-		Boot();
+		world.Boot();
 		Assert.Equal(text, CEncryptTool.GetString("data-test-key"));
 	}
 

@@ -5,7 +5,7 @@ using Xunit;
 // Issue 9 (J26): a mission loads through the loader scene, as the menu's overlay and the splash start it, and its screens run.
 public class InGameTests : IDisposable
 {
-	readonly StoreWorld world = new StoreWorld();
+	readonly GameWorld world = new GameWorld();
 
 	public void Dispose()
 	{
@@ -28,7 +28,7 @@ public class InGameTests : IDisposable
 		GameMenuController.item1Name = item1;
 		GameMenuController.item2Name = item2;
 		Application.LoadLevel("_gameLoader");
-		Assert.True(StoreWorld.Wait(() => HeroController.INSTANCE != null && HeroController.INSTANCE.isLoaded && GameObject.Find("GameStgLoader") == null));
+		Assert.True(GameWorld.Wait(() => HeroController.INSTANCE != null && HeroController.INSTANCE.isLoaded && GameObject.Find("GameStgLoader") == null));
 		Engine.Step();
 		return HeroController.INSTANCE;
 	}

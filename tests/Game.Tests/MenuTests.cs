@@ -6,9 +6,8 @@ using Xunit;
 // Team MENU (issue 4): the menu scene, its screens, the message box, settings, language and the platform links.
 public class MenuTests : IDisposable
 {
-	readonly string prefsPath = Path.Combine(Path.GetTempPath(), "menu-prefs-" + Guid.NewGuid().ToString("N") + ".json");
-	readonly TextWriter stdout = Console.Out;
-	readonly StringWriter log = new StringWriter();
+	readonly GameWorld world = new GameWorld(false);
+	readonly ConsoleLog log = new ConsoleLog();
 	float loadProgress = -1f;
 	bool loadEnded;
 
@@ -16,11 +15,6 @@ public class MenuTests : IDisposable
 	// MenuLoader loads the menu scene.
 	public MenuTests()
 	{
-		Engine.Reset();
-		foreach (Type t in new[] { typeof(Profile), typeof(ProfileGunData), typeof(ProfileItemConfigs), typeof(ProfileStgData), typeof(CEncryptTool) })
-			t.TypeInitializer.Invoke(null, null);
-		PlayerPrefs.path = prefsPath;
-		Console.SetOut(log);
 		Scenes.Build("first");
 		Constants.isTutorial = false;
 		MenuLoader loader = GameObject.Find("GameSplash").GetComponent<GameSplash>().menuLoader;
@@ -33,9 +27,8 @@ public class MenuTests : IDisposable
 
 	public void Dispose()
 	{
-		Console.SetOut(stdout);
-		Engine.Reset();
-		File.Delete(prefsPath);
+		log.Dispose();
+		world.Dispose();
 	}
 
 	static Menu menu { get { return Menu.INSTANCE; } }
@@ -259,7 +252,7 @@ public class MenuTests : IDisposable
 		Tap("Menu/mSettings", "EditNameClick");
 		Type("shitman");
 		Assert.Equal(name, Profile.userName);
-		Assert.Contains("请输入健康词汇", log.ToString());
+		Assert.Contains("请输入健康词汇", log.Text);
 
 		using (GameServerHost server = new GameServerHost())
 		{
@@ -285,7 +278,7 @@ public class MenuTests : IDisposable
 			Assert.True(Engine.StepUntil(() => LocomotionResources.isLoad));
 			Tap("Menu/mSettings", "GiftClick");
 			Type("ZF3D-2016");
-			Assert.True(Engine.StepUntil(() => log.ToString().Contains("兑换码无效")));
+			Assert.True(Engine.StepUntil(() => log.Text.Contains("兑换码无效")));
 		}
 		Assert.False(box.rootObj.activeSelf);
 
@@ -298,7 +291,7 @@ public class MenuTests : IDisposable
 		Assert.True(box.mConfirm.gameObject.activeSelf);
 		box.OKClick();
 		Engine.Step(20);
-		Assert.Contains("下载资源已清除", log.ToString());
+		Assert.Contains("下载资源已清除", log.Text);
 		Assert.False(LocomotionResources.isLoad);
 	}
 
@@ -342,19 +335,19 @@ public class MenuTests : IDisposable
 		Engine.Step(20);
 		Assert.Equal(MenuRate.MTag, menu.currentMenuTag);
 		Tap("Menu/rate", "RateClick");
-		Assert.Contains("BannerUtil.ToRate", log.ToString());
+		Assert.Contains("BannerUtil.ToRate", log.Text);
 		Assert.False(rate.activeSelf);
 		Assert.Equal(MenuMain.MTag, menu.currentMenuTag);
 
 		box.Show(MessageBox.TAG_RATE_LOW, 0, 0, 0);
 		Engine.Step(20);
 		Tap("MessageBox/rootObj/mRateLow", "OKClick");
-		Assert.Contains("MailUtil.sendMailToGM", log.ToString());
+		Assert.Contains("MailUtil.sendMailToGM", log.Text);
 
-		int messages = log.ToString().Split("RecieveCode").Length;
+		int messages = log.Text.Split("RecieveCode").Length;
 		Tap("Menu/mMain", "ClickMoreGame");
 		Tap("Menu/mMain", "ClickShare");
-		Assert.Equal(messages + 2, log.ToString().Split("RecieveCode").Length);
+		Assert.Equal(messages + 2, log.Text.Split("RecieveCode").Length);
 
 		Screen("dataRevert").GetComponent<MenuDataRevert>().Show();
 		Tap("Menu/dataRevert", "OKClick");
@@ -378,7 +371,7 @@ public class MenuTests : IDisposable
 		}
 		Directory.Delete(data, true);
 		checker.UpdateClick();
-		Assert.Contains("BannerUtil.toMarket", log.ToString());
+		Assert.Contains("BannerUtil.toMarket", log.Text);
 	}
 
 	// J25: the boss warning shows the boss of the current area and closes; the boss-defeated popup leads to the rifles.

@@ -5,7 +5,7 @@ using Xunit;
 // Team ARSENAL (issue 8): the mission map and the mission event, through the menu scene and the server stand-in.
 public class MissionTests : IDisposable
 {
-	readonly StoreWorld world = new StoreWorld();
+	readonly GameWorld world = new GameWorld();
 
 	public MissionTests()
 	{
@@ -74,7 +74,7 @@ public class MissionTests : IDisposable
 		MenuMissionPoint point = map.missionPoints[(int)CMissionName.MainLine];
 		Assert.True(point.downloadObj.activeSelf);
 		ArsenalTests.Tap(point, "DownloadClick");
-		Assert.True(StoreWorld.Wait(() => !point.downloadObj.activeSelf));
+		Assert.True(GameWorld.Wait(() => !point.downloadObj.activeSelf));
 
 		int energy = Profile.Energy;
 		ArsenalTests.Tap(Mission, "PlayClick");
@@ -87,7 +87,7 @@ public class MissionTests : IDisposable
 		Assert.Equal(2000, GameStgLoader.baseReward.Value);
 		Assert.Equal("M629", GameWeaponController.gun1Name);
 		// The overlay fades into the loading scene.
-		Assert.True(StoreWorld.Wait(() => GameObject.Find("Menu") == null));
+		Assert.True(GameWorld.Wait(() => GameObject.Find("Menu") == null));
 	}
 
 	[Fact]
@@ -115,13 +115,13 @@ public class MissionTests : IDisposable
 	{
 		ProfileStgData.GetStgData(0).mainMissionIndex = 2;
 		ShowMission();
-		Assert.True(StoreWorld.Wait(() => MissionActPlayerDatas.Get("act0") != null));
+		Assert.True(GameWorld.Wait(() => MissionActPlayerDatas.Get("act0") != null));
 		MenuMissionAct act = Menu.INSTANCE.mMissionAct;
 		ArsenalTests.Tap(Mission, "ActClick");
 		Assert.True(act.gameObject.activeSelf);
 
 		// The board in the server's order, and the own rank from the record.
-		Assert.True(StoreWorld.Wait(() => act.leaderBoard.itemList.Count == 3 && act.leaderBoard.rankLabel.text == "排名: 2"));
+		Assert.True(GameWorld.Wait(() => act.leaderBoard.itemList.Count == 3 && act.leaderBoard.rankLabel.text == "排名: 2"));
 		Assert.Equal("1   狙击手", act.leaderBoard.itemList[0].nameLabel.text);
 		Assert.Equal("总分:6200", act.leaderBoard.totalScoreLabel.text);
 
@@ -132,7 +132,7 @@ public class MissionTests : IDisposable
 		MenuMissionActMilestoneItem first = act.missionMilestone.itemList[0];
 		Assert.True(first.rewardObj.activeSelf);
 		ArsenalTests.Tap(first, "RewardClick");
-		Assert.True(StoreWorld.Wait(() => MissionActPlayerDatas.Get("act0").IsMilestoneRewarded(0)));
+		Assert.True(GameWorld.Wait(() => MissionActPlayerDatas.Get("act0").IsMilestoneRewarded(0)));
 		Engine.Step(15);
 		Assert.Equal(cash + 2000, Profile.Cash);
 		Assert.Equal(gold + 20, Profile.Gold);
@@ -141,12 +141,12 @@ public class MissionTests : IDisposable
 
 		// Last event: rank 3 and its rewards, claimed at once.
 		ArsenalTests.Tap(act, "PrevClick");
-		Assert.True(StoreWorld.Wait(() => act.leaderBoardPrev.rewardButtonObj.activeSelf && act.leaderBoardPrev.opDataList.Count == 3));
+		Assert.True(GameWorld.Wait(() => act.leaderBoardPrev.rewardButtonObj.activeSelf && act.leaderBoardPrev.opDataList.Count == 3));
 		Assert.Equal("排名: 3", act.leaderBoardPrev.rankLabel.text);
 		Assert.Equal("狙击手", act.leaderBoardPrev.opDataList[0].playerName);
 		int boxes = ProfileItemConfigs.GetItemData("boxsilver").countSafe.Value;
 		ArsenalTests.Tap(act.leaderBoardPrev, "RewardClick");
-		Assert.True(StoreWorld.Wait(() => !act.leaderBoardPrev.rewardButtonObj.activeSelf));
+		Assert.True(GameWorld.Wait(() => !act.leaderBoardPrev.rewardButtonObj.activeSelf));
 		Engine.Step(15);
 		Assert.Equal(gold + 220, Profile.Gold);
 		Assert.Equal(boxes + 1, ProfileItemConfigs.GetItemData("boxsilver").countSafe.Value);
@@ -158,17 +158,17 @@ public class MissionTests : IDisposable
 	{
 		ProfileStgData.GetStgData(0).mainMissionIndex = 2;
 		ShowMission();
-		Assert.True(StoreWorld.Wait(() => MissionActPlayerDatas.Get("act0") != null));
+		Assert.True(GameWorld.Wait(() => MissionActPlayerDatas.Get("act0") != null));
 		MenuMissionAct act = Menu.INSTANCE.mMissionAct;
 		ArsenalTests.Tap(Mission, "ActClick");
-		Assert.True(StoreWorld.Wait(() => act.leaderBoard.itemList.Count == 3));
+		Assert.True(GameWorld.Wait(() => act.leaderBoard.itemList.Count == 3));
 		ArsenalTests.Tap(act, "CloseClick");
 
 		// The server is gone: the board's request fails and its rows stay hidden.
 		world.server.Dispose();
 		world.server = null;
 		ArsenalTests.Tap(Mission, "ActClick");
-		Assert.True(StoreWorld.Wait(() => !act.leaderBoard.loadingCirlce.gameObject.activeSelf));
+		Assert.True(GameWorld.Wait(() => !act.leaderBoard.loadingCirlce.gameObject.activeSelf));
 		Engine.Step(5);
 		Assert.All(act.leaderBoard.itemList, item => Assert.False(item.gameObject.activeSelf));
 	}

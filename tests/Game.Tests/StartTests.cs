@@ -1,117 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
-
-// A start of the game as a new process has it: a clean world, the statics of the classes that keep state between scenes
-// reset, a temporary PlayerPrefs file and bundle cache, and the server stand-in (GameServerHost).
-sealed class StoreWorld : IDisposable
-{
-	static readonly Type[] stateful = {
-		typeof(Profile), typeof(ProfileGunData), typeof(ProfileItemConfigs), typeof(ProfileStgData), typeof(CEncryptTool),
-		typeof(ChinaConfigure), typeof(CurrencyDatas), typeof(NoticeDatas), typeof(NoticeController), typeof(PackageDatas),
-		typeof(PurchaseTimesData), typeof(MoneyRecords), typeof(NoticeProgressDatas), typeof(SaleControl), typeof(IabController),
-		typeof(ResourcesAdv), typeof(LocomotionResources), typeof(GameSplashResource), typeof(DailyRewardData), typeof(MenuShop),
-		typeof(TickCounter), typeof(MenuSetttings), typeof(MenuDailyReward), typeof(Constants)
-	};
-
-	public readonly string prefsPath = Path.Combine(Path.GetTempPath(), "store-prefs-" + Guid.NewGuid().ToString("N") + ".json");
-	readonly string cachePath = Path.Combine(Path.GetTempPath(), "store-cache-" + Guid.NewGuid().ToString("N"));
-	public GameServerHost server;
-
-	public StoreWorld(bool withServer = true)
-	{
-		Restart();
-		if (withServer)
-			server = new GameServerHost();
-	}
-
-	// A restart: the same PlayerPrefs file and cache, everything else as new.
-	public void Restart()
-	{
-		Engine.Reset();
-		foreach (Type t in stateful)
-		{
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly)
-					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (t.TypeInitializer != null)
-			{
-				// ConstructorInfo.Invoke does not run a type initializer again: call it.
-				DynamicMethod cctor = new DynamicMethod("cctor", null, Type.EmptyTypes, typeof(StoreWorld).Module, true);
-				ILGenerator il = cctor.GetILGenerator();
-				il.Emit(OpCodes.Call, t.TypeInitializer);
-				il.Emit(OpCodes.Ret);
-				((Action)cctor.CreateDelegate(typeof(Action)))();
-			}
-		}
-		PlayerPrefs.path = prefsPath;
-		Caching.path = cachePath;
-	}
-
-	// The first scene's singletons (the profile loaded, the server's data asked for) and what the splash loads behind the
-	// gate, then the menu scene.
-	public Menu BuildMenu()
-	{
-		Scenes.Build("first");
-		GameObject splash = GameObject.Find("GameSplash");
-		splash.SetActive(false);
-		UnityEngine.Object.Destroy(splash);
-		LocomotionResources.LoadAll();
-		Assert.True(Wait(() => NoticeController.isWebTextLoaded && NoticeDatas.isLoaded && MonthCardController.INSTANCE.isLoaded && LocomotionResources.isLoad));
-		Constants.isTutorial = false;
-		Scenes.Build("MenuScene");
-		Engine.Step(10);
-		return Menu.INSTANCE;
-	}
-
-	// Steps frames until done, the game's clock keeping up with the real one (the requests' timeouts are real time).
-	public static bool Wait(Func<bool> done)
-	{
-		return Engine.StepUntil(done, 4000, 0.005f);
-	}
-
-	public void Dispose()
-	{
-		if (server != null)
-			server.Dispose();
-		Engine.Reset();
-		File.Delete(prefsPath);
-		if (Directory.Exists(cachePath))
-			Directory.Delete(cachePath, true);
-	}
-
-}
-
-// What the game writes to the console (Debug.Log, the device's log) while it is open.
-sealed class ConsoleLog : IDisposable
-{
-	readonly TextWriter old = Console.Out;
-	readonly StringWriter log = new StringWriter();
-
-	public ConsoleLog()
-	{
-		Console.SetOut(log);
-	}
-
-	public string Text
-	{
-		get { return log.ToString(); }
-	}
-
-	public void Dispose()
-	{
-		Console.SetOut(old);
-	}
-}
 
 // Team STORE (issue 7): the start from the splash (J1), the server's switches (J3), notices (J4), asset bundles (J5).
 public class StartTests : IDisposable
 {
-	readonly StoreWorld world = new StoreWorld();
+	readonly GameWorld world = new GameWorld();
 
 	public void Dispose()
 	{
@@ -124,7 +20,7 @@ public class StartTests : IDisposable
 		GameObject splash = GameObject.Find("GameSplash");
 		UILabel info = splash.GetComponent<GameSplashResource>().infoLabel;
 		GameSplash gameSplash = splash.GetComponent<GameSplash>();
-		Assert.True(StoreWorld.Wait(() => { labels.Add(info.text); return gameSplash.child.activeSelf; }), string.Join("|", new HashSet<string>(labels)));
+		Assert.True(GameWorld.Wait(() => { labels.Add(info.text); return gameSplash.child.activeSelf; }), string.Join("|", new HashSet<string>(labels)));
 		return gameSplash;
 	}
 
@@ -169,7 +65,7 @@ public class StartTests : IDisposable
 		using (ConsoleLog log = new ConsoleLog())
 		{
 			gate.SendMessage("OKClick");
-			Assert.True(StoreWorld.Wait(() => log.Text.Contains("兑换码无效")));
+			Assert.True(GameWorld.Wait(() => log.Text.Contains("兑换码无效")));
 		}
 		Assert.True(gate.gameObject.activeSelf);
 		Assert.False(splash.menuLoader.gameObject.activeSelf);
@@ -183,7 +79,7 @@ public class StartTests : IDisposable
 	{
 		Scenes.Build("first");
 		GameObject.Find("GameSplash").SetActive(false);
-		Assert.True(StoreWorld.Wait(() => NoticeController.isWebTextLoaded && NoticeDatas.isLoaded));
+		Assert.True(GameWorld.Wait(() => NoticeController.isWebTextLoaded && NoticeDatas.isLoaded));
 		Engine.Step(10);
 
 		Assert.InRange((NoticeDatas.ApplicationNowTime - DateTime.UtcNow.AddHours(8)).TotalSeconds, -60, 60);
@@ -202,8 +98,7 @@ public class StartTests : IDisposable
 		// Offline, the contact data saved from the last answer is kept.
 		world.server.Dispose();
 		world.server = null;
-		world.Restart();
-		Scenes.Build("first");
+		world.Boot();
 		Assert.Equal("800000000", NoticeDatas.contactData.QQ);
 	}
 
@@ -236,15 +131,14 @@ public class StartTests : IDisposable
 
 		// The same list again brings nothing new.
 		NoticeController.INSTANCE.LoadNotices();
-		Assert.True(StoreWorld.Wait(() => NoticeController.isWebTextLoaded && NoticeDatas.isLoaded));
+		Assert.True(GameWorld.Wait(() => NoticeController.isWebTextLoaded && NoticeDatas.isLoaded));
 		Assert.False(NoticeDatas.HaveNewNotice);
 
 		// The next start without the server shows the notices it cached.
 		world.server.Dispose();
 		world.server = null;
-		world.Restart();
-		Scenes.Build("first");
-		StoreWorld.Wait(() => NoticeDatas.isLoaded);
+		world.Boot();
+		GameWorld.Wait(() => NoticeDatas.isLoaded);
 		Assert.Equal(5, NoticeDatas.dataList.Count);
 		Assert.True(TickCounter.map.ContainsKey("4"));
 	}
@@ -259,7 +153,7 @@ public class StartTests : IDisposable
 		world.server = new GameServerHost(data);
 		Scenes.Build("first");
 		GameObject.Find("GameSplash").SetActive(false);
-		Assert.True(StoreWorld.Wait(() => MonthCardController.INSTANCE.isLoaded && NoticeController.isWebTextLoaded));
+		Assert.True(GameWorld.Wait(() => MonthCardController.INSTANCE.isLoaded && NoticeController.isWebTextLoaded));
 
 		// Bought 3 days ago with 2 days claimed: today and yesterday are due.
 		MonthCardController card = MonthCardController.INSTANCE;
@@ -280,11 +174,11 @@ public class StartTests : IDisposable
 		MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_DOWNLOAD_ASSETS, 0, 0, 0, "AK47,MP5");
 		Engine.Step(40);
 		box.OKClick();
-		Assert.True(StoreWorld.Wait(() => box.errorObject.activeSelf));
+		Assert.True(GameWorld.Wait(() => box.errorObject.activeSelf));
 
 		world.server = new GameServerHost();
 		box.OKClick();
-		Assert.True(StoreWorld.Wait(() => !MessageBox.INSTANCE.rootObj.activeSelf));
+		Assert.True(GameWorld.Wait(() => !MessageBox.INSTANCE.rootObj.activeSelf));
 		Assert.False(MessageBoxDownloadAssets.IsNeedDownload("AK47,MP5"));
 
 		menu.mSettings.Show();

@@ -7,7 +7,7 @@ using Xunit;
 // stand-in.
 public class StoreTests : IDisposable
 {
-	readonly StoreWorld world = new StoreWorld();
+	readonly GameWorld world = new GameWorld();
 	readonly Menu menu;
 
 	public StoreTests()
@@ -185,7 +185,7 @@ public class StoreTests : IDisposable
 		int gold = Profile.Gold;
 		AndroidDevice.PayNextPurchase();
 		menu.mMenuMonthCard.SendMessage("BuyCard");
-		Assert.True(StoreWorld.Wait(() => card.localData.totalCount == 7));
+		Assert.True(GameWorld.Wait(() => card.localData.totalCount == 7));
 		Assert.Equal(gold + 3000, Profile.Gold);
 		Assert.Equal("7/7", menu.mMenuMonthCard.labelRemain.text);
 		Assert.True(menu.mMenuMonthCard.RewardButton.activeSelf);
@@ -193,7 +193,7 @@ public class StoreTests : IDisposable
 		Engine.Step(40);
 		MessageBox.INSTANCE.OKClick();
 		menu.mMenuMonthCard.SendMessage("RecieveCard");
-		Assert.True(StoreWorld.Wait(() => card.localData.recievedCount == 1));
+		Assert.True(GameWorld.Wait(() => card.localData.recievedCount == 1));
 		Assert.Equal(gold + 3600, Profile.Gold);
 		Assert.Equal("6/7", menu.mMenuMonthCard.labelRemain.text);
 		Assert.Equal(0, card.canReceiveNumber);
@@ -203,13 +203,13 @@ public class StoreTests : IDisposable
 	public void DailyRewardLoadsFromTheServerShowsTheWeekAndIsClaimed()
 	{
 		MenuDailyReward daily = menu.mDailyReward;
-		Assert.True(StoreWorld.Wait(() => daily.gameObject.activeSelf));
+		Assert.True(GameWorld.Wait(() => daily.gameObject.activeSelf));
 		Assert.True(daily.rewardBtnObj.activeSelf);
 		int cash = Profile.Cash;
 		string reward = CommonTools.AddReward(ProfileDailyRewardDatas.GetRewardData(2).ToString(), "cash,1000");
 
 		daily.RewardClick();
-		Assert.True(StoreWorld.Wait(() => DailyRewardData.RewardCount == 3));
+		Assert.True(GameWorld.Wait(() => DailyRewardData.RewardCount == 3));
 		int cashReward = 0;
 		foreach (string r in reward.Split(';'))
 			if (r.StartsWith("cash,"))
