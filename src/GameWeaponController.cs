@@ -21,6 +21,7 @@ public class GameWeaponController : MonoBehaviour
 	public static bool isAmmoBoxOn = false;
 	public static string lastPlayedWeaponName = string.Empty;
 
+	[HideInInspector]
 	public GameWeapon nowWeapon;
 
 	public bool isDoubleDmg = false;
