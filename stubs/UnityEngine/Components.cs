@@ -61,10 +61,12 @@ namespace UnityEngine
 			set { SetDestination(value); }
 		}
 
+		// A new destination sets a stopped agent going again; only a pause on the same path needs Resume().
 		public bool SetDestination(Vector3 target)
 		{
 			mDestination = target;
 			hasPath = true;
+			stopped = false;
 			return true;
 		}
 

@@ -1,0 +1,364 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using UnityEngine;
+using Xunit;
+
+// Team ZOMBIE (issue 10): waves, the JiFengTi zombie, the escort targets and the WuduanBoss1, in the mission scene.
+public class ZombieTests : IDisposable
+{
+	readonly GameWorld world = new GameWorld();
+
+	public ZombieTests()
+	{
+		StgZombieBornDealer.hpMul = 1f;
+		ZombieTarget.targets.Clear();
+	}
+
+	public void Dispose()
+	{
+		world.Dispose();
+	}
+
+	// A mission of this stage as the menu starts it: the loader scene fetches the animators, builds the mission scene
+	// and hands over to the hero.
+	HeroController LoadMission(string configureName)
+	{
+		Scenes.Build("first");
+		UnityEngine.Object.Destroy(GameObject.Find("GameSplash"));
+		Constants.isTutorial = false;
+		StgDataConfigure config = new StgDataConfigure();
+		config.configureName = configureName;
+		GameStgLoader.stgConfig = config;
+		Application.LoadLevel("_gameLoader");
+		Assert.True(GameWorld.Wait(() => HeroController.INSTANCE != null && HeroController.INSTANCE.isLoaded));
+		return HeroController.INSTANCE;
+	}
+
+	// A zombie of the stage's dealer, as a boss's summon makes it: one of the given type and behaviour at position.
+	static ZombieAbs Spawn(int type, int behaviour, Vector3 position)
+	{
+		ZombieAbs born = null;
+		new ZombieBornPoolCopyed(new StgZombieWave { type = type, behaviour = behaviour, minCount = 1, maxCount = 1, position = position }, 1f).Update(z => { }, z => born = z);
+		return born;
+	}
+
+	[Fact]
+	public void J27_StageWavesSpawnTheirZombiesWithBehaviourAndStats()
+	{
+		StgZombieBornDealer.hpMul = 1.5f;
+		HeroController hero = LoadMission("siege_00_00");
+		StgZombieBornDealer dealer = GameObject.Find("Stage").GetComponent<StgZombieBornDealer>();
+
+		// The first wave (type 0 "zombie", behaviour 2 WalkerSlow, 3 of them) starts after 2 s, one every 1 to 2 s.
+		Engine.Step(30 * 1);
+		Assert.Empty(StgZombieBornDealer.zombies);
+		Engine.Step(30 * 7);
+		Assert.Equal(3, StgZombieBornDealer.zombies.Count);
+		Assert.Equal(3, dealer.nowCount);
+		foreach (ZombieAbs z in StgZombieBornDealer.zombies)
+		{
+			Assert.IsType<ZombieWalkerSlow>(z);
+			Assert.Equal("zombie", z.typeName);
+			Assert.Equal(150f, z.hp);
+			Assert.Equal(5f, z.attackDmg);
+			Assert.Equal(1f, z.startAttackInterval);
+			Assert.Equal(2f, z.attackInterval);
+			Assert.Same(dealer.transform, z.transform.parent);
+			Assert.Equal(ZombieAbs.STATE_MOVE, z.state);
+		}
+		// They walk to the hero.
+		List<float> far = StgZombieBornDealer.zombies.ConvertAll(z => Vector3.Distance(z.transform.position, hero.transform.position));
+		Engine.Step(30);
+		for (int i = 0; i < 3; i++)
+			Assert.True(Vector3.Distance(StgZombieBornDealer.zombies[i].transform.position, hero.transform.position) < far[i] - 0.5f);
+
+		// The second wave (behaviour 3 WalkerFast) starts at 10 s.
+		Engine.Step(30 * 4);
+		Assert.Contains(StgZombieBornDealer.zombies, z => z is ZombieWalkerFast);
+
+		// A killed zombie leaves the dealer's list.
+		ZombieAbs first = StgZombieBornDealer.zombies[0];
+		first.Hit(200f, Vector2.zero, Vector2.zero, 1f);
+		Engine.Step();
+		Assert.True(first.isDead);
+		Assert.DoesNotContain(first, StgZombieBornDealer.zombies);
+	}
+
+	[Fact]
+	public void J27_ZombiesThatWaitAsleepWakeAtAShot()
+	{
+		LoadMission("siege_00_00");
+		ZombieAbs wander = Spawn(0, 0, new Vector3(20, 0, 40));
+		ZombieAbs eater = Spawn(0, 12, new Vector3(-20, 0, 40));
+		ZombieAbs walker = Spawn(0, 2, new Vector3(0, 0, 30));
+		Assert.IsType<ZombieWander>(wander);
+		Assert.IsType<ZombieEat>(eater);
+		Engine.Step(30 * 3);
+		Assert.Equal(ZombieAbs.STATE_IDLE, wander.state);
+		Assert.Equal(ZombieAbs.STATE_IDLE, eater.state);
+		Assert.Equal(new Vector3(20, 0.3f, 40), wander.transform.position);
+
+		walker.Hit(1f, Vector2.zero, Vector2.zero, 1f);
+		Engine.Step(2);
+		Assert.Equal(ZombieAbs.STATE_MOVE, wander.state);
+		Assert.Equal(ZombieAbs.STATE_MOVE, eater.state);
+	}
+
+	[Fact]
+	public void J27_StageEventWritesAndReadsItsXml()
+	{
+		StgEventConversation conversation = new StgEventConversation { isBlock = true, delay = 1.5f };
+		conversation.ConversationAdd("小心!");
+		conversation.ConversationAdd("僵尸来了", 0);
+		XmlDocument doc = new XmlDocument();
+		XmlElement element = conversation.ToXmlElement(doc);
+		Assert.Equal("0", element.GetAttribute("Type"));
+
+		StgEventAbs back = StgEventConversation.ToStgEvent(element);
+		Assert.Equal(StgEventType.Conversation, back.type);
+		Assert.True(back.isBlock);
+		Assert.Equal(1.5f, back.delay);
+		Assert.Equal(new List<string> { "僵尸来了", "小心!" }, back.ConversationContents);
+		Assert.Equal(string.Empty, back.ConversationContent(2));
+	}
+
+	[Fact]
+	public void J28_JiFengTiWalksFrenziesAttacksAndDies()
+	{
+		HeroController hero = LoadMission("siege_00_00");
+		// Type 1 "zpolluter" with behaviour 31 "WD.jifengti": hp 150 x 3, damage 8 x 1.5.
+		ZombieAbs z = Spawn(1, 31, new Vector3(0, 0, 60));
+		Assert.IsType<ZombieJiFengTi>(z);
+		Assert.Equal(450f, z.hp);
+		Engine.Step(2);
+		Assert.Equal(ZombieAbs.STATE_MOVE, z.state);
+
+		// Within 40 of the hero it goes into its frenzy (102), within 8 it attacks (103).
+		Assert.True(Engine.StepUntil(() => z.state == 102));
+		Assert.InRange(Vector3.Distance(z.transform.position, hero.transform.position), 30f, 40f);
+		Assert.True(Engine.StepUntil(() => z.state == 103));
+		Assert.True(Vector3.Distance(z.transform.position, hero.transform.position) <= 8f);
+
+		// The attack clip's event strikes the hero; a second event in the same blow is ignored.
+		z.SendMessage("AnimatorSeeFrenzyAttack");
+		z.SendMessage("AnimatorSeeFrenzyAttack");
+		Assert.Equal(100f - 12f, hero.hp);
+
+		z.Hit(500f, Vector2.zero, Vector2.zero, 1f);
+		Assert.Equal(104, z.state);
+		Engine.Step();
+		Assert.True(z.isDead);
+		Assert.DoesNotContain(z, StgZombieBornDealer.zombies);
+		Engine.Step(30 * 6);
+		Assert.True(z == null);
+	}
+
+	// An escort target as the stage places it: the person with its animator, agent and hp mark, its settings given to Show.
+	static T Person<T>(string behaviour, Vector3 position, Vector3 targetPos, Vector3 targetPos2) where T : ZombieTarget
+	{
+		GameObject go = Scenes.Child(null, typeof(T).Name, false, typeof(Animator), typeof(NavMeshAgent), typeof(T));
+		go.transform.position = position;
+		Scenes.Wire(go);
+		T person = go.GetComponent<T>();
+		person.behaviour = behaviour;
+		person.targetPos = targetPos;
+		person.targetPos2 = targetPos2;
+		person.Show();
+		go.SetActive(true);
+		return person;
+	}
+
+	[Fact]
+	public void J29_WoundedPersonWalksIsScaredAndCompletesTheMission()
+	{
+		HeroController hero = LoadMission("siege_00_00");
+		Engine.StepUntil(() => Time.time > 3f);
+		ZombieTargetPersonWounded person = Person<ZombieTargetPersonWounded>("300,2", new Vector3(0, 0, 30), new Vector3(20, 0, 30), Vector3.zero);
+		Scenes.Add<ZombieTargetPersonWoundedCollider>(person.gameObject, "body");
+		Engine.Step(30);
+		Assert.Equal(ZombieTargetPersonWounded.STATE_MOVE, person.state);
+
+		// A shot (on any part of it) scares it for 5 s and costs no hp; another shot within 2 s does not prolong it.
+		GameItemInteractive body = person.transform.FindChild("body").GetComponent<GameItemInteractive>();
+		body.Hit(10f, 1f, Vector3.forward, Vector3.zero, true);
+		Assert.Equal(ZombieTargetPersonWounded.STATE_SCARED, person.state);
+		Vector3 stopped = person.transform.position;
+		Engine.Step(30);
+		body.Hit(10f, 1f, Vector3.forward, Vector3.zero, true);
+		Engine.Step(30 * 3);
+		Assert.Equal(stopped, person.transform.position);
+		Assert.Equal("100%", person.hpMarkLabel.text);
+		Engine.Step(30 * 2);
+		Assert.Equal(ZombieTargetPersonWounded.STATE_MOVE, person.state);
+
+		Assert.True(Engine.StepUntil(() => person.state == ZombieTargetPersonWounded.STATE_ARRIVED));
+		Engine.Step(40);
+		Assert.False(GameMenu.INSTANCE.gameController.canControl);
+		Assert.True(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J29_PorterCarriesItsCratesAndCompletesTheMission()
+	{
+		HeroController hero = LoadMission("siege_00_00");
+		ZombieTargetPersonPorter porter = Person<ZombieTargetPersonPorter>("200,2,WoodenBox,2", new Vector3(0, 0, 30), new Vector3(10, 0, 30), new Vector3(-10, 0, 30));
+		Scenes.Add<UILabel>(porter.talkViewSample.gameObject, "label");
+
+		// It fetches a crate at targetPos and carries it to targetPos2, twice.
+		Assert.True(Engine.StepUntil(() => porter.state == ZombieTargetPersonPorter.STATE_PICKUP));
+		Assert.True(Vector3.Distance(porter.transform.position, new Vector3(10, 0, 30)) <= 1f);
+		Engine.Step(15);
+		Assert.Equal(1, porter.itemParentTrans.childCount);
+		Assert.True(Engine.StepUntil(() => porter.state == ZombieTargetPersonPorter.STATE_PUTDOWN));
+		Assert.True(Vector3.Distance(porter.transform.position, new Vector3(-10, 0, 30)) < 1f);
+		Engine.Step(20);
+		Assert.Equal(0, porter.itemParentTrans.childCount);
+		Assert.True(GameMenu.INSTANCE.gameController.canControl);
+		Assert.True(Engine.StepUntil(() => porter.state == ZombieTargetPersonPorter.STATE_ARRIVED, 30 * 30));
+		Assert.False(GameMenu.INSTANCE.gameController.canControl);
+		Assert.True(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J29_ZombiesGoForTheEscortTargetAndTheMissionFails()
+	{
+		HeroController hero = LoadMission("siege_00_00");
+		ZombieTargetPersonWounded person = Person<ZombieTargetPersonWounded>("100,1", new Vector3(0, 0, -30), new Vector3(0, 0, -300), Vector3.zero);
+		Engine.Step();
+		// A zombie born while a target is on the stage goes for it, not for the hero.
+		ZombieAbs z = Spawn(1, 31, new Vector3(0, 0, -10));
+		Assert.Same(person.transform, z.target);
+		Assert.True(Engine.StepUntil(() => z.state == 103));
+		Assert.True(Vector3.Distance(z.transform.position, person.transform.position) <= 8f);
+
+		// Its blows (12 each) cost the person hp; below half the mark turns red. At 0 the mission fails.
+		for (int i = 0; i < 5; i++)
+		{
+			z.SendMessage("AnimatorSeeFrenzyAttack");
+			Engine.Step(20);
+		}
+		Assert.Equal("40%", person.hpMarkLabel.text);
+		Assert.NotEqual(Color.white, person.colorTweener.to);
+		Assert.Equal(Color.red, person.hpMarkLabel.color);
+		for (int i = 0; i < 5 && GameMenu.INSTANCE.gameController.canControl; i++)
+		{
+			z.SendMessage("AnimatorSeeFrenzyAttack");
+			Engine.Step(20);
+		}
+		Assert.Equal("0%", person.hpMarkLabel.text);
+		Assert.Equal(100f, hero.hp);
+		Assert.False(GameMenu.INSTANCE.gameController.canControl);
+		Assert.False(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
+	}
+
+	// The WuduanBoss1 as its prefab holds it (hand, head and missile bones, shadow, dust), its script of logic nodes,
+	// and the boss hp bar of the game menu.
+	ZombieWuduanBoss1 Boss(Vector3 position, params LogicNode[] nodes)
+	{
+		GameObject ui = Scenes.Child(GameMenu.INSTANCE.gameObject, "bossHpUI", false, typeof(BossHpUI));
+		Scenes.Wire(ui);
+		ui.SetActive(true);
+		GameObject go = Scenes.Root("WuduanBoss1", typeof(Animator), typeof(NavMeshAgent), typeof(ShadowProjector));
+		go.transform.position = position;
+		foreach (string bone in new[] { "Bip01 R Hand", "Bip001 Head", "MISSILE" })
+			Scenes.Child(go, bone, true);
+		Scenes.Wire(Scenes.Child(go, "dust", true, typeof(MeshFogControl)));
+		// The walk clip's root-motion curve.
+		go.GetComponent<Animator>().SetFloat("SpeedCurve", 1f);
+		ZombieWuduanBoss1 boss = go.AddComponent<ZombieWuduanBoss1>();
+		boss.hp = 1000f;
+		Scenes.Root("BossLogic", typeof(LogicRoot)).GetComponent<LogicRoot>().nodes.AddRange(nodes);
+		return boss;
+	}
+
+	[Fact]
+	public void J30_WuduanBoss1RunsItsLogicNodes()
+	{
+		HeroController hero = LoadMission("boss_00_00");
+		GameObject ball = (GameObject)Resources.Load<UnityEngine.Object>("Add/WuduanBoss1Ball");
+		ball.AddComponent<GameItemWuduanBossBall>();
+		ZombieWuduanBoss1 boss = Boss(new Vector3(0, 0, 60),
+			new WuduanBoss1MoveNode { bossPosition = new Vector3(30, 0, 60) },
+			new WuduanBoss1ScaleNode { scale = 1.5f },
+			new WuduanBoss1MoveToHeroNode { attackCount = 2, dmg = 10 },
+			new WuduanBoss1HammerNode { duration = 3, damage = 20 },
+			new WuduanBoss1MissileNode { landPositionList = new List<Vector3> { Vector3.zero, new Vector3(30, 0, 0) }, missileDamage = 5 });
+
+		// Move: to its point, until within 10 of it.
+		Engine.Step(2);
+		Assert.Equal(100, boss.state);
+		Assert.True(Engine.StepUntil(() => boss.state != 100));
+		Assert.True(Vector3.Distance(boss.transform.position, new Vector3(30, 0, 60)) < 10f);
+		// Scale, then MoveToHero: the chase ends within 8 x 1.5 of the hero in the attack, whose clip strikes the hero.
+		Engine.Step(2);
+		Assert.Equal(Vector3.one * 1.5f, boss.transform.localScale);
+		Assert.True(Engine.StepUntil(() => boss.state == 2));
+		Assert.True(Vector3.Distance(boss.transform.position, hero.transform.position) < 15f);
+		boss.SendMessage("AnimatorEventAttackEnd");
+		boss.SendMessage("AnimatorEventAttackEnd");
+		Assert.Equal(80f, hero.hp);
+
+		// Hammer: the slam locks the player's control and hurts the hero once, 1 s before its end; then control returns.
+		Engine.Step(2);
+		Assert.Equal(98, boss.state);
+		boss.SendMessage("AnimatorEventHammer");
+		Assert.False(GameMenu.INSTANCE.gameController.canControl);
+		Engine.Step(30 * 2 + 3);
+		Assert.Equal(60f, hero.hp);
+		Assert.False(GameMenu.INSTANCE.gameController.canControl);
+		Engine.Step(30);
+		Assert.True(GameMenu.INSTANCE.gameController.canControl);
+
+		// Missile: each volley shoots a ball at every landing point; only the one landing by the hero hurts him.
+		Engine.Step(2);
+		Assert.Equal(107, boss.state);
+		boss.SendMessage("AnimatorEventMissileFire");
+		Assert.Equal(99, boss.state);
+		Engine.Step(30 * 2);
+		Assert.Equal(55f, hero.hp);
+		// The script starts over.
+		Assert.Equal(100, boss.state);
+	}
+
+	[Fact]
+	public void J30_WuduanBoss1SummonsWavesAndDies()
+	{
+		HeroController hero = LoadMission("boss_00_00");
+		WuduanBoss1MoveNode move = new WuduanBoss1MoveNode { bossPosition = new Vector3(0, 0, 55) };
+		ZombieWuduanBoss1 boss = Boss(new Vector3(0, 0, 60), move);
+		boss.waves.Add(new StgZombieWave { type = 0, behaviour = 2, minCount = 2, maxCount = 2, minInterval = 1, maxInterval = 1, position = new Vector3(100, 0, 100) });
+		boss.waves.Add(new StgZombieWave { type = 0, behaviour = 3, minCount = 1, maxCount = 1, position = new Vector3(100, 0, 100) });
+		boss.callDuration = 1f;
+		Engine.Step(2);
+		BossHpUI bar = BossHpUI.INSTANCE;
+		Assert.True(bar.hpSprite.gameObject.activeSelf);
+
+		// The call: after callDuration its waves come out one after the other through the stage's dealer.
+		boss.PlayCall();
+		Engine.Step(30 + 2);
+		Assert.Equal(3, boss.totalCount);
+		Assert.Equal(1, boss.nowCount);
+		Engine.Step(30 * 2);
+		Assert.Equal(3, boss.nowCount);
+		List<ZombieAbs> summoned = StgZombieBornDealer.zombies.FindAll(z => Vector3.Distance(z.transform.position, new Vector3(100, 0, 100)) < 10f);
+		Assert.Equal(2, summoned.FindAll(z => z.GetType() == typeof(ZombieWalkerSlow)).Count);
+		Assert.Single(summoned.FindAll(z => z is ZombieWalkerFast));
+		summoned[0].Hit(1000f, Vector2.zero, Vector2.zero, 1f);
+		Engine.Step();
+		Assert.DoesNotContain(summoned[0], StgZombieBornDealer.zombies);
+
+		// Hits show on the hp bar; the killing hit dismisses it and ends the boss's script.
+		boss.Hit(250f, Vector2.zero, Vector2.zero, 1f);
+		Engine.Step();
+		Assert.Equal(0.75f, bar.hpSprite.fillAmount);
+		boss.Hit(750f, Vector2.zero, Vector2.zero, 1f);
+		Assert.Equal(105, boss.state);
+		Assert.False(bar.hpSprite.gameObject.activeSelf);
+		// Its script no longer runs: a node started again would move it.
+		move.DoFinish();
+		Engine.Step(5);
+		Assert.True(boss.isDead);
+		Assert.Equal(105, boss.state);
+	}
+}
