@@ -87,8 +87,11 @@ sealed class GameWorld : IDisposable
 			server.Dispose();
 		Engine.Reset();
 		File.Delete(prefsPath);
-		if (Directory.Exists(cachePath))
+		// A download that outlives the test may still be writing its bundle here: then the folder stays behind.
+		try {
 			Directory.Delete(cachePath, true);
+		} catch (IOException) {
+		}
 	}
 
 }
