@@ -123,12 +123,15 @@ namespace UnityEngine
 
 		public static bool IsVersionCached(string url, int version) { return System.IO.File.Exists(File(url, version)); }
 
+		// Two downloads of one bundle may end together: each writes its own file and moves it in whole.
 		internal static void Store(string url, int version, byte[] data)
 		{
 			Directory.CreateDirectory(path);
 			foreach (string old in Directory.GetFiles(path, Name(url) + ".*"))
 				System.IO.File.Delete(old);
-			System.IO.File.WriteAllBytes(File(url, version), data);
+			string part = System.IO.Path.Combine(path, Guid.NewGuid().ToString("N") + ".part");
+			System.IO.File.WriteAllBytes(part, data);
+			System.IO.File.Move(part, File(url, version), true);
 		}
 
 		public static bool CleanCache()

@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
-using System.Threading;
 
 // Starts the game server stand-in (stubs/GameServer, built once per test run) on a free port and points GAME_HOST at it.
 public sealed class GameServerHost : IDisposable
@@ -19,28 +18,28 @@ public sealed class GameServerHost : IDisposable
 	public GameServerHost(string dataDir = null)
 	{
 		string dll = Build();
-		int port = FreePort();
-		ProcessStartInfo info = new ProcessStartInfo("dotnet");
-		info.ArgumentList.Add(dll);
-		info.ArgumentList.Add(port.ToString());
-		info.ArgumentList.Add(dataDir ?? Path.Combine(Path.GetDirectoryName(dll), "data"));
-		info.RedirectStandardOutput = true;
-		info.UseShellExecute = false;
-		process = Process.Start(info);
-		process.OutputDataReceived += (s, e) => { };
-		process.BeginOutputReadLine();
-		Host = "127.0.0.1:" + port;
-		// Waits until the server answers (a first answer takes it longest).
-		using (HttpClient client = new HttpClient()) {
-			for (int i = 0; i < 200; i++) {
-				try {
-					client.GetStringAsync("http://" + Host + "/webcache/Game/China/q?k=time").Wait();
-					break;
-				} catch (AggregateException) {
-					Thread.Sleep(50);
-				}
+		// The server says when it listens; one that could not take its port has ended by then: another port.
+		for (int attempt = 0; process == null; attempt++) {
+			int port = FreePort();
+			ProcessStartInfo info = new ProcessStartInfo("dotnet");
+			info.ArgumentList.Add(dll);
+			info.ArgumentList.Add(port.ToString());
+			info.ArgumentList.Add(dataDir ?? Path.Combine(Path.GetDirectoryName(dll), "data"));
+			info.RedirectStandardOutput = true;
+			info.UseShellExecute = false;
+			Process started = Process.Start(info);
+			if (started.StandardOutput.ReadLine() == null) {
+				if (attempt == 2)
+					throw new InvalidOperationException("the game server stand-in does not start");
+				continue;
 			}
+			started.StandardOutput.ReadToEndAsync();
+			process = started;
+			Host = "127.0.0.1:" + port;
 		}
+		// A first answer takes the server longest.
+		using (HttpClient client = new HttpClient())
+			client.GetStringAsync("http://" + Host + "/webcache/Game/China/q?k=time").Wait();
 		Environment.SetEnvironmentVariable("GAME_HOST", Host);
 	}
 

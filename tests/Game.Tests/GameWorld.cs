@@ -68,7 +68,8 @@ sealed class GameWorld : IDisposable
 		splash.SetActive(false);
 		UnityEngine.Object.Destroy(splash);
 		LocomotionResources.LoadAll();
-		Assert.True(Wait(() => NoticeController.isWebTextLoaded && NoticeDatas.isLoaded && MonthCardController.INSTANCE.isLoaded && LocomotionResources.isLoad));
+		Assert.True(Wait(() => NoticeController.isWebTextLoaded && NoticeDatas.isLoaded && MonthCardController.INSTANCE.isLoaded && LocomotionResources.isLoad),
+			"web " + NoticeController.isWebTextLoaded + " notices " + NoticeDatas.isLoaded + " card " + MonthCardController.INSTANCE.isLoaded + " loco " + LocomotionResources.isLoad);
 		Constants.isTutorial = false;
 		Scenes.Build("MenuScene");
 		Engine.Step(10);
