@@ -229,6 +229,7 @@ public static class Scenes
 		direction.sampleView = Add<GameMenuEnemyDirectionView>(direction.gameObject, "sampleView", false).transform;
 		GameItemBloodBoxEffect bloodBox = Add<GameItemBloodBoxEffect>(ui, "bloodBoxEffect");
 		GameMenuKillSpecialEffect killEffect = Add<GameMenuKillSpecialEffect>(ui, "killSpecialEffect");
+		Add<BossHpUI>(ui, "bossHpUI");
 		C_SCREEN_EFFECT.ScreenEffect screenEffect = Add<C_SCREEN_EFFECT.ScreenEffect>(ui, "screenEffect");
 		screenEffect.effects = new TweenUIAlpha[1];
 		GameMenuEndSniperSucceed succeed = Add<GameMenuEndSniperSucceed>(ui, "sniperSucceed", false);

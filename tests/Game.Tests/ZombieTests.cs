@@ -252,13 +252,9 @@ public class ZombieTests : IDisposable
 		Assert.False(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
 	}
 
-	// The WuduanBoss1 as its prefab holds it (hand, head and missile bones, shadow, dust), its script of logic nodes,
-	// and the boss hp bar of the game menu.
+	// The WuduanBoss1 as its prefab holds it (hand, head and missile bones, shadow, dust) and its script of logic nodes.
 	ZombieWuduanBoss1 Boss(Vector3 position, params LogicNode[] nodes)
 	{
-		GameObject ui = Scenes.Child(GameMenu.INSTANCE.gameObject, "bossHpUI", false, typeof(BossHpUI));
-		Scenes.Wire(ui);
-		ui.SetActive(true);
 		GameObject go = Scenes.Root("WuduanBoss1", typeof(Animator), typeof(NavMeshAgent), typeof(ShadowProjector));
 		go.transform.position = position;
 		foreach (string bone in new[] { "Bip01 R Hand", "Bip001 Head", "MISSILE" })
