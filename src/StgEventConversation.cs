@@ -83,12 +83,14 @@ public class StgEventConversation : StgEventAbs {
     public override void ConversationAdd(string content, int index) {
         if (index < 0 || index > contents.Count) {
             Debug.LogError("Conversation Add Wrong Index: " + index);
+            return;
         }
         contents.Insert(index, content);
     }
     public override void ConversationRemove(int index) {
         if (index < 0 || index >= contents.Count) {
             Debug.LogError("Conversation Remove Wrong Index: " + index);
+            return;
         }
         contents.RemoveAt(index);
     }

@@ -210,6 +210,9 @@ class ZombieBornPool
             case "WD.jifengti":
                 zombie = zombieObj.AddComponent<ZombieJiFengTi>();
                 break;
+            case "WuduanBoss1":
+                zombie = zombieObj.GetComponent<ZombieWuduanBoss1>();
+                break;
         }
         zombie.hp = 10;
         return zombie;

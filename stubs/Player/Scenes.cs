@@ -1,4 +1,4 @@
-// Stand-in of the Unity scene files: each scene's objects, components and inspector values built from code; the wiring stands for the references a scene file held.
+// Stand-in of the Unity scene files and of the prefabs that carry the game's components: their objects, components and inspector values built from code; the wiring stands for the references a scene or prefab file held.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -258,6 +258,89 @@ public static class Scenes
 			effect.gameObject.SetActive(false);
 		foreach (GameObject part in new GameObject[] { succeed.bloodBgObj, succeed.particleObj, succeed.titleObj, succeed.continueObj, succeed.countObj })
 			part.SetActive(false);
+	}
+
+	// Owner: issue 16. The prefabs that carry the game's components, as their prefab files held them, for Resources.Load; null for
+	// the others (art). A prefab is an asset: never woken; its copies are.
+	public static GameObject Prefab(string path)
+	{
+		List<Component> outer = Engine.Suspend();
+		GameObject go = null;
+		try
+		{
+			switch (path)
+			{
+				case "UI/gamemenu_boxcopper_shop": go = BoxShop("boxcopper"); break;
+				case "UI/gamemenu_boxsilver_shop": go = BoxShop("boxsilver"); break;
+				case "UI/gamemenu_boxgold_shop": go = BoxShop("boxgold"); break;
+				case "UI/boxcopper_record": go = BoxRecord("boxcopper", new float[] { 40, 25, 15, 10, 10 }, "cash,500", "cash,1000", "gold,5", "grenade,1", "bloodbox,1"); break;
+				case "UI/boxsilver_record": go = BoxRecord("boxsilver", new float[] { 35, 25, 20, 15, 5 }, "cash,2000", "gold,20", "bullet,2", "ammobox,2", "boxcopper,2"); break;
+				case "UI/boxgold_record": go = BoxRecord("boxgold", new float[] { 30, 30, 25, 15 }, "cash,8000", "gold,100", "inject,3", "boxsilver,2"); break;
+				case "Zombie/WuduanBoss1": go = WuduanBoss1(); break;
+				case "Add/WuduanBoss1Ball": go = Root("WuduanBoss1Ball", typeof(GameItemWuduanBossBall)); break;
+			}
+			if (go != null)
+			{
+				Wire(go);
+				Engine.MakeAsset(go);
+			}
+		}
+		finally
+		{
+			Engine.Resume(outer);
+		}
+		return go;
+	}
+
+	// The arsenal's box: the model comes forward and turns (its own tweens, not the slide-in tween the arsenal puts on the root),
+	// then plays OPEN, whose event reaches the box through the model's relay.
+	static GameObject BoxShop(string itemName)
+	{
+		GameObject root = Root("gamemenu_" + itemName + "_shop", typeof(MenuArsenalItemBox));
+		MenuArsenalItemBox box = root.GetComponent<MenuArsenalItemBox>();
+		box.itemName = itemName;
+		GameObject model = Child(root, "box", true, typeof(Animator), typeof(MenuArsenalItemBoxAnim), typeof(TweenPosition), typeof(TweenRotation));
+		model.GetComponent<MenuArsenalItemBoxAnim>().itemBox = box;
+		box.anim = model.GetComponent<Animator>();
+		box.anim.enabled = false;
+		box.posTweener = model.GetComponent<TweenPosition>();
+		box.posTweener.to = new Vector3(0, 0, -1);
+		box.posTweener.eventReceiver = root;
+		box.posTweener.callWhenFinished = "AnimEnd";
+		box.rotTweener = model.GetComponent<TweenRotation>();
+		box.rotTweener.to = new Vector3(0, 360, 0);
+		foreach (UITweener tween in new UITweener[] { box.posTweener, box.rotTweener })
+		{
+			tween.duration = 0.5f;
+			tween.enabled = false;
+		}
+		box.light2Obj = Child(root, "light2", false);
+		return root;
+	}
+
+	// A box's prizes: reward strings and their weights.
+	static GameObject BoxRecord(string itemName, float[] weights, params string[] rewards)
+	{
+		ProfileBoxRecord record = Root(itemName + "_record", typeof(ProfileBoxRecord)).GetComponent<ProfileBoxRecord>();
+		record.rewards = rewards;
+		record.weights = weights;
+		return record.gameObject;
+	}
+
+	// The boss: its bones, shadow and dust, and its script of logic nodes (move, grow, chase and strike, slam, missiles).
+	static GameObject WuduanBoss1()
+	{
+		GameObject go = Root("WuduanBoss1", typeof(Animator), typeof(NavMeshAgent), typeof(ShadowProjector), typeof(ZombieWuduanBoss1));
+		foreach (string bone in new string[] { "Bip01 R Hand", "Bip001 Head", "MISSILE" })
+			Child(go, bone, true);
+		go.GetComponent<ZombieWuduanBoss1>().bossDust = Add<MeshFogControl>(go, "dust");
+		LogicRoot logic = Add<LogicRoot>(go, "logic");
+		logic.nodes.Add(new WuduanBoss1MoveNode { bossPosition = new Vector3(20, 0, 40) });
+		logic.nodes.Add(new WuduanBoss1ScaleNode { scale = 1.5f });
+		logic.nodes.Add(new WuduanBoss1MoveToHeroNode { attackCount = 2 });
+		logic.nodes.Add(new WuduanBoss1HammerNode { duration = 3, damage = 10 });
+		logic.nodes.Add(new WuduanBoss1MissileNode { landPositionList = new List<Vector3> { Vector3.zero, new Vector3(10, 0, 5), new Vector3(-10, 0, 5) } });
+		return go;
 	}
 
 	public static GameObject Root(string name, params Type[] components) { return Child(null, name, true, components); }

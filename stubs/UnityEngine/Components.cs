@@ -19,31 +19,57 @@ namespace UnityEngine
 		}
 	}
 
-	// Keeps its parameters and the state last played; the object's OnAnimatorMove runs every frame, as Unity calls it.
+	// Keeps its parameters and the state last played; the object's OnAnimatorMove runs every frame, as Unity calls it. When the
+	// state's clip reaches an event's time, the event's method is sent to the object, as the clips' events do.
 	public class Animator : Behaviour
 	{
+		// The clip events the code handles: state, method, seconds into the clip.
+		static readonly (string state, string method, float time)[] events = {
+			("OPEN", "BoxOpened", 1f),
+			("attack", "AnimatorSeeFrenzyAttack", 0.5f),
+			("attack", "AnimatorEventAttackEnd", 1f),
+			("hammer_attack", "AnimatorEventHammer", 1f),
+			("missile", "AnimatorEventMissileFire", 0.5f),
+		};
+		// Parameters the clips' curves drive: the walk's root-motion speed.
+		static readonly Dictionary<string, float> curves = new Dictionary<string, float> { { "SpeedCurve", 1f } };
+
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		internal string state;
+		float stateTime;
 
 		public float speed = 1f;
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-		public void Play(string stateName) { state = stateName; }
+		public void Play(string stateName)
+		{
+			state = stateName;
+			stateTime = 0f;
+		}
 
-		public void CrossFade(string stateName, float transitionDuration) { state = stateName; }
+		public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
 
 		public float GetFloat(string name)
 		{
 			float v;
-			return floats.TryGetValue(name, out v) ? v : 0f;
+			return floats.TryGetValue(name, out v) || curves.TryGetValue(name, out v) ? v : 0f;
 		}
 
 		public void SetFloat(string name, float value) { floats[name] = value; }
 
 		public void SetBool(string name, bool value) { bools[name] = value; }
 
-		internal override void EngineFrame() { gameObject.SendMessage("OnAnimatorMove", null, SendMessageOptions.DontRequireReceiver); }
+		internal override void EngineFrame()
+		{
+			gameObject.SendMessage("OnAnimatorMove", null, SendMessageOptions.DontRequireReceiver);
+			string played = state;
+			float from = stateTime;
+			stateTime += Time.deltaTime * speed;
+			foreach (var e in events)
+				if (e.state == played && from < e.time && e.time <= stateTime && state == played)
+					gameObject.SendMessage(e.method, null, SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	// No navigation mesh: walks its transform straight toward the destination at speed, or by the velocity set this frame,

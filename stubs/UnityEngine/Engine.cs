@@ -409,6 +409,17 @@ namespace UnityEngine
 				StopCoroutines((MonoBehaviour)c);
 		}
 
+		// A tree built as a scene's becomes a prefab: out of the scene, never woken; its copies are.
+		internal static void MakeAsset(GameObject root)
+		{
+			foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+			{
+				t.gameObject.asset = true;
+				objects.Remove(t.gameObject);
+				components.RemoveAll(c => c.gameObject == t.gameObject);
+			}
+		}
+
 		// Instantiate: a copy of the tree; fields are copied, references into the tree point at the copies.
 		internal static Object Copy(GameObject original, Component want, bool place, Vector3 position, Quaternion rotation)
 		{

@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine: Resources, reading text assets from the project's Resources folder; other assets are blank placeholders (missing art).
+// Stand-in of the Unity engine: Resources, reading text assets from the project's Resources folder and the prefabs Scenes builds; other assets are blank placeholders (missing art).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,7 +43,8 @@ namespace UnityEngine
 			return o;
 		}
 
-		// A text asset from the folder (any extension), or null if there is none; another type is a blank placeholder named after the asset.
+		// A text asset from the folder (any extension), or null if there is none; a prefab carrying the game's components as Scenes
+		// builds it; another type is a blank placeholder named after the asset.
 		static Object Asset(string path, Type type)
 		{
 			if (type.IsAssignableFrom(typeof(TextAsset)))
@@ -55,6 +56,9 @@ namespace UnityEngine
 				if (type == typeof(TextAsset))
 					return null;
 			}
+			GameObject prefab = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) ? global::Scenes.Prefab(path) : null;
+			if (prefab != null)
+				return typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type.Name) : prefab;
 			return Placeholder(Path.GetFileName(path), type);
 		}
 

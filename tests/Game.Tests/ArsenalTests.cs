@@ -257,4 +257,43 @@ public class ArsenalTests : IDisposable
 		Tap(Box, "OKClick");
 		Assert.Equal(3, m629.textureLevel);
 	}
+
+	[Fact]
+	public void J10_CopperBoxBoughtAndUsedOpensAndGivesItsPrize()
+	{
+		Menu menu = Menu.INSTANCE;
+		Profile.UpdateGold(100 - Profile.Gold);
+		ProfileItemData copper = ProfileItemConfigs.GetItemData("boxcopper");
+		menu.mArsenalItem.Show();
+		menu.mArsenalItem.ShowItem("boxcopper");
+		Engine.Step(30);
+		Transform shown = GameObject.Find("gamemenu_boxcopper_shop(Clone)").transform;
+		Assert.Equal(Vector3.zero, shown.localPosition);
+		Tap(menu.mArsenalItem, "BuyClick");
+		Tap(Box.mConfirm, "OKClick");
+		Assert.Equal(70, Profile.Gold);
+		Assert.Equal(1, copper.countSafe.Value);
+		// The box on sale, slid in, does not open by itself.
+		Engine.Step(60);
+		Assert.True(GameObject.Find("gamemenu_boxcopper_shop(Clone)/light2") == null);
+
+		// Used: a copy of the box comes forward and opens; its light, then its prize, credited, and the box is used up.
+		int wealth = Wealth();
+		Tap(menu.mArsenalItem, "UseClick");
+		Assert.Equal(0, copper.countSafe.Value);
+		Assert.Equal(1, Profile.dailyCopperBoxUseCount);
+		Assert.False(shown.gameObject.activeSelf);
+		Assert.True(Engine.StepUntil(() => Box.mReward.gameObject.activeSelf, 90));
+		Assert.True(GameObject.Find("gamemenu_boxcopper_shop(Clone)(Clone)/light2") != null);
+		Assert.True(Wealth() > wealth);
+		Assert.Equal(1, Profile.copperOpenTimes);
+		Engine.Step(30);
+
+		// Closing the prize takes the opened box away and shows the box on sale again, sliding in.
+		Box.OKClick();
+		Engine.Step(30);
+		Assert.True(GameObject.Find("gamemenu_boxcopper_shop(Clone)(Clone)") == null);
+		Assert.True(shown.gameObject.activeSelf);
+		Assert.Equal(Vector3.zero, shown.localPosition);
+	}
 }

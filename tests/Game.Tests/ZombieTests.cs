@@ -121,28 +121,44 @@ public class ZombieTests : IDisposable
 		Assert.Equal(1.5f, back.delay);
 		Assert.Equal(new List<string> { "僵尸来了", "小心!" }, back.ConversationContents);
 		Assert.Equal(string.Empty, back.ConversationContent(2));
+
+		// A wrong index is logged and changes nothing.
+		back.ConversationAdd("走", 3);
+		back.ConversationRemove(2);
+		Assert.Equal(new List<string> { "僵尸来了", "小心!" }, back.ConversationContents);
+	}
+
+	// The player shoots down every zombie of the stage but the kind watched.
+	static bool ShootAllBut<T>()
+	{
+		foreach (ZombieAbs z in StgZombieBornDealer.zombies.ToArray())
+			if (!(z is T))
+				z.Hit(10000f, Vector2.zero, Vector2.zero, 1f);
+		return true;
 	}
 
 	[Fact]
 	public void J28_JiFengTiWalksFrenziesAttacksAndDies()
 	{
-		HeroController hero = LoadMission("siege_00_00");
-		// Type 1 "zpolluter" with behaviour 31 "WD.jifengti": hp 150 x 3, damage 8 x 1.5.
-		ZombieAbs z = Spawn(1, 31, new Vector3(0, 0, 60));
-		Assert.IsType<ZombieJiFengTi>(z);
+		HeroController hero = LoadMission("activity_00_00");
+		// The activity stage's JiFengTi comes at 10 s (the walkers before it are shot): type 1 "zpolluter" with behaviour 31
+		// "WD.jifengti", hp 150 x 3, damage 8 x 1.5.
+		Assert.True(Engine.StepUntil(() => ShootAllBut<ZombieJiFengTi>() && StgZombieBornDealer.zombies.Exists(k => k is ZombieJiFengTi)));
+		ZombieAbs z = StgZombieBornDealer.zombies.Find(k => k is ZombieJiFengTi);
 		Assert.Equal(450f, z.hp);
 		Engine.Step(2);
 		Assert.Equal(ZombieAbs.STATE_MOVE, z.state);
 
 		// Within 40 of the hero it goes into its frenzy (102), within 8 it attacks (103).
-		Assert.True(Engine.StepUntil(() => z.state == 102));
+		Assert.True(Engine.StepUntil(() => ShootAllBut<ZombieJiFengTi>() && z.state == 102));
 		Assert.InRange(Vector3.Distance(z.transform.position, hero.transform.position), 30f, 40f);
-		Assert.True(Engine.StepUntil(() => z.state == 103));
+		Assert.True(Engine.StepUntil(() => ShootAllBut<ZombieJiFengTi>() && z.state == 103));
 		Assert.True(Vector3.Distance(z.transform.position, hero.transform.position) <= 8f);
 
-		// The attack clip's event strikes the hero; a second event in the same blow is ignored.
-		z.SendMessage("AnimatorSeeFrenzyAttack");
-		z.SendMessage("AnimatorSeeFrenzyAttack");
+		// The attack clip's event strikes the hero, once a blow.
+		Assert.True(Engine.StepUntil(() => ShootAllBut<ZombieJiFengTi>() && hero.hp < 100f, 60));
+		Assert.Equal(100f - 12f, hero.hp);
+		Engine.Step(10);
 		Assert.Equal(100f - 12f, hero.hp);
 
 		z.Hit(500f, Vector2.zero, Vector2.zero, 1f);
@@ -253,85 +269,79 @@ public class ZombieTests : IDisposable
 		Assert.False(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
 	}
 
-	// The WuduanBoss1 as its prefab holds it (hand, head and missile bones, shadow, dust) and its script of logic nodes.
-	ZombieWuduanBoss1 Boss(Vector3 position, params LogicNode[] nodes)
+	// The boss stage of area 1: after its walkers (shot by the player) the WuduanBoss1 comes from its prefab at 8 s.
+	ZombieWuduanBoss1 StageBoss()
 	{
-		GameObject go = Scenes.Root("WuduanBoss1", typeof(Animator), typeof(NavMeshAgent), typeof(ShadowProjector));
-		go.transform.position = position;
-		foreach (string bone in new[] { "Bip01 R Hand", "Bip001 Head", "MISSILE" })
-			Scenes.Child(go, bone, true);
-		Scenes.Wire(Scenes.Child(go, "dust", true, typeof(MeshFogControl)));
-		// The walk clip's root-motion curve.
-		go.GetComponent<Animator>().SetFloat("SpeedCurve", 1f);
-		ZombieWuduanBoss1 boss = go.AddComponent<ZombieWuduanBoss1>();
-		boss.hp = 1000f;
-		Scenes.Root("BossLogic", typeof(LogicRoot)).GetComponent<LogicRoot>().nodes.AddRange(nodes);
-		return boss;
+		LoadMission("boss_01_00");
+		Assert.True(Engine.StepUntil(() => ShootAllBut<ZombieWuduanBoss1>() && StgZombieBornDealer.zombies.Exists(k => k is ZombieWuduanBoss1), 30 * 10));
+		return (ZombieWuduanBoss1)StgZombieBornDealer.zombies.Find(k => k is ZombieWuduanBoss1);
 	}
 
 	[Fact]
-	public void J30_WuduanBoss1RunsItsLogicNodes()
+	public void J30_WuduanBoss1RunsItsLogicNodesAndDies()
 	{
-		HeroController hero = LoadMission("boss_00_00");
-		GameObject ball = (GameObject)Resources.Load<UnityEngine.Object>("Add/WuduanBoss1Ball");
-		ball.AddComponent<GameItemWuduanBossBall>();
-		ZombieWuduanBoss1 boss = Boss(new Vector3(0, 0, 60),
-			new WuduanBoss1MoveNode { bossPosition = new Vector3(30, 0, 60) },
-			new WuduanBoss1ScaleNode { scale = 1.5f },
-			new WuduanBoss1MoveToHeroNode { attackCount = 2, dmg = 10 },
-			new WuduanBoss1HammerNode { duration = 3, damage = 20 },
-			new WuduanBoss1MissileNode { landPositionList = new List<Vector3> { Vector3.zero, new Vector3(30, 0, 0) }, missileDamage = 5 });
+		ZombieWuduanBoss1 boss = StageBoss();
+		HeroController hero = HeroController.INSTANCE;
+		// Type 4 with behaviour 32: hp 2000 x 10.
+		Assert.Equal(20000f, boss.hp);
 
-		// Move: to its point, until within 10 of it.
+		// Its nodes: move to its point, until within 10 of it.
 		Engine.Step(2);
 		Assert.Equal(100, boss.state);
-		Assert.True(Engine.StepUntil(() => boss.state != 100));
-		Assert.True(Vector3.Distance(boss.transform.position, new Vector3(30, 0, 60)) < 10f);
-		// Scale, then MoveToHero: the chase ends within 8 x 1.5 of the hero in the attack, whose clip strikes the hero.
+		Assert.True(Engine.StepUntil(() => ShootAllBut<ZombieWuduanBoss1>() && boss.state != 100));
+		Assert.True(Vector3.Distance(boss.transform.position, new Vector3(20, 0, 40)) < 10f);
+		// Grow to 1.5, then chase the hero to within 10 x 1.5 and strike twice (10 each), each blow by its clip's event.
 		Engine.Step(2);
 		Assert.Equal(Vector3.one * 1.5f, boss.transform.localScale);
-		Assert.True(Engine.StepUntil(() => boss.state == 2));
+		Assert.True(Engine.StepUntil(() => ShootAllBut<ZombieWuduanBoss1>() && boss.state == 2));
 		Assert.True(Vector3.Distance(boss.transform.position, hero.transform.position) < 15f);
-		boss.SendMessage("AnimatorEventAttackEnd");
-		boss.SendMessage("AnimatorEventAttackEnd");
+		Assert.True(Engine.StepUntil(() => ShootAllBut<ZombieWuduanBoss1>() && boss.state == 98, 30 * 12));
 		Assert.Equal(80f, hero.hp);
 
-		// Hammer: the slam locks the player's control and hurts the hero once, 1 s before its end; then control returns.
-		Engine.Step(2);
-		Assert.Equal(98, boss.state);
-		boss.SendMessage("AnimatorEventHammer");
-		Assert.False(GameMenu.INSTANCE.gameController.canControl);
+		// The slam, when its clip lands, locks the player's control and hurts the hero once, 1 s before its end; then control
+		// returns.
+		Assert.True(Engine.StepUntil(() => !GameMenu.INSTANCE.gameController.canControl, 60));
 		Engine.Step(30 * 2 + 3);
-		Assert.Equal(60f, hero.hp);
+		Assert.Equal(70f, hero.hp);
 		Assert.False(GameMenu.INSTANCE.gameController.canControl);
 		Engine.Step(30);
 		Assert.True(GameMenu.INSTANCE.gameController.canControl);
 
-		// Missile: each volley shoots a ball at every landing point; only the one landing by the hero hurts him.
-		Engine.Step(2);
+		// Missiles: the volley's event shoots a ball at every landing point; only the one landing by the hero hurts him.
 		Assert.Equal(107, boss.state);
-		boss.SendMessage("AnimatorEventMissileFire");
-		Assert.Equal(99, boss.state);
+		Assert.True(Engine.StepUntil(() => ShootAllBut<ZombieWuduanBoss1>() && boss.state != 107, 30 * 3));
 		Engine.Step(30 * 2);
-		Assert.Equal(55f, hero.hp);
+		Assert.Equal(69f, hero.hp);
 		// The script starts over.
 		Assert.Equal(100, boss.state);
+
+		// Hits show on the hp bar; the killing hit dismisses it and ends the script, and the boss leaves the stage's zombies.
+		BossHpUI bar = BossHpUI.INSTANCE;
+		boss.Hit(5000f, Vector2.zero, Vector2.zero, 1f);
+		Engine.Step();
+		Assert.Equal(0.75f, bar.hpSprite.fillAmount);
+		boss.Hit(15000f, Vector2.zero, Vector2.zero, 1f);
+		Assert.Equal(105, boss.state);
+		Assert.False(bar.hpSprite.gameObject.activeSelf);
+		Vector3 at = boss.transform.position;
+		Engine.Step(30);
+		Assert.True(boss.isDead);
+		Assert.DoesNotContain(boss, StgZombieBornDealer.zombies);
+		Assert.Equal(105, boss.state);
+		Assert.Equal(at, boss.transform.position);
 	}
 
 	[Fact]
-	public void J30_WuduanBoss1SummonsWavesAndDies()
+	public void J30_WuduanBoss1SummonsWaves()
 	{
-		HeroController hero = LoadMission("boss_00_00");
-		WuduanBoss1MoveNode move = new WuduanBoss1MoveNode { bossPosition = new Vector3(0, 0, 55) };
-		ZombieWuduanBoss1 boss = Boss(new Vector3(0, 0, 60), move);
+		ZombieWuduanBoss1 boss = StageBoss();
 		boss.waves.Add(new StgZombieWave { type = 0, behaviour = 2, minCount = 2, maxCount = 2, minInterval = 1, maxInterval = 1, position = new Vector3(100, 0, 100) });
 		boss.waves.Add(new StgZombieWave { type = 0, behaviour = 3, minCount = 1, maxCount = 1, position = new Vector3(100, 0, 100) });
 		boss.callDuration = 1f;
 		Engine.Step(2);
-		BossHpUI bar = BossHpUI.INSTANCE;
-		Assert.True(bar.hpSprite.gameObject.activeSelf);
 
-		// The call: after callDuration its waves come out one after the other through the stage's dealer.
+		// The call (a graph's call-method task): after callDuration its waves come out one after the other through the stage's
+		// dealer.
 		boss.PlayCall();
 		Engine.Step(30 + 2);
 		Assert.Equal(3, boss.totalCount);
@@ -344,18 +354,5 @@ public class ZombieTests : IDisposable
 		summoned[0].Hit(1000f, Vector2.zero, Vector2.zero, 1f);
 		Engine.Step();
 		Assert.DoesNotContain(summoned[0], StgZombieBornDealer.zombies);
-
-		// Hits show on the hp bar; the killing hit dismisses it and ends the boss's script.
-		boss.Hit(250f, Vector2.zero, Vector2.zero, 1f);
-		Engine.Step();
-		Assert.Equal(0.75f, bar.hpSprite.fillAmount);
-		boss.Hit(750f, Vector2.zero, Vector2.zero, 1f);
-		Assert.Equal(105, boss.state);
-		Assert.False(bar.hpSprite.gameObject.activeSelf);
-		// Its script no longer runs: a node started again would move it.
-		move.DoFinish();
-		Engine.Step(5);
-		Assert.True(boss.isDead);
-		Assert.Equal(105, boss.state);
 	}
 }
