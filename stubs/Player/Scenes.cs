@@ -260,7 +260,7 @@ public static class Scenes
 			part.SetActive(false);
 	}
 
-	// Owner: issue 16. The prefabs that carry the game's components, as their prefab files held them, for Resources.Load; null for
+	// The prefabs that carry the game's components, as their prefab files held them, for Resources.Load; null for
 	// the others (art). A prefab is an asset: never woken; its copies are.
 	public static GameObject Prefab(string path)
 	{
