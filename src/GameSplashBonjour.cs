@@ -78,7 +78,7 @@ public class GameSplashBonjour : MonoBehaviour {
                     }
                 }
                 
-                codeLabel.text = new string(charList.ToArray());
+                codeLabel.text = codeText = new string(charList.ToArray());
 
             },18);
         

@@ -4,7 +4,7 @@ using UnityEngine;
 public class MenuAbs : MonoBehaviour
 {
 	/// <summary>
-	/// Tag of the last screen whose base.Show ran. Hide and ReverseTag leave it, so a popup's
+	/// Tag of the last screen whose tag was recorded. Hide and ReverseTag leave it, so a popup's
 	/// late HideEnd still finds its own tag here.
 	/// </summary>
 	public static int CurrentTag = -1;
@@ -12,7 +12,25 @@ public class MenuAbs : MonoBehaviour
 	public Action<MenuAbs> showEndDelegate;
 	public Action<MenuAbs> hideEndDelegate;
 
-	protected int displayMenuTag = -1;
+	int menuTag = -1;
+
+	/// <summary>
+	/// Setting it records the tag as shown: Show sets it from TAG, MenuArsenalWeapon.Show(string) directly.
+	/// </summary>
+	protected int displayMenuTag
+	{
+		get { return menuTag; }
+		set
+		{
+			menuTag = value;
+			if (value < 0)
+			{
+				return;
+			}
+			CurrentTag = value;
+			Menu.INSTANCE.PushTag(value);
+		}
+	}
 
 	/// <summary>
 	/// Bars, loaders and overlays keep -1: their Show records no tag.
@@ -25,12 +43,6 @@ public class MenuAbs : MonoBehaviour
 	public virtual void Show()
 	{
 		displayMenuTag = TAG;
-		if (displayMenuTag < 0)
-		{
-			return;
-		}
-		CurrentTag = displayMenuTag;
-		Menu.INSTANCE.PushTag(displayMenuTag);
 	}
 
 	public virtual void Hide()

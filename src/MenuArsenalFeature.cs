@@ -58,22 +58,27 @@ public class MenuArsenalFeature : MonoBehaviour
 		}
 		else
 		{
-			// When no feature data has been loaded, the built-in JSON string is mapped instead, so
-			// the card can still show a weapon.
-			FeatureWeaponDatas.MapJson(weaponString.Trim());
-			weaponData = FeatureWeaponDatas.GetFeatureWeaponData();
-			if (weaponData == null)
-			{
-				loadingCircle.Hide();
-			}
-			else if (FeatureWeaponDatas.GetTexture(weaponData.WEAPON_ID) == null)
-			{
-				WebImgRequest.Request(weaponData.IMG_NAME, ImgRequestEnd, ImgRequestFailed);
-			}
-			else
-			{
-				LoadWeapon();
-			}
+			// When no feature data has been loaded, the sale is asked of the server; TextRequestEnd
+			// maps it.
+			WebTextRequest.Request(WebURLUtil.MAIN_SERVER + "q?k=lvldbmsg&para=feature_weapon" + IabController.URLAddString(), TextRequestEnd, TextRequestFailed);
+		}
+	}
+
+	private void TextRequestEnd(WebTextRequest textRequest)
+	{
+		FeatureWeaponDatas.MapJson(textRequest.text.Trim());
+		weaponData = FeatureWeaponDatas.GetFeatureWeaponData();
+		if (weaponData == null)
+		{
+			loadingCircle.Hide();
+		}
+		else if (FeatureWeaponDatas.GetTexture(weaponData.WEAPON_ID) == null)
+		{
+			WebImgRequest.Request(weaponData.IMG_NAME, ImgRequestEnd, ImgRequestFailed);
+		}
+		else
+		{
+			LoadWeapon();
 		}
 	}
 

@@ -108,6 +108,7 @@ public class MenuConsume : MenuAbs {
   }
 
   ChinaAct act;
+  TickCounter counter;
   /// <summary>
   /// Binds this panel to one event; returns false when the notice id has no step data so the caller
   /// can skip the panel.
@@ -118,9 +119,8 @@ public class MenuConsume : MenuAbs {
     progressStepData = (NoticeData_Steps)NoticeDatas.msgObjectDict[fData.noticeID];
 
     if (progressData != null && fData != null) {
-      // Looks up the countdown by the notice id as a string key; handlers are added on every call
-      // and never removed here, so binding again adds duplicate handlers.
-      TickCounter counter = TickCounter.map[progressData.noticeID + ""];
+      // Looks up the countdown by the notice id as a string key; Hide removes the handlers again.
+      counter = TickCounter.map[progressData.noticeID + ""];
       counter.TickAction += TickAction;
       counter.EndAction += this.EndAction;
     }
@@ -179,6 +179,9 @@ public class MenuConsume : MenuAbs {
     panelTweener.callWhenFinished = "HideEnd";
     panelTweener.eventReceiver = gameObject;
     panelTweener.Play(true);
+    // A closed panel no longer follows the countdown, so the event's end cannot close it again.
+    counter.TickAction -= TickAction;
+    counter.EndAction -= this.EndAction;
 
     Menu.INSTANCE.ReverseTag();
   }

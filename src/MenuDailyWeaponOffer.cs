@@ -66,11 +66,12 @@ public class MenuDailyWeaponOffer : MenuAbs
         weaponName = Constants.learnWeapons[showIndex];
 
         ProfileGunData gunData = ProfileGunData.GetGunData(weaponName);
-        // An owned weapon only restores touch and returns. The panel stays inactive and no model
-        // loads.
+        // An owned weapon only restores touch, gives the tag back and returns. The panel stays
+        // inactive and no model loads.
         if (gunData.isOwned)
         {
             Menu.SetTouchable(true);
+            Menu.INSTANCE.ReverseTag();
             return;
         }
         else
@@ -222,8 +223,8 @@ public class MenuDailyWeaponOffer : MenuAbs
     }
 
     /// <summary>
-    /// Called after a confirmed purchase. It marks the gun owned and saves it, then opens the
-    /// arsenal on this weapon's type.
+    /// Called after a confirmed purchase. It marks the gun owned and saves it, closes the offer,
+    /// then opens the arsenal on this weapon's type.
     /// </summary>
     public void BuyWeaponEnd()
     {
@@ -248,6 +249,7 @@ public class MenuDailyWeaponOffer : MenuAbs
             }
         }
 
+        Hide();
         Menu.INSTANCE.mMission.Hide();
         Menu.INSTANCE.mArsenalWeapon.SetWeaponArray(array);
 

@@ -63,6 +63,13 @@ public class MenuMission : MenuAbs
 		ShowMap(maps[pageIndex]);
 		maps[pageIndex].ShowFromRight();
 		RefreshAll();
+		// The daily weapon offer opens over the day's first mission screen.
+		int today = NoticeDatas.DayCount(NoticeDatas.ApplicationNowTime);
+		if (CEncryptTool.GetInt("dailyOfferDay") != today)
+		{
+			CEncryptTool.SetObject("dailyOfferDay", today);
+			Menu.INSTANCE.mDailyWeaponOffer.Show();
+		}
 	}
 
 	private void ShowMap(MenuMissionMap map)

@@ -98,9 +98,10 @@ public class MenuRecharge : MenuAbs {
   }
 
   ChinaAct act;
+  TickCounter counter;
   /// <summary>
-  /// Returns false when the notice id has no step data; countdown handlers are added on every call
-  /// and never removed here.
+  /// Returns false when the notice id has no step data; countdown handlers are added here and
+  /// removed by Hide.
   /// </summary>
   public bool SetData(NoticeProgressData fData,ChinaAct fact) {
     act = fact;
@@ -108,7 +109,7 @@ public class MenuRecharge : MenuAbs {
     rechargeItemData = (NoticeData_Steps)NoticeDatas.msgObjectDict[fData.noticeID];
 
     if (rechargeData != null && fData != null) {
-      TickCounter counter = TickCounter.map[rechargeData.noticeID + ""];
+      counter = TickCounter.map[rechargeData.noticeID + ""];
       counter.TickAction += TickAction;
       counter.EndAction += this.EndAction;
     }
@@ -165,6 +166,9 @@ public class MenuRecharge : MenuAbs {
     panelTweener.callWhenFinished = "HideEnd";
     panelTweener.eventReceiver = gameObject;
     panelTweener.Play(true);
+    // A closed panel no longer follows the countdown, so the event's end cannot close it again.
+    counter.TickAction -= TickAction;
+    counter.EndAction -= this.EndAction;
 
     Menu.INSTANCE.ReverseTag();
   }

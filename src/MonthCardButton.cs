@@ -32,4 +32,11 @@ public class MonthCardButton : MonoBehaviour {
 			}
 		}
 	}
+
+	// The button's tap opens the card.
+	void OnClick()
+	{
+		Menu.INSTANCE.mMenuMonthCard.Show();
+		AudioManager.INSTANCE.Play("UI/button1");
+	}
 }

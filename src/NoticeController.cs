@@ -83,6 +83,7 @@ public class NoticeController : MonoBehaviour
         // Server time in milliseconds minus time since startup gives the launch instant, e.g.
         // server 1,000,000 and 12.5 s running gives 987,500.
         NoticeDatas.ApplicationLaunchTime = NoticeDatas.GetApplicationDate(long.Parse(request.text.Trim()) - (long)(Time.realtimeSinceStartup * 1000));
+        TimeData.isTimeSet = true;
         LoadContactData();
         LoadTwoYuanShowControl();
         Load1JiaoShowControl();

@@ -111,13 +111,16 @@ public class PackageDatas
 	}
 
 	/// <summary>
-	/// On sale now: not hidden by the server, its festival running, today's purchases within its
-	/// daily limit.
+	/// On sale now: not hidden by the server, not a once-only pack already bought, its festival
+	/// running, today's purchases within its daily limit.
 	/// </summary>
 	public static bool isPackageAvailable(int index)
 	{
 		PackageData data = GetDataByIndex(index);
 		if (data == null || data.isForceHide) {
+			return false;
+		}
+		if (!data.multiBuy && PurchaseTimesData.INSTANCE().GetPackagePurchaseTimes(index) > 0) {
 			return false;
 		}
 		if (data.dependOnFestival) {

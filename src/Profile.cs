@@ -912,6 +912,8 @@ public class Profile {
 			LoadPack();
 			
 			LoadSTutorial();
+			// Each start of a stored profile counts one login (MenuMain.LauchMainMenuSales reads it).
+			CEncryptTool.SetObject("userLoginTimes", CEncryptTool.GetInt("userLoginTimes") + 1);
 		}
 	}
 	

@@ -120,6 +120,8 @@ public static class Scenes
 			Wire(act.gameObject);
 		}
 		Add<MenuTopbarPack>(menu.mTopbar.gameObject, "pack");
+		// The main page's month card button, with its badge.
+		Add<MonthCardButton>(main.gameObject, "monthCard");
 		foreach (MenuMissionActLeaderBoard board in root.GetComponentsInChildren<MenuMissionActLeaderBoard>(true))
 			template(board.itemSampleTrans, typeof(MenuMissionActLeaderBoarderItem));
 		foreach (MenuMissionActLeaderBoardPrev board in root.GetComponentsInChildren<MenuMissionActLeaderBoardPrev>(true))

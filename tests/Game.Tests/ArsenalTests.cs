@@ -22,8 +22,11 @@ public class ArsenalTests : IDisposable
 	{
 		WordResources.Load();
 		StgDataMapResource.LoadAll();
-		world.BuildMenu();
+		Menu menu = world.BuildMenu();
 		MissionActPlayerDatas.Set("act0", null);
+		// The day's reward opens over a new profile's menu: closed, so that it does not come up later.
+		Assert.True(GameWorld.Wait(() => menu.mDailyReward.gameObject.activeSelf));
+		menu.mDailyReward.CloseClick();
 	}
 
 	// A tap on a button wired to method, then time for the tweens it starts.
@@ -73,40 +76,76 @@ public class ArsenalTests : IDisposable
 		Assert.Equal("MP5", Profile.Gun2Name);
 		Assert.Equal(ProfileGunData.GetScore("MP5"), Profile.Gun2Power);
 		Assert.Equal("MP5", CEncryptTool.GetString("c07c63c6257c1ad4"));
+
+		// The weapon screen opened on a named gun records its tag: the back key returns to the arsenal.
+		Assert.Equal(MenuArsenalWeapon.MTag, menu.currentMenuTag);
+		Engine.Back();
+		Engine.Step(15);
+		Assert.True(menu.mArsenal.gameObject.activeSelf);
+		Assert.False(menu.mArsenalWeapon.gameObject.activeSelf);
+		Assert.Equal(MenuArsenal.MTag, menu.currentMenuTag);
 	}
 
 	[Fact]
 	public void J9_FeaturedWeaponAtItsCutAndDailyOfferAtEightTenths()
 	{
 		Menu menu = Menu.INSTANCE;
-		long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-		FeatureWeaponDatas.MapJson("{'START_TIME':'" + (now - 1000) + "','END_TIME':'" + (now + 100000) + "','currTime':'" + now
-			+ "','WEAPON':[{'WEAPON_ID':'M4A1','PRIORITY':'5','CUTOFF_RATE':'0.5','IMG_NAME':'M4A1.png'},{'WEAPON_ID':'AK47','PRIORITY':'2','CUTOFF_RATE':'0.2','IMG_NAME':'AK47.png'}]}");
 		Profile.UpdateGold(1000 - Profile.Gold);
-		menu.mArsenal.Show();
+		OpenFirstPage();
+		Tap(menu.mFirstpage, "ArsenalClick");
+		// The server's sale: AK47 first, at a cut of 0.15.
 		MenuArsenalFeature feature = menu.mArsenal.arsenalFeature;
 		Assert.True(GameWorld.Wait(() => feature.buttonObj.activeSelf));
 		Assert.Equal("AK47", feature.weaponData.WEAPON_ID);
 		Assert.NotNull(feature.featureTex.mainTexture);
-		Assert.Equal("8.0\u6298", feature.cutoffLabel.text);
+		Assert.Equal("8.5\u6298", feature.cutoffLabel.text);
 
 		Tap(feature, "FeatureBuyClick");
 		Tap(Box.mConfirm, "OKClick");
-		// AK47 costs 100 gems, 80 at a cut of 0.2; the empty second slot takes it.
-		Assert.Equal(920, Profile.Gold);
+		// AK47 costs 100 gems, 85 at a cut of 0.15; the empty second slot takes it.
+		Assert.Equal(915, Profile.Gold);
 		Assert.True(ProfileGunData.GetGunData("AK47").isOwned);
 		Assert.Equal("AK47", Profile.Gun2Name);
 		Assert.True(feature.ownedObj.activeSelf);
 
-		// The daily offer is the next weapon to learn (AK47 is owned now, so it shows XM1014 at 150 * 0.8 gems).
+		// The mission screen opens the day's offer: the next weapon to learn (AK47 is owned now, so it shows XM1014 at
+		// 150 * 0.8 gems).
 		ProfileStgData.GetStgData(0).weaponLearnMissionIndex = 1;
-		menu.mDailyWeaponOffer.Show();
+		Tap(menu.mArsenal, "BackClick");
+		Tap(menu.mFirstpage, "MissionsClick");
 		Assert.True(GameWorld.Wait(() => menu.mDailyWeaponOffer.weaponObj != null));
 		Assert.Equal("120g", menu.mDailyWeaponOffer.newPriceLabel.text);
 		Tap(menu.mDailyWeaponOffer, "BuyClick");
 		Tap(Box.mConfirm, "OKClick");
-		Assert.Equal(800, Profile.Gold);
+		Assert.Equal(795, Profile.Gold);
 		Assert.True(ProfileGunData.GetGunData("XM1014").isOwned);
+		// The offer closes on the weapon screen, whose back key returns to the missions.
+		Assert.False(menu.mDailyWeaponOffer.gameObject.activeSelf);
+		Assert.Equal("XM1014", menu.mArsenalWeapon.weaponName);
+		Engine.Back();
+		Engine.Step(15);
+		Assert.True(menu.mMission.gameObject.activeSelf);
+	}
+
+	// J9: the offer opens with the day's first mission screen only; when its weapon is owned it stays shut and gives
+	// the tag back, so the back key still leaves the mission screen.
+	[Fact]
+	public void DailyOfferOpensOnceADayAndAnOwnedWeaponLeavesTheBackKeyWorking()
+	{
+		Menu menu = Menu.INSTANCE;
+		ProfileGunData.GetGunData(Constants.learnWeapons[0]).isOwned = true;
+		OpenFirstPage();
+		Tap(menu.mFirstpage, "MissionsClick");
+		Assert.False(menu.mDailyWeaponOffer.gameObject.activeSelf);
+		Assert.Equal(MenuMission.MTag, menu.currentMenuTag);
+		Engine.Back();
+		Engine.Step(15);
+		Assert.True(menu.mFirstpage.gameObject.activeSelf);
+
+		ProfileGunData.GetGunData(Constants.learnWeapons[0]).isOwned = false;
+		Tap(menu.mFirstpage, "MissionsClick");
+		Assert.False(menu.mDailyWeaponOffer.gameObject.activeSelf);
+		Assert.Equal(MenuMission.MTag, menu.currentMenuTag);
 	}
 
 	[Fact]

@@ -12,6 +12,7 @@ public sealed class GameServerHost : IDisposable
 	static string serverDll;
 
 	readonly Process process;
+	readonly System.Threading.Tasks.Task<string> output;
 	public readonly string Host;
 
 	// dataDir: the server's data folder (default: its own data/).
@@ -33,7 +34,7 @@ public sealed class GameServerHost : IDisposable
 					throw new InvalidOperationException("the game server stand-in does not start");
 				continue;
 			}
-			started.StandardOutput.ReadToEndAsync();
+			output = started.StandardOutput.ReadToEndAsync();
 			process = started;
 			Host = "127.0.0.1:" + port;
 		}
@@ -52,6 +53,12 @@ public sealed class GameServerHost : IDisposable
 		foreach (string file in Directory.GetFiles(from))
 			File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
 		return to;
+	}
+
+	// The requests the server answered, a line each: whole once it is disposed.
+	public string Log
+	{
+		get { return output.Result; }
 	}
 
 	public void Dispose()

@@ -93,6 +93,10 @@ public class MenuTests : IDisposable
 		Tap("Menu/mBottomBar/bFirstpage", "MissionsClick");
 		Assert.True(menu.mMission.gameObject.activeSelf);
 		Assert.False(menu.mBottomBar.gameObject.activeSelf);
+		// The day's first mission screen opens the weapon offer: the back key asks, OK closes it.
+		Assert.True(menu.mDailyWeaponOffer.gameObject.activeSelf);
+		Back();
+		Tap("MessageBox", "OKClick");
 		Back();
 		Assert.True(menu.mFirstpage.gameObject.activeSelf);
 		Back();

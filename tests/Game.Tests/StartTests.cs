@@ -58,16 +58,20 @@ public class StartTests : IDisposable
 			Assert.Contains("ToastUtil.Show(UnityEngine.AndroidJavaObject, 请输入激活码, 1)", log.Text);
 		}
 
+		// The code sent is the one shown: without the characters above code 128.
 		gate.SendMessage("ShowDialog");
-		Engine.Type("ZF3D-2026");
+		Engine.Type("ZF3D-2026测试X");
 		Engine.Step(2);
-		Assert.Equal("ZF3D-2026", gate.codeLabel.text);
+		Assert.Equal("ZF3D-2026X", gate.codeLabel.text);
 		using (ConsoleLog log = new ConsoleLog())
 		{
 			gate.SendMessage("OKClick");
 			Assert.True(GameWorld.Wait(() => log.Text.Contains("兑换码无效")));
 		}
 		Assert.True(gate.gameObject.activeSelf);
+		world.server.Dispose();
+		Assert.Contains("k=gift&para=ZF3D-2026X_", world.server.Log);
+		world.server = null;
 		Assert.False(splash.menuLoader.gameObject.activeSelf);
 
 		gate.SendMessage("CancelClick");

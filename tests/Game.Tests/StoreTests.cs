@@ -64,6 +64,11 @@ public class StoreTests : IDisposable
 			Assert.Contains("此种礼包只能购买一次", log.Text);
 			Assert.DoesNotContain("zf3d_buy_package", log.Text);
 		}
+		// Nor does the shop offer it again; a pack sold many times stays.
+		menu.mShop.ShowPackage();
+		Engine.Step(10);
+		Assert.False(menu.mShop.GetPackageByIndex(PackageDatas.XinRenIndex).gameObject.activeSelf);
+		Assert.True(menu.mShop.GetPackageByIndex(PackageDatas.DaoJuIndex).gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -324,5 +329,62 @@ public class StoreTests : IDisposable
 		Assert.True(PackageDatas.isPackageAvailable(PackageDatas.DayOnceIndex));
 		NoticeProgressData spending = NoticeProgressDatas.INSTANCE.GetRunning((int)NoticeType.CONSUME);
 		Assert.Equal(50f, MoneyRecords.INSTANCE.GetGemAmount(spending.startTime, spending.endTime));
+	}
+
+	// J18: an event screen opened and closed twice no longer follows its countdown: the event ending while the shop is
+	// up leaves the shop's tag, and the back key closes the shop.
+	[Fact]
+	public void AnEventEndingAfterItsScreenClosedLeavesTheShopsTag()
+	{
+		Assert.True(GameWorld.Wait(() => menu.mDailyReward.gameObject.activeSelf));
+		menu.mDailyReward.CloseClick();
+		ChinaAct spend = GameObject.Find("Menu/mMain/actCONSUME").GetComponent<ChinaAct>();
+		Assert.True(GameWorld.Wait(() => spend.button.activeSelf));
+		for (int i = 0; i < 2; i++)
+		{
+			spend.SendMessage("OnClick");
+			Engine.Step(20);
+			Assert.True(menu.mMenuConsume.gameObject.activeSelf);
+			menu.mMenuConsume.CloseClick();
+			Engine.Step(20);
+		}
+		menu.mMain.SendMessage("PackagesClick");
+		Engine.Step(20);
+		Assert.Equal(MenuShop.MTag, menu.currentMenuTag);
+
+		TickCounter.map[menu.mMenuConsume.progressData.noticeID + ""].duration = 0;
+		Engine.Step(40);
+		Assert.Equal(MenuShop.MTag, menu.currentMenuTag);
+		Engine.Back();
+		Engine.Step(20);
+		Assert.False(menu.mShop.gameObject.activeSelf);
+		Assert.Equal(MenuMain.MTag, menu.currentMenuTag);
+	}
+
+	// J15: each start of a stored profile counts a login; the second start offers the month card once the day's reward
+	// closes, the third does not; the main page's card button opens it on any start.
+	[Fact]
+	public void TheSecondStartOffersTheMonthCardAndTheMainPageButtonOpensIt()
+	{
+		Menu m = menu;
+		for (int start = 1; start <= 3; start++)
+		{
+			if (start > 1)
+			{
+				world.Restart();
+				m = world.BuildMenu();
+			}
+			Assert.True(GameWorld.Wait(() => m.mDailyReward.gameObject.activeSelf));
+			m.mDailyReward.CloseClick();
+			Engine.Step(20);
+			Assert.Equal(start - 1, CEncryptTool.GetInt("userLoginTimes"));
+			Assert.Equal(start == 2, m.mMenuMonthCard.gameObject.activeSelf);
+		}
+		GameObject button = GameObject.Find("Menu/mMain/monthCard");
+		Assert.False(button.GetComponent<MonthCardButton>().newObject.activeSelf);
+		button.SendMessage("OnClick");
+		Engine.Step(20);
+		Assert.True(m.mMenuMonthCard.gameObject.activeSelf);
+		Assert.Equal(MenuMonthCard.MTag, m.currentMenuTag);
 	}
 }
