@@ -4,7 +4,7 @@ using LitJson;
 
 /// <summary>
 /// The missions of each map by type, from Resources/GameData/Configs/StgDataMap: one object per map,
-/// mission type name to its missions {name, reward, power, bundles}. Empty until LoadAll.
+/// mission type name to its missions {name, reward, power, bundles}. Loaded when first asked for.
 /// </summary>
 public class StgDataMapResource {
 	static StgDataMapResource instance;
@@ -16,6 +16,7 @@ public class StgDataMapResource {
 		if (instance == null)
 		{
 			instance = new StgDataMapResource();
+			LoadAll();
 		}
 		return instance;
 	}

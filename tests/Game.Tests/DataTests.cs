@@ -101,6 +101,8 @@ public class DataTests : IDisposable
 		Assert.Equal(7, ProfileItemConfigs.GetItemData("bloodbox").countSafe.Value);
 		Assert.False(ProfileStgData.GetStgData(1).isLocked);
 		Assert.Equal(2, ProfileStgData.GetStgData(1).mainMissionIndex);
+		// The map data loads when the profile first asks for it: the newest mission is picked.
+		Assert.Equal(2, ProfileStgData.GetStgData(1).selectedMainMissionIndex);
 		Assert.Equal(1, ProfileStgData.currentBlock);
 		Assert.Equal(99, Profile.killCount.Value);
 		Assert.Equal(1, Profile.achivRewardState[3, 10]);
