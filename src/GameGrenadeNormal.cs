@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A thrown grenade: it flies, falls and blows up after its fuse, hurting every living zombie in
-/// its radius.
+/// A thrown grenade: it flies, falls to the ground the hero and the zombies stand on, lies there and
+/// blows up after its fuse, hurting every living zombie in its radius.
 /// </summary>
 public class GameGrenadeNormal : MonoBehaviour
 {
@@ -27,6 +27,12 @@ public class GameGrenadeNormal : MonoBehaviour
 	{
 		velocity += Vector3.up * (-gravity * Time.deltaTime);
 		transform.position += velocity * Time.deltaTime;
+		float ground = HeroController.INSTANCE.transform.position.y;
+		if (transform.position.y <= ground)
+		{
+			transform.position = new Vector3(transform.position.x, ground, transform.position.z);
+			velocity = Vector3.zero;
+		}
 
 		timer += Time.deltaTime;
 		if (timer >= fuseTime)

@@ -131,5 +131,11 @@ public class GameMenuEndSniperSucceed : MonoBehaviour
         totalCountTweener.cachedLabel.text = "" + missionReward + "g" + (killReward + headshotReward) + "c";
     }
 
+    public void ContinueClick()
+    {
+        HeroController.INSTANCE.BackToMenu();
+        AudioManager.INSTANCE.Play("UI/button1");
+    }
+
 
 }

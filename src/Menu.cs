@@ -10,6 +10,8 @@ public class Menu : MonoBehaviour
 	public static Menu INSTANCE;
 
 	public static bool isTouchable = true;
+	// Set when a mission's end loads the menu: it opens on the missions, with what the mission left pending.
+	public static bool isFromMission = false;
 
 	public int currentMenuTag = MenuMain.MTag;
 	public int preMenuTag = MenuMain.MTag;
@@ -45,6 +47,10 @@ public class Menu : MonoBehaviour
 	public MenuNotice mMenuNotice;
 	public MenuSetttings mSettings;
 	public MenuSlot mSlot;
+	public MenuBossAppear mBossAppear;
+	public MenuBossDefeat mBossDefeat;
+	public MenuRate mRate;
+	public MenuDataRevert mDataRevert;
 
 	/// <summary>
 	/// The preMenuTag of each screen shown over another, so ReverseTag can give back both tags.
@@ -64,9 +70,51 @@ public class Menu : MonoBehaviour
 	void Start()
 	{
 		AudioManager.INSTANCE.PlayBG("Bg/menu");
+		if (isFromMission)
+		{
+			isFromMission = false;
+			mMission.Show();
+			ShowPending();
+			return;
+		}
 		mMain.Show();
 		mBottomBar.Show();
 		mBottomBar.bMain.Show();
+	}
+
+	/// <summary>
+	/// The data-reverted notice, else the boss popup, the level-up box of the experience the mission
+	/// gave, and the rate prompt while the game is not rated and nothing else shows.
+	/// </summary>
+	void ShowPending()
+	{
+		if (MenuDataRevert.isToShow)
+		{
+			mDataRevert.Show();
+			return;
+		}
+		bool isShown = true;
+		if (MenuBossDefeat.isToShow)
+		{
+			mBossDefeat.Show();
+		}
+		else if (MenuBossAppear.isToShow)
+		{
+			mBossAppear.Show();
+		}
+		else
+		{
+			isShown = false;
+		}
+		if (CommonTools.GetLevel(Profile.Exp) > CommonTools.GetLevel(Profile.Exp - Constants.missionExpAdd))
+		{
+			MessageBox.INSTANCE.Show(MessageBox.TAG_LEVEL_UP, 0, 0, 0);
+		}
+		else if (!isShown && Constants.IsMissionComplete && !Profile.isRated)
+		{
+			mRate.Show();
+		}
+		Constants.missionExpAdd = 0;
 	}
 
 	void ShowEnd(MenuAbs menu)

@@ -6,6 +6,9 @@ public class MenuDataRevert : MenuAbs
     public TweenUIPanel panelTweener;
     public TweenScale scaleTweener;
 
+    // Set when a mission's end wiped the data; the menu shows the notice at its start.
+    public static bool isToShow = false;
+
     /// <summary>
     /// The notice fades in over 0.2s while its scale animates over 0.5s.
     /// </summary>

@@ -73,13 +73,19 @@ public class MenuRate : MenuAbs
     }
     public void RateClick()
     {
+        Profile.isRated = true;
         Lantevan.BannerAd.BannerUtil.ToRate();
         Hide();
         AudioManager.INSTANCE.Play("UI/button2");
     }
+    /// <summary>
+    /// Not liked: the rate-low box offers a mail to the makers instead.
+    /// </summary>
     public void CloseClick()
     {
+        Profile.isRated = true;
         Hide();
+        MessageBox.INSTANCE.Show(MessageBox.TAG_RATE_LOW, 0, 0, 0);
         AudioManager.INSTANCE.Play("UI/button2");
     }
 }

@@ -4,7 +4,7 @@ using LitJson;
 
 /// <summary>
 /// The missions of each map by type, from Resources/GameData/Configs/StgDataMap: one object per map,
-/// mission type name to its missions {name, reward, power, bundles}. Loaded when first asked for.
+/// mission type name to its missions {name, reward, exp, power, bundles}. Loaded when first asked for.
 /// </summary>
 public class StgDataMapResource {
 	static StgDataMapResource instance;
@@ -38,6 +38,7 @@ public class StgDataMapResource {
 					configs[i] = new StgDataConfigure();
 					configs[i].configureName = (string)list[i]["name"];
 					configs[i].SetBaseRewardSafe((int)list[i]["reward"]);
+					configs[i].exp = (int)list[i]["exp"];
 					configs[i].needPower = (int)list[i]["power"];
 					configs[i].bundles = (string)list[i]["bundles"];
 				}

@@ -5,7 +5,9 @@ using UnityEngine;
 /// <summary>
 /// The stage's spawner: the waves of the stage being played (Resources/GameData/Stages/ + its configureName,
 /// a JSON list of StgZombieWave) each run as a ZombieBornPool once the hero is loaded; the living zombies
-/// are kept in zombies.
+/// are kept in zombies. The stage's NPCs (the same name + "_npc", a JSON list of StgNPC), if it has any,
+/// are placed before the waves, and the mission is theirs to win; without them it is won once every
+/// wave is out and all its zombies are dead.
 /// </summary>
 public class StgZombieBornDealer : MonoBehaviour
 {
@@ -20,7 +22,14 @@ public class StgZombieBornDealer : MonoBehaviour
 	[HideInInspector]
 	public int nowCount;
 
+	// The escort targets by NPC behaviour (NPCBehaviours): the wounded person, the porter.
+	public ZombieTarget[] npcPrefabs;
+
 	List<ZombieBornPool> pools = new List<ZombieBornPool>();
+	int npcCount;
+	// Zombies of the stage's own waves: how many they bring, how many are out.
+	int totalCount;
+	int bornCount;
 
 	void Awake()
 	{
@@ -31,20 +40,52 @@ public class StgZombieBornDealer : MonoBehaviour
 
 	void Start()
 	{
+		TextAsset npcs = Resources.Load("GameData/Stages/" + GameStgLoader.stgConfig.configureName + "_npc", typeof(TextAsset)) as TextAsset;
+		if (npcs != null)
+		{
+			foreach (StgNPC npc in JsonMapper.ToObject<List<StgNPC>>(npcs.text))
+			{
+				CreateNPC(npc);
+			}
+		}
 		TextAsset ta = Resources.Load("GameData/Stages/" + GameStgLoader.stgConfig.configureName, typeof(TextAsset)) as TextAsset;
 		foreach (StgZombieWave wave in JsonMapper.ToObject<List<StgZombieWave>>(ta.text))
 		{
-			pools.Add(new ZombieBornPool(wave));
+			ZombieBornPool pool = new ZombieBornPool(wave);
+			pools.Add(pool);
+			totalCount += pool.count;
 		}
 	}
 
 	void Update()
 	{
 		if (!HeroController.INSTANCE.isLoaded) return;
+		// Only the pools add to zombies here, so what they add is what they brought out.
+		int before = zombies.Count;
 		foreach (ZombieBornPool pool in pools)
 		{
 			pool.Update(this);
 		}
+		bornCount += zombies.Count - before;
+		if (npcCount == 0 && bornCount >= totalCount && zombies.Count == 0)
+		{
+			HeroController.INSTANCE.MissionCompleted();
+		}
+	}
+
+	/// <summary>
+	/// A copy of the NPC's prefab where the stage puts it, with its settings, going where it goes.
+	/// </summary>
+	void CreateNPC(StgNPC npc)
+	{
+		ZombieTarget target = Instantiate(npcPrefabs[npc.behaviour]) as ZombieTarget;
+		target.transform.position = npc.position;
+		target.behaviour = npc.config;
+		target.targetPos = npc.targetPos;
+		target.targetPos2 = npc.targetPos2;
+		target.Show();
+		target.gameObject.SetActive(true);
+		npcCount++;
 	}
 
 	/// <summary>
@@ -61,6 +102,7 @@ public class StgZombieBornDealer : MonoBehaviour
 	public void HandleZombieDie(ZombieAbs zombie)
 	{
 		zombies.Remove(zombie);
+		Profile.killCount.Value++;
 	}
 
 	/// <summary>

@@ -72,6 +72,10 @@ public static class Scenes
 		Add<MenuDataRevert>(root, "dataRevert");
 		MenuMission mission = Add<MenuMission>(root, "mMission");
 		menu.mMission = mission;
+		menu.mBossAppear = root.transform.FindChild("bossAppear").GetComponent<MenuBossAppear>();
+		menu.mBossDefeat = root.transform.FindChild("bossDefeat").GetComponent<MenuBossDefeat>();
+		menu.mRate = root.transform.FindChild("rate").GetComponent<MenuRate>();
+		menu.mDataRevert = root.transform.FindChild("dataRevert").GetComponent<MenuDataRevert>();
 		mission.overlay = Add<MenuOverlay>(root, "overlay");
 		MenuVersionChecker checker = Add<MenuVersionChecker>(root, "versionChecker");
 		MenuCameraController cameras = Add<MenuCameraController>(root, "mCameraController");
@@ -219,8 +223,25 @@ public static class Scenes
 	static void Mission()
 	{
 		Root("Hero", typeof(HeroController));
-		Root("Camera", typeof(GameCameraController));
-		Root("Stage", typeof(StgZombieBornDealer));
+		// The cameras at the hero's eyes, above the ground he and the zombies stand on.
+		Root("Camera", typeof(GameCameraController)).transform.position = new Vector3(0, 1.7f, 0);
+		StgZombieBornDealer dealer = Root("Stage", typeof(StgZombieBornDealer)).GetComponent<StgZombieBornDealer>();
+
+		// The escort targets' prefabs (switched off), by NPC behaviour: a person with its animator, agent, hp mark, talk
+		// bubble (with its label) and a body part the hero's shots reach; the porter also has the hands it carries with.
+		ZombieTargetPersonWounded wounded = Child(null, "PersonWounded", false, typeof(Animator), typeof(NavMeshAgent), typeof(ZombieTargetPersonWounded)).GetComponent<ZombieTargetPersonWounded>();
+		Add<ZombieTargetPersonWoundedCollider>(wounded.gameObject, "body");
+		ZombieTargetPersonPorter porter = Child(null, "PersonPorter", false, typeof(Animator), typeof(NavMeshAgent), typeof(ZombieTargetPersonPorter)).GetComponent<ZombieTargetPersonPorter>();
+		Wire(wounded.gameObject);
+		Wire(porter.gameObject);
+		foreach (Transform talk in new Transform[] { wounded.talkViewSample, porter.talkViewSample })
+		{
+			Add<UILabel>(talk.gameObject, "label");
+			talk.gameObject.SetActive(false);
+		}
+		wounded.colorTweener.enabled = false;
+		porter.colorTweener.enabled = false;
+		dealer.npcPrefabs = new ZombieTarget[] { wounded, porter };
 
 		GameObject ui = Root("GameMenu", typeof(UIRoot), typeof(GameMenu));
 		GameMenu menu = ui.GetComponent<GameMenu>();

@@ -129,5 +129,19 @@ public class InGameTests : IDisposable
 		Engine.Step(40);
 		Assert.False(Constants.isTutorial);
 		Assert.False(CEncryptTool.GetBool("4bffx61175f674f5", true));
+
+		// Its zombies shot as they come, the tutorial is won; its continue reaches the menu, on the next main mission.
+		Assert.True(Engine.StepUntil(delegate
+		{
+			foreach (ZombieAbs z in StgZombieBornDealer.zombies.ToArray())
+				z.Hit(1000f, Vector2.zero, Vector2.zero, 1f);
+			return GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf;
+		}, 30 * 40));
+		Engine.Step(100);
+		GameMenu.INSTANCE.sniperSucceed.SendMessage("ContinueClick");
+		Assert.True(GameWorld.Wait(() => Menu.INSTANCE != null && GameObject.Find("MenuLoader") == null));
+		Engine.Step(30);
+		Assert.True(Menu.INSTANCE.mMission.gameObject.activeSelf);
+		Assert.Equal(1, ProfileStgData.GetStgData(0).selectedMainMissionIndex);
 	}
 }

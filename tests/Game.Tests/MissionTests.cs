@@ -172,4 +172,154 @@ public class MissionTests : IDisposable
 		Engine.Step(5);
 		Assert.All(act.leaderBoard.itemList, item => Assert.False(item.gameObject.activeSelf));
 	}
+
+	// The checked mission of the shown area, its bundles downloaded, started from the map (despite low power); the mission
+	// scene once its hero is in.
+	static HeroController Play(CMissionName type)
+	{
+		MenuMissionPoint point = ShownMap().missionPoints[(int)type];
+		ArsenalTests.Tap(point, "OnClick");
+		ArsenalTests.Tap(point, "DownloadClick");
+		Assert.True(GameWorld.Wait(() => !point.downloadObj.activeSelf));
+		ArsenalTests.Tap(Mission, "PlayClick");
+		if (MessageBox.INSTANCE.mSuggestion.gameObject.activeSelf)
+			ArsenalTests.Tap(MessageBox.INSTANCE.mSuggestion, "ProceedClick");
+		Assert.True(GameWorld.Wait(() => HeroController.INSTANCE != null && HeroController.INSTANCE.isLoaded));
+		return HeroController.INSTANCE;
+	}
+
+	// The success screen's continue, then the menu scene as it starts: on the mission map.
+	static void Continue()
+	{
+		Engine.Step(100);
+		ArsenalTests.Tap(GameMenu.INSTANCE.sniperSucceed, "ContinueClick");
+		Assert.True(GameWorld.Wait(() => Menu.INSTANCE != null && GameObject.Find("MenuLoader") == null));
+		Engine.Step(30);
+		Assert.True(Mission.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J26_MissionWonWithGrenadesKeepsItsProgressAndTheMapOffersTheNext()
+	{
+		ProfileItemConfigs.GetItemData("grenade").countSafe.Value = 10;
+		Profile.Item1Name = "grenade";
+		ShowMission();
+		int cash = Profile.Cash;
+		Play(CMissionName.MainLine);
+		Assert.Equal("siege_00_00", GameStgLoader.stgConfig.configureName);
+
+		// A grenade each time the zombies come within 12 m: thrown from the hero's eyes, it lies where it lands and blows.
+		GameObject grenadeButton = GameObject.Find("GameMenu/gameController/item1View");
+		for (int i = 0; i < 40 && !GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf; i++)
+		{
+			Engine.StepUntil(() => StgDataBornNear(12f) || GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf, 30 * 30);
+			grenadeButton.SendMessage("OnClick");
+			Engine.Step(100);
+		}
+		Assert.True(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
+		Assert.Equal(cash + 1000, Profile.Cash);
+		Assert.InRange(Profile.killCount.Value, 5, 6);
+
+		// Back in the menu: the next main mission is picked, and the 30 experience make level 2.
+		Continue();
+		Assert.Equal("siege_00_01", Mission.currentChecked.GetConfigure().configureName);
+		Assert.Equal(2, CommonTools.GetLevel(Profile.Exp));
+		Assert.True(MessageBox.INSTANCE.mLevelUp.gameObject.activeSelf);
+		Assert.Equal("2", Menu.INSTANCE.mTopbar.levelLabel.text);
+
+		// After a restart the map still offers it, and the kills are kept.
+		int kills = Profile.killCount.Value;
+		world.Restart();
+		ArsenalTests.OpenMenu(world);
+		Assert.Equal(1, ProfileStgData.GetStgData(0).selectedMainMissionIndex);
+		Assert.Equal(kills, Profile.killCount.Value);
+	}
+
+	static bool StgDataBornNear(float distance)
+	{
+		return StgZombieBornDealer.zombies.Exists(z => Vector3.Distance(z.transform.position, HeroController.INSTANCE.transform.position) < distance);
+	}
+
+	[Fact]
+	public void FirstBossWinOpensTheNextAreaAndAFailedMissionKeepsNoProgress()
+	{
+		// The third main mission won shows the area's boss point, and the boss warning on the way back.
+		ProfileStgData area0 = ProfileStgData.GetStgData(0);
+		area0.mainMissionIndex = 2;
+		area0.selectedMainMissionIndex = 2;
+		ShowMission();
+		HeroController hero = Play(CMissionName.MainLine);
+		hero.MissionCompleted();
+		Continue();
+		Assert.Equal(3, area0.mainMissionIndex);
+		Assert.True(Menu.INSTANCE.mBossAppear.gameObject.activeSelf);
+		Assert.False(MenuBossAppear.isToShow);
+		ArsenalTests.Tap(Menu.INSTANCE.mBossAppear, "CloseClick");
+
+		// The boss stage is won when its last zombie, the boss, dies: area 2 opens and the boss-defeated popup shows.
+		hero = Play(CMissionName.Boss);
+		Assert.True(Engine.StepUntil(() => StgZombieBornDealer.zombies.Exists(z => z.typeName == "zdoctorboss"), 30 * 20));
+		foreach (ZombieAbs z in StgZombieBornDealer.zombies.ToArray())
+			if (z.typeName != "zdoctorboss")
+				z.Hit(1000f, Vector2.zero, Vector2.zero, 1f);
+		Engine.Step(30 * 5);
+		Assert.False(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
+		StgZombieBornDealer.zombies.Find(z => z.typeName == "zdoctorboss").Hit(100000f, Vector2.zero, Vector2.zero, 1f);
+		Engine.Step(2);
+		Assert.True(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
+		Assert.Equal(1, ProfileStgData.currentBlock);
+		Assert.Equal(1, Profile.bossKillCount.Value);
+		Continue();
+		Assert.True(Menu.INSTANCE.mBossDefeat.gameObject.activeSelf);
+		Assert.Equal(MenuMissionMap.missionTitle[1], Menu.INSTANCE.mBossDefeat.nextLevelLabel.text);
+		ArsenalTests.Tap(Menu.INSTANCE.mBossDefeat, "CloseClick");
+		MenuMissionMap map = ShownMap();
+		Assert.Equal(1, map.mapIndex);
+		Assert.False(map.lockedObj.activeSelf);
+
+		// A mission lost: no reward, no progress, and the menu comes back by itself; no prompt is pending.
+		int cash = Profile.Cash;
+		hero = Play(CMissionName.MainLine);
+		hero.Hit(150f, false);
+		Assert.True(GameWorld.Wait(() => Menu.INSTANCE != null && GameObject.Find("MenuLoader") == null));
+		Engine.Step(30);
+		Assert.True(Mission.gameObject.activeSelf);
+		Assert.Equal(cash, Profile.Cash);
+		Assert.Equal(0, ProfileStgData.GetStgData(1).mainMissionIndex);
+		Assert.False(Menu.INSTANCE.mRate.gameObject.activeSelf);
+		Assert.False(MessageBox.INSTANCE.rootObj.activeSelf);
+	}
+
+	[Fact]
+	public void WeaponLearnCountsOnceADayTheRatePromptAsksOnceAndAWipeIsReported()
+	{
+		ProfileStgData area0 = ProfileStgData.GetStgData(0);
+		area0.mainMissionIndex = 2;
+		Profile.Exp = 60;
+		ShowMission();
+
+		// The first weapon-learn win of the day moves on to the next weapon and records the day the daily offer reads.
+		Play(CMissionName.WeaponLearn).MissionCompleted();
+		Assert.Equal(1, area0.weaponLearnMissionIndex);
+		Assert.Equal(DateTime.Now.Date, ProfileStgData.weaponLearnDate.Date);
+		Continue();
+
+		// Not rated yet, nothing else pending: the rate prompt; not liking it offers the mail instead, and it asks no more.
+		Assert.True(Menu.INSTANCE.mRate.gameObject.activeSelf);
+		ArsenalTests.Tap(Menu.INSTANCE.mRate, "CloseClick");
+		Assert.True(Profile.isRated);
+		Assert.True(MessageBox.INSTANCE.mRateLow.gameObject.activeSelf);
+		ArsenalTests.Tap(MessageBox.INSTANCE.mRateLow, "CancelClick");
+
+		// Another win the same day keeps the weapon; a flagged profile at the end of its countdown is wiped, and the menu
+		// reports it.
+		Profile.isCountBack = true;
+		Profile.CountBackCount = 1;
+		Play(CMissionName.WeaponLearn).MissionCompleted();
+		Assert.Equal(1, area0.weaponLearnMissionIndex);
+		Continue();
+		Assert.True(Menu.INSTANCE.mDataRevert.gameObject.activeSelf);
+		Assert.False(Menu.INSTANCE.mRate.gameObject.activeSelf);
+		Assert.Equal(string.Empty, CEncryptTool.GetString("tBGjIPfVxieNwpuToDFEm3vsBgG7kgmj", string.Empty));
+	}
 }

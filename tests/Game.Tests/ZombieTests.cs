@@ -154,30 +154,35 @@ public class ZombieTests : IDisposable
 		Assert.True(z == null);
 	}
 
-	// An escort target as the stage places it: the person with its animator, agent and hp mark, its settings given to Show.
-	static T Person<T>(string behaviour, Vector3 position, Vector3 targetPos, Vector3 targetPos2) where T : ZombieTarget
+	// An escort target from the stage's prefab of it, its settings given to Show.
+	static T Person<T>(string behaviour, Vector3 position, Vector3 targetPos) where T : ZombieTarget
 	{
-		GameObject go = Scenes.Child(null, typeof(T).Name, false, typeof(Animator), typeof(NavMeshAgent), typeof(T));
-		go.transform.position = position;
-		Scenes.Wire(go);
-		T person = go.GetComponent<T>();
+		T person = (T)UnityEngine.Object.Instantiate(Array.Find(StgZombieBornDealer.INSTANCE.npcPrefabs, p => p is T));
+		person.transform.position = position;
 		person.behaviour = behaviour;
 		person.targetPos = targetPos;
-		person.targetPos2 = targetPos2;
 		person.Show();
-		go.SetActive(true);
+		person.gameObject.SetActive(true);
 		return person;
+	}
+
+	// The stage's escort target, once it has started.
+	static T Placed<T>() where T : ZombieTarget
+	{
+		Engine.Step();
+		return Assert.IsType<T>(Assert.Single(ZombieTarget.targets));
 	}
 
 	[Fact]
 	public void J29_WoundedPersonWalksIsScaredAndCompletesTheMission()
 	{
-		HeroController hero = LoadMission("siege_00_00");
+		// The stage places the wounded person with its settings ("300,1") and its way; the zombies born go for it.
+		HeroController hero = LoadMission("siege_00_02");
+		ZombieTargetPersonWounded person = Placed<ZombieTargetPersonWounded>();
+		Assert.Equal(new Vector3(20, 0, 20), person.targetPos);
 		Engine.StepUntil(() => Time.time > 3f);
-		ZombieTargetPersonWounded person = Person<ZombieTargetPersonWounded>("300,2", new Vector3(0, 0, 30), new Vector3(20, 0, 30), Vector3.zero);
-		Scenes.Add<ZombieTargetPersonWoundedCollider>(person.gameObject, "body");
-		Engine.Step(30);
 		Assert.Equal(ZombieTargetPersonWounded.STATE_MOVE, person.state);
+		Assert.Same(person.transform, StgZombieBornDealer.zombies[0].target);
 
 		// A shot (on any part of it) scares it for 5 s and costs no hp; another shot within 2 s does not prolong it.
 		GameItemInteractive body = person.transform.FindChild("body").GetComponent<GameItemInteractive>();
@@ -201,17 +206,16 @@ public class ZombieTests : IDisposable
 	[Fact]
 	public void J29_PorterCarriesItsCratesAndCompletesTheMission()
 	{
-		HeroController hero = LoadMission("siege_00_00");
-		ZombieTargetPersonPorter porter = Person<ZombieTargetPersonPorter>("200,2,WoodenBox,2", new Vector3(0, 0, 30), new Vector3(10, 0, 30), new Vector3(-10, 0, 30));
-		Scenes.Add<UILabel>(porter.talkViewSample.gameObject, "label");
-
-		// It fetches a crate at targetPos and carries it to targetPos2, twice.
+		// The stage places the porter with its settings ("300,1,WoodenBox,2"): it fetches a crate at targetPos and carries
+		// it to targetPos2, twice.
+		HeroController hero = LoadMission("money_00_00");
+		ZombieTargetPersonPorter porter = Placed<ZombieTargetPersonPorter>();
 		Assert.True(Engine.StepUntil(() => porter.state == ZombieTargetPersonPorter.STATE_PICKUP));
-		Assert.True(Vector3.Distance(porter.transform.position, new Vector3(10, 0, 30)) <= 1f);
+		Assert.True(Vector3.Distance(porter.transform.position, new Vector3(10, 0, 10)) <= 1f);
 		Engine.Step(15);
 		Assert.Equal(1, porter.itemParentTrans.childCount);
 		Assert.True(Engine.StepUntil(() => porter.state == ZombieTargetPersonPorter.STATE_PUTDOWN));
-		Assert.True(Vector3.Distance(porter.transform.position, new Vector3(-10, 0, 30)) < 1f);
+		Assert.True(Vector3.Distance(porter.transform.position, new Vector3(-10, 0, 10)) < 1f);
 		Engine.Step(20);
 		Assert.Equal(0, porter.itemParentTrans.childCount);
 		Assert.True(GameMenu.INSTANCE.gameController.canControl);
@@ -224,7 +228,7 @@ public class ZombieTests : IDisposable
 	public void J29_ZombiesGoForTheEscortTargetAndTheMissionFails()
 	{
 		HeroController hero = LoadMission("siege_00_00");
-		ZombieTargetPersonWounded person = Person<ZombieTargetPersonWounded>("100,1", new Vector3(0, 0, -30), new Vector3(0, 0, -300), Vector3.zero);
+		ZombieTargetPersonWounded person = Person<ZombieTargetPersonWounded>("100,1", new Vector3(0, 0, -30), new Vector3(0, 0, -300));
 		Engine.Step();
 		// A zombie born while a target is on the stage goes for it, not for the hero.
 		ZombieAbs z = Spawn(1, 31, new Vector3(0, 0, -10));
