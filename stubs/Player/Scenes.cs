@@ -224,7 +224,9 @@ public static class Scenes
 	{
 		Root("Hero", typeof(HeroController));
 		// The cameras at the hero's eyes, above the ground he and the zombies stand on.
-		Root("Camera", typeof(GameCameraController)).transform.position = new Vector3(0, 1.7f, 0);
+		GameObject cameras = Root("Camera", typeof(GameCameraController));
+		Wire(cameras);
+		cameras.transform.position = new Vector3(0, 1.7f, 0);
 		StgZombieBornDealer dealer = Root("Stage", typeof(StgZombieBornDealer)).GetComponent<StgZombieBornDealer>();
 
 		// The escort targets' prefabs (switched off), by NPC behaviour: a person with its animator, agent, hp mark, talk
