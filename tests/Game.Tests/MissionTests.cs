@@ -212,7 +212,7 @@ public class MissionTests : IDisposable
 		GameObject grenadeButton = GameObject.Find("GameMenu/gameController/item1View");
 		for (int i = 0; i < 40 && !GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf; i++)
 		{
-			Engine.StepUntil(() => StgDataBornNear(12f) || GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf, 30 * 30);
+			Engine.StepUntil(() => ZombieWithin(12f) || GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf, 30 * 30);
 			grenadeButton.SendMessage("OnClick");
 			Engine.Step(100);
 		}
@@ -235,7 +235,7 @@ public class MissionTests : IDisposable
 		Assert.Equal(kills, Profile.killCount.Value);
 	}
 
-	static bool StgDataBornNear(float distance)
+	static bool ZombieWithin(float distance)
 	{
 		return StgZombieBornDealer.zombies.Exists(z => Vector3.Distance(z.transform.position, HeroController.INSTANCE.transform.position) < distance);
 	}

@@ -182,6 +182,7 @@ public class ZombieTests : IDisposable
 		Assert.Equal(new Vector3(20, 0, 20), person.targetPos);
 		Engine.StepUntil(() => Time.time > 3f);
 		Assert.Equal(ZombieTargetPersonWounded.STATE_MOVE, person.state);
+		Assert.True(Engine.StepUntil(() => StgZombieBornDealer.zombies.Count > 0));
 		Assert.Same(person.transform, StgZombieBornDealer.zombies[0].target);
 
 		// A shot (on any part of it) scares it for 5 s and costs no hp; another shot within 2 s does not prolong it.
