@@ -70,6 +70,8 @@ public static class Player
 			GameObject go = GameObject.Find(p[1]);
 			if (go == null)
 				Debug.Log("No active object " + p[1]);
+			else if (go.GetComponent<ActivityMessage>() != null)
+				Debug.Log(p[1] + " takes the device's answers, not taps");
 			else
 				go.SendMessage(p[2], p.Length > 3 ? p[3] : null);
 		}

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		static string mPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game", "PlayerPrefs.json");
+		static string mPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Game", "PlayerPrefs.json");
 		static Dictionary<string, object> prefs;
 
 		// The file the prefs live in; setting it loads that file afresh (tests point it at a temporary file).

@@ -112,7 +112,7 @@ namespace UnityEngine
 	// Bundles downloaded by LoadFromCacheOrDownload, kept by URL and version in a folder.
 	public static class Caching
 	{
-		public static string path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game", "Cache");
+		public static string path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Game", "Cache");
 
 		static string Name(string url)
 		{

@@ -1,8 +1,8 @@
+// Stand-in of the device's quit dialog: the console's next line is the answer.
 using UnityEngine;
 
 /// <summary>
-/// The device's quit dialog: the answer "ok" (the console's next line on the device stand-in)
-/// quits the game, any other answer cancels.
+/// The answer "ok" quits the game, any other answer cancels.
 /// </summary>
 public class AndroidExitBox
 {

@@ -1,9 +1,9 @@
+// Stand-in of the device's text input dialog (the name and code boxes): the console's next line is the text typed.
 using System;
 using UnityEngine;
 
 /// <summary>
-/// The device's text input dialog: it shows the title, the hint and the current text, and hands
-/// the text the player typed (the console's next line on the device stand-in) to okAct. A
+/// Shows the title, the hint and the current text, and hands the text the player typed to okAct. A
 /// maxLength above 0 cuts the text to that many characters, as the dialog's field does.
 /// </summary>
 public class AndroidInputNameBox
