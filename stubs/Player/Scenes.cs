@@ -96,6 +96,10 @@ public static class Scenes
 		menu.goldEffect.jewelSample.gameObject.SetActive(false);
 		menu.goldEffect.goldTarget.localPosition = new Vector3(-300, 330, 0);
 		menu.goldEffect.jewelTarget.localPosition = new Vector3(0, 330, 0);
+		// Fitted to the screen: the scene camera's size, the backdrop across the full width, the top bar at the top edge.
+		cameras.sceneCamera.AddComponent<ScaleCamSizeByUIRatio>();
+		menu.mBg.gameObject.AddComponent<ScaleByUIFullX>();
+		menu.mTopbar.gameObject.AddComponent<OffsetByPercent>().percentY = 0.5f;
 
 		// Templates the screens clone: hidden, carrying the component the clones need.
 		Action<Component, Type> template = delegate(Component sample, Type type)
@@ -133,6 +137,9 @@ public static class Scenes
 		}
 		menu.mShop.packageObj.AddComponent<UIDraggablePanel>();
 		menu.mSelectBuy.sample.gameObject.AddComponent<UISprite>();
+		menu.mSelectBuy.sample.gameObject.SetActive(false);
+		menu.mDailyReward.sample.gameObject.SetActive(false);
+		root.transform.FindChild("bossDefeat").GetComponent<MenuBossDefeat>().bulletObj.SetActive(false);
 
 		// Rows and tabs: the weapon types (4 guns and items), the six gun parts, three skins, five upgrade stars, the shop's
 		// coin and gem offers, the eleven achievements, the event's four tabs and eight reward slots, and the mission map's
@@ -169,6 +176,7 @@ public static class Scenes
 		{
 			map.missionPoints = new MenuMissionPoint[6];
 			map.bgSprites = new UISprite[1];
+			map.posTweener = map.gameObject.AddComponent<TweenPosition>();
 			Wire(map.gameObject);
 			for (int i = 0; i < map.missionPoints.Length; i++)
 				map.missionPoints[i].missionName = (CMissionName)i;
@@ -199,6 +207,12 @@ public static class Scenes
 				f.SetValue(box, Child(box.rootObj, f.Name, false).AddComponent(f.FieldType));
 		box.mReward.itemSampleTrans = Add<MenuMissionActRewardItem>(box.mReward.gameObject, "itemSample", false).transform;
 		Wire(boxObj);
+		box.mNoMoney.message = "{0}不足，是否花费{1}元购买{2}{0}？";
+		// The level-up panel's shots fire as each bullet is switched on, once the box's pop-in has ended.
+		foreach (GameObject bullet in new GameObject[] { box.mLevelUp.bullet1Obj, box.mLevelUp.bullet2Obj, box.mLevelUp.bullet3Obj })
+			bullet.SetActive(false);
+		box.scaleTweener.eventReceiver = box.mLevelUp.gameObject;
+		box.scaleTweener.callWhenFinished = "TweenEnd";
 
 		// The screens' tweens wait for their Play; the code sets their duration where it differs.
 		foreach (GameObject tree in new GameObject[] { root, boxObj })
@@ -219,12 +233,15 @@ public static class Scenes
 	static void Mission()
 	{
 		Root("Hero", typeof(HeroController));
-		Root("Camera", typeof(GameCameraController));
+		GameCameraController camera = Root("Camera", typeof(GameCameraController)).GetComponent<GameCameraController>();
+		Wire(camera.gameObject);
+		camera.sceneCamera.gameObject.AddComponent<ScaleFovByUIRatio>();
+		camera.sceneCamera.gameObject.AddComponent<CameraFPS>();
 		Root("Stage", typeof(StgZombieBornDealer));
 
 		GameObject ui = Root("GameMenu", typeof(UIRoot), typeof(GameMenu));
 		GameMenu menu = ui.GetComponent<GameMenu>();
-		Add<GameMenuTopbarGun>(ui, "topbarGun");
+		Add<GameMenuTopbarGun>(ui, "topbarGun").gameObject.AddComponent<ScaleByUIRatio>();
 		GameMenuEnemyDirection direction = Add<GameMenuEnemyDirection>(ui, "enemyDirection");
 		direction.sampleView = Add<GameMenuEnemyDirectionView>(direction.gameObject, "sampleView", false).transform;
 		GameItemBloodBoxEffect bloodBox = Add<GameItemBloodBoxEffect>(ui, "bloodBoxEffect");
@@ -232,6 +249,7 @@ public static class Scenes
 		Add<BossHpUI>(ui, "bossHpUI");
 		C_SCREEN_EFFECT.ScreenEffect screenEffect = Add<C_SCREEN_EFFECT.ScreenEffect>(ui, "screenEffect");
 		screenEffect.effects = new TweenUIAlpha[1];
+		screenEffect.gameObject.AddComponent<ScaleByUIFullY>().IsConstraint = false;
 		GameMenuEndSniperSucceed succeed = Add<GameMenuEndSniperSucceed>(ui, "sniperSucceed", false);
 		menu.sniperSucceed = succeed;
 		if (Constants.isTutorial)

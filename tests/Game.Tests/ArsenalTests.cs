@@ -58,6 +58,7 @@ public class ArsenalTests : IDisposable
 		// 30 gems for MP5 with 10: the offer to buy the missing 20.
 		Tap(menu.mArsenalWeapon.weaponInfos, "GoldBuyClick");
 		Assert.True(Box.mNoMoney.gameObject.activeSelf);
+		Assert.Equal("宝石不足，是否花费2元购买200宝石？", Box.mNoMoney.titleLabel.text);
 		Tap(Box.mNoMoney, "CancelClick");
 
 		Tap(menu.mArsenalWeapon.weaponInfos, "CashBuyClick");

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using ParadoxNotion;
 using ParadoxNotion.Design;
 using UnityEngine;
@@ -109,73 +108,26 @@ public class BasicJobsTests : IDisposable
 		Assert.Equal(5, CEncryptTool.GetInt("missing", 5));
 	}
 
+	// J31: the menu scene's screen-fit components, as it places them, set their objects and set them again for a new screen.
 	[Fact]
-	public void ScreenFitComponentsFollowTheScreenAspect()
+	public void MenuSceneFitsItsCameraBackdropAndTopBarToTheScreen()
 	{
-		GameObject go = new GameObject("fit");
-		go.SetActive(false);
-		ScaleByUIRatio ratio = go.AddComponent<ScaleByUIRatio>();
-		ratio.scaleX = 2f;
-		ratio.pow = 2f;
-		go.SetActive(true);
-		// 1280 x 720 is 16:9: the factor is scaleX (scaleY) raised to pow; z follows x.
-		Assert.Equal(4f, go.transform.localScale.x, 3);
-		Assert.Equal(1f, go.transform.localScale.y, 3);
-		Assert.Equal(4f, go.transform.localScale.z, 3);
+		Constants.isTutorial = false;
+		Scenes.Build("MenuScene");
+		Menu menu = Menu.INSTANCE;
+		menu.mBg.Show();
+		Engine.Step();
+		Camera camera = menu.mCameraController.sceneCamera.GetComponent<Camera>();
+		// 1280 x 720 is 16:9: the camera keeps its size; 100 units of backdrop span 640 * 1280 / 720 = 1137.8.
+		Assert.Equal(3f, camera.orthographicSize, 3);
+		Assert.Equal(11.378f, menu.mBg.transform.localScale.x, 3);
+		Assert.Equal(320f, menu.mTopbar.transform.localPosition.y, 3);
 
-		GameObject fx = new GameObject("fx");
-		fx.AddComponent<ScaleByUIFullX>();
-		// 100 units span 640 * 1280 / 720 = 1137.8.
-		Assert.Equal(11.378f, fx.transform.localScale.y, 3);
-		GameObject fy = new GameObject("fy");
-		fy.SetActive(false);
-		fy.AddComponent<ScaleByUIFullY>().IsConstraint = false;
-		fy.SetActive(true);
-		GameObject off = new GameObject("off");
-		off.transform.localPosition = new Vector3(1f, 2f, 3f);
-		off.SetActive(false);
-		OffsetByPercent offset = off.AddComponent<OffsetByPercent>();
-		offset.percentX = 0.5f;
-		offset.percentY = -0.25f;
-		off.SetActive(true);
-		GameObject cam = new GameObject("cam");
-		cam.SetActive(false);
-		cam.AddComponent<ScaleCamSizeByUIRatio>().size = 4f;
-		cam.GetComponent<ScaleCamSizeByUIRatio>().Inverse = true;
-		cam.AddComponent<ScaleFovByUIRatio>().fov = 60f;
-		cam.SetActive(true);
-
-		// On a 4:3 screen (0.75 of 16:9) each one sets itself again.
+		// On a 4:3 screen (0.75 of 16:9).
 		Screen.SetResolution(1024, 768, true);
 		Engine.Step();
-		Assert.Equal(2.25f, go.transform.localScale.x, 3);
-		Assert.Equal(0.5625f, go.transform.localScale.y, 3);
-		Assert.Equal(8.533f, fx.transform.localScale.y, 3);
-		Assert.Equal(8.533f, fy.transform.localScale.x, 3);
-		Assert.Equal(6.4f, fy.transform.localScale.y, 3);
-		Assert.Equal(426.67f, off.transform.localPosition.x, 2);
-		Assert.Equal(-160f, off.transform.localPosition.y, 3);
-		Assert.Equal(3f, off.transform.localPosition.z, 3);
-		Assert.Equal(5.333f, cam.GetComponent<Camera>().orthographicSize, 3);
-		Assert.Equal(44.05f, cam.GetComponent<Camera>().fieldOfView, 2);
-	}
-
-	[Fact]
-	public void CameraFPSCountsTheFramesOfEachSecond()
-	{
-		Engine.Step(8, 0.25f);
-		CameraFPS fps = new GameObject("fps").AddComponent<CameraFPS>();
-		FieldInfo shown = typeof(CameraFPS).GetField("fps", BindingFlags.Instance | BindingFlags.NonPublic);
-
-		// No second is over yet, whenever the counter starts.
-		Engine.Step(4, 0.25f);
-		Assert.Equal(0, shown.GetValue(fps));
-		Engine.Step(1, 0.25f);
-		Assert.Equal(5, shown.GetValue(fps));
-		// The game's time scale does not slow it.
-		Time.timeScale = 0f;
-		Engine.Step(5, 0.25f);
-		Assert.Equal(5, shown.GetValue(fps));
+		Assert.Equal(2.25f, camera.orthographicSize, 3);
+		Assert.Equal(8.533f, menu.mBg.transform.localScale.x, 3);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -129,5 +130,32 @@ public class InGameTests : IDisposable
 		Engine.Step(40);
 		Assert.False(Constants.isTutorial);
 		Assert.False(CEncryptTool.GetBool("4bffx61175f674f5", true));
+	}
+
+	// J31: the mission camera fits its field of view to the screen and counts the frames of each second of real time; the
+	// screen's flashes span the screen and the gun bar scales with its aspect.
+	[Fact]
+	public void MissionFitsItsCameraAndBarsToTheScreenAndCountsFrames()
+	{
+		LoadMission(false, string.Empty, string.Empty);
+		Camera camera = GameCameraController.INSTANCE.sceneCamera;
+		Transform flashes = GameObject.Find("GameMenu/screenEffect").transform;
+		Transform gunBar = GameObject.Find("GameMenu/topbarGun").transform;
+		Assert.Equal(60f, camera.fieldOfView, 3);
+		Assert.Equal(11.378f, flashes.localScale.x, 3);
+		Assert.Equal(6.4f, flashes.localScale.y, 3);
+
+		// On a 4:3 screen (0.75 of 16:9).
+		Screen.SetResolution(1024, 768, true);
+		Engine.Step();
+		Assert.Equal(44.05f, camera.fieldOfView, 2);
+		Assert.Equal(8.533f, flashes.localScale.x, 3);
+		Assert.Equal(0.75f, gunBar.localScale.x, 3);
+
+		// Whenever the last second ended, the next whole one holds four frames of 0.3 s, the game's time scale aside.
+		Time.timeScale = 0f;
+		Engine.Step(8, 0.3f);
+		FieldInfo fps = typeof(CameraFPS).GetField("fps", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.Equal(4, fps.GetValue(camera.GetComponent<CameraFPS>()));
 	}
 }

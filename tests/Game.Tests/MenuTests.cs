@@ -191,6 +191,11 @@ public class MenuTests : IDisposable
 		Assert.Equal(gold + 50, Profile.Gold);
 		Assert.Equal(Profile.EnergyMax, Profile.Energy);
 		Assert.Equal(Profile.EnergyMax + "/" + Profile.EnergyMax, menu.mTopbar.energyLabel.text);
+		// Once the box has popped in, the new level shows and the three shots follow.
+		Assert.Equal("第 2级", box.mLevelUp.levelLabel.text);
+		Assert.False(box.mLevelUp.bullet1Obj.activeSelf);
+		Engine.Step(20);
+		Assert.True(box.mLevelUp.bullet3Obj.activeSelf);
 
 		Tap("MessageBox/rootObj/mLevelUp", "OKClick");
 		Assert.True(box.mNewComerReward.gameObject.activeSelf);
@@ -390,6 +395,7 @@ public class MenuTests : IDisposable
 		Assert.Equal(MenuMain.MTag, menu.currentMenuTag);
 
 		MenuBossDefeat defeat = Screen("bossDefeat").GetComponent<MenuBossDefeat>();
+		Assert.False(defeat.bulletObj.activeSelf);
 		defeat.Show();
 		Engine.Step(40);
 		Assert.True(defeat.bulletObj.activeSelf);

@@ -94,6 +94,10 @@ public class MissionTests : IDisposable
 	public void LockedAreaCannotStartAndBundlesMissingAskForDownload()
 	{
 		ShowMission();
+		// A swipe right on the first area springs back into place.
+		Swipe(300);
+		Assert.Equal(0, ShownMap().mapIndex);
+		Assert.Equal(0f, ShownMap().transform.localPosition.x, 3);
 		Swipe(-300);
 		MenuMissionMap map = ShownMap();
 		Assert.Equal(1, map.mapIndex);

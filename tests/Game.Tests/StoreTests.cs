@@ -76,6 +76,7 @@ public class StoreTests : IDisposable
 		Assert.True(picker.gameObject.activeSelf);
 		Assert.Equal("15 元", picker.priceLabel.text);
 		Assert.Equal(new[] { false, true, true, false, true }, picker.itemList.ConvertAll(i => i.gameObject.activeSelf).ToArray());
+		Assert.False(picker.sample.gameObject.activeSelf);
 
 		using (ConsoleLog log = new ConsoleLog())
 		{
@@ -204,6 +205,7 @@ public class StoreTests : IDisposable
 	{
 		MenuDailyReward daily = menu.mDailyReward;
 		Assert.True(GameWorld.Wait(() => daily.gameObject.activeSelf));
+		Assert.Equal(7, daily.GetComponentsInChildren<MenuDailyRewardItem>(false).Length);
 		Assert.True(daily.rewardBtnObj.activeSelf);
 		int cash = Profile.Cash;
 		string reward = CommonTools.AddReward(ProfileDailyRewardDatas.GetRewardData(2).ToString(), "cash,1000");
