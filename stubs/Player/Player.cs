@@ -13,6 +13,11 @@ public static class Player
 
 	static void Main(string[] args)
 	{
+		if (args.Length > 0 && args[0] == "nodecanvas")
+		{
+			ParadoxNotion.Host.Run();
+			return;
+		}
 		Thread reader = new Thread(Read);
 		reader.IsBackground = true;
 		reader.Start();
