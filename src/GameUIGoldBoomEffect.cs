@@ -7,14 +7,11 @@ public class GameUIGoldBoomEffect : MonoBehaviour
 {
 	const float showTime = 1.5f;
 
-	public int count;
-
 	public static void Show(Transform parent, int count, Vector3 offset)
 	{
 		GameUIGoldBoomEffect boom = new GameObject("GoldBoom").AddComponent<GameUIGoldBoomEffect>();
 		boom.transform.parent = parent;
 		boom.transform.localPosition = offset;
-		boom.count = count;
 		Destroy(boom.gameObject, showTime);
 	}
 }

@@ -11,7 +11,6 @@ public class NoticeData_Steps : NoticeData
 	}
 
 	public StepValue[] value = new StepValue[0];
-	public string text = string.Empty;
 	public string time = string.Empty;
 	public string tag = string.Empty;
 

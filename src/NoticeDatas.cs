@@ -80,7 +80,8 @@ public class NoticeDatas
 				dataList.Add(data);
 				msgObjectDict[data.id] = data;
 			}
-		} catch (Exception) {
+		} catch (JsonException) {
+		} catch (InvalidOperationException) {
 		}
 		dataList = dataList.OrderByDescending(d => d.priority).ToList();
 		PackageDatas.SetFestivalTimes();

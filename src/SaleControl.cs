@@ -44,6 +44,6 @@ public class SaleControl
 	{
 		PackageData data = PackageDatas.GetDataByIndex(Constants.packageIndex[saleIndex]);
 		ProfileGunData gunData = ProfileGunData.GetGunData(data.gunType.Split(',')[0]);
-		return gunData != null && gunData.isOwned;
+		return gunData.isOwned;
 	}
 }

@@ -31,7 +31,6 @@ public static class Scenes
 		}
 	}
 
-	// Owner: STORE (issue 7).
 	static void First()
 	{
 		CEncryptTool enc = Root("CEncryptTool", typeof(CEncryptTool)).GetComponent<CEncryptTool>();
@@ -57,7 +56,6 @@ public static class Scenes
 		gameSplash.menuLoader = Add<MenuLoader>(splash, "menuLoader", false);
 	}
 
-	// Owner: MENU (issue 4).
 	static void MenuScene()
 	{
 		GameObject root = Root("Menu", typeof(Menu));
@@ -223,13 +221,11 @@ public static class Scenes
 			}
 	}
 
-	// Owner: INGAME (issue 9).
 	static void GameLoader()
 	{
 		Root("GameStgLoader", typeof(GameStgLoader));
 	}
 
-	// Owner: INGAME (issue 9).
 	static void Mission()
 	{
 		Root("Hero", typeof(HeroController));

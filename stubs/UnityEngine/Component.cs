@@ -27,8 +27,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-
 		// Per-frame work of the engine's own components (after LateUpdate, while active and enabled).
 		internal virtual void EngineFrame() { }
 	}

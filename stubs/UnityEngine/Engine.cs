@@ -96,17 +96,6 @@ namespace UnityEngine
 		// The back key: Input.GetKeyDown(KeyCode.Escape) is true during the next frame.
 		public static void Back() { Input.backPending = true; }
 
-		// The device going to the background (true) and coming back (false).
-		public static void Pause(bool paused)
-		{
-			foreach (Component c in components.ToArray())
-			{
-				MethodInfo m = c.enabledLive && c is MonoBehaviour ? Method(c.GetType(), "OnApplicationPause", true) : null;
-				if (m != null && m.GetParameters().Length == 1)
-					Call((MonoBehaviour)c, m, new object[] { paused });
-			}
-		}
-
 		// A line typed on the console, for the next asker.
 		public static void Type(string line) { lines.Enqueue(line); }
 

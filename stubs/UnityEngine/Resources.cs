@@ -10,13 +10,13 @@ namespace UnityEngine
 		static string mFolder;
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-		// The Resources folder: GAME_RESOURCES if set, else Resources/ beside Game.csproj, looked for upwards from the program and the current directory.
+		// The Resources folder: Resources/ beside Game.csproj, looked for upwards from the program and the current directory.
 		internal static string folder
 		{
 			get
 			{
 				if (mFolder == null)
-					mFolder = Environment.GetEnvironmentVariable("GAME_RESOURCES") ?? FindFolder(AppContext.BaseDirectory) ?? FindFolder(Directory.GetCurrentDirectory()) ?? "Resources";
+					mFolder = FindFolder(AppContext.BaseDirectory) ?? FindFolder(Directory.GetCurrentDirectory()) ?? "Resources";
 				return mFolder;
 			}
 		}

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Team ARSENAL (issue 5): the arsenal, items and weapon upgrades, through the menu scene.
+// The arsenal, items and weapon upgrades, through the menu scene.
 public class ArsenalTests : IDisposable
 {
 	readonly GameWorld world = new GameWorld();

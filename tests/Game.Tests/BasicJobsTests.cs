@@ -5,7 +5,7 @@ using ParadoxNotion.Design;
 using UnityEngine;
 using Xunit;
 
-// Team LIBS (issue 2 item 7): the jobs that need only the engine and its libraries.
+// The jobs that need only the engine and its libraries.
 public class BasicJobsTests : IDisposable
 {
 	readonly GameWorld world = new GameWorld(false);

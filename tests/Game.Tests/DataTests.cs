@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Team DATA (issue 3): the profile (J2) and the data tables the screens read.
+// The profile (J2) and the data tables the screens read.
 public class DataTests : IDisposable
 {
 	readonly GameWorld world = new GameWorld(false);

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 9 (J26): a mission loads through the loader scene, as the menu's overlay and the splash start it, and its screens run.
+// J26: a mission loads through the loader scene, as the menu's overlay and the splash start it, and its screens run.
 public class InGameTests : IDisposable
 {
 	readonly GameWorld world = new GameWorld();

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Team MENU (issue 4): the menu scene, its screens, the message box, settings, language and the platform links.
+// The menu scene, its screens, the message box, settings, language and the platform links.
 public class MenuTests : IDisposable
 {
 	readonly GameWorld world = new GameWorld(false);

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Team ARSENAL (issue 8): the mission map and the mission event, through the menu scene and the server stand-in.
+// The mission map and the mission event, through the menu scene and the server stand-in.
 public class MissionTests : IDisposable
 {
 	readonly GameWorld world = new GameWorld();

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Team STORE (issue 7): the start from the splash (J1), the server's switches (J3), notices (J4), asset bundles (J5).
+// The start from the splash (J1), the server's switches (J3), notices (J4), asset bundles (J5).
 public class StartTests : IDisposable
 {
 	readonly GameWorld world = new GameWorld();

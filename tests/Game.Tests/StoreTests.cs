@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Team STORE (issue 6): the shop and the store (J12), sale packs (J13), energy (J14), the month card (J15), the daily
+// The shop and the store (J12), sale packs (J13), energy (J14), the month card (J15), the daily
 // login reward (J16), achievements (J17), the top-up and spending events (J18), through the menu scene and the server
 // stand-in.
 public class StoreTests : IDisposable

@@ -4,7 +4,7 @@ using System.Xml;
 using UnityEngine;
 using Xunit;
 
-// Team ZOMBIE (issue 10): waves, the JiFengTi zombie, the escort targets and the WuduanBoss1, in the mission scene.
+// Waves, the JiFengTi zombie, the escort targets and the WuduanBoss1, in the mission scene.
 public class ZombieTests : IDisposable
 {
 	readonly GameWorld world = new GameWorld();
