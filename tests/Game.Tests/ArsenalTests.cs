@@ -132,7 +132,7 @@ public class ArsenalTests : IDisposable
 		Tap(Box.mEquipItem, "Item1Click");
 		Assert.Equal("grenade", Profile.Item1Name);
 
-		// A small energy pack gives one energy.
+		// A small energy pack gives one energy; the box stays for more until energy is full.
 		ProfileItemConfigs.GetItemData("energypacks").countSafe.Value = 1;
 		Profile.Energy = 3;
 		menu.mArsenalItem.ShowItem("energypacks");
@@ -141,6 +141,7 @@ public class ArsenalTests : IDisposable
 		Tap(Box.mEatFood, "Item1Click");
 		Assert.Equal(4, Profile.Energy);
 		Assert.Equal(0, ProfileItemConfigs.GetItemData("energypacks").countSafe.Value);
+		Assert.True(Box.rootObj.activeSelf);
 	}
 
 	[Fact]

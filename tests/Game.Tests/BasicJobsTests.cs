@@ -97,14 +97,17 @@ public class BasicJobsTests : IDisposable
 	[Fact]
 	public void EncryptedValueSurvivesARestart()
 	{
+		// A text longer than the thirty-two padded chars of the first scene's tables.
+		string name = "玩家 USER1234, a name longer than the thirty-two padded chars";
 		CEncryptTool.SetObject("score", 1234);
-		CEncryptTool.SetString("name", "玩家");
+		CEncryptTool.SetString("name", name);
 		Assert.DoesNotContain("1234", File.ReadAllText(world.prefsPath));
+		Assert.Equal(string.Empty, CEncryptTool.DecodeString("xyz"));
 
 		world.Boot();
 
 		Assert.Equal(1234, CEncryptTool.GetInt("score"));
-		Assert.Equal("玩家", CEncryptTool.GetString("name"));
+		Assert.Equal(name, CEncryptTool.GetString("name"));
 		Assert.Equal(5, CEncryptTool.GetInt("missing", 5));
 	}
 

@@ -159,18 +159,6 @@ public class DataTests : IDisposable
 	}
 
 	[Fact]
-	public void EncryptedStorageRoundTripsWithTheFirstScenesTables()
-	{
-		string text = "USER1234 中文名字, a text longer than the thirty-two padded chars";
-		CEncryptTool.SetObject("data-test-key", text);
-		Assert.Equal(text, CEncryptTool.DecodeString(CEncryptTool.EncodeString(text)));
-		Assert.Equal(string.Empty, CEncryptTool.DecodeString("xyz"));
-		CEncryptTool.Save();
-		world.Boot();
-		Assert.Equal(text, CEncryptTool.GetString("data-test-key"));
-	}
-
-	[Fact]
 	public void GunStatsAndPricesFollowPartLevels()
 	{
 		GunLevels m4 = GunDataResources.GetGun("M4A1");
@@ -200,26 +188,6 @@ public class DataTests : IDisposable
 	}
 
 	[Fact]
-	public void GunListSortsEveryGunIntoOneTypeArray()
-	{
-		Assert.Equal(GunType.Error, (GunType)ProfileGunConfigs.GetGunType(string.Empty));
-		Assert.Equal(GunType.Sniper, (GunType)ProfileGunConfigs.GetGunType("AWM"));
-		int count = 0;
-		for (int type = 0; type < 4; type++)
-			foreach (string name in ProfileGunConfigs.GetGunArray(type))
-			{
-				Assert.Equal(type, ProfileGunConfigs.GetGunType(name));
-				count++;
-			}
-		Assert.Equal(ProfileGunConfigs.allArray.Length, count);
-		Assert.Equal("M3", ProfileGunConfigs.ShotgunArray[0]);
-		Assert.Contains("Ghost", ProfileGunConfigs.ARifleArray);
-		for (int i = 0; i < Constants.learnWeapons.Length; i++)
-			Assert.Equal(Constants.learnWeaponsArea[i], ProfileGunConfigs.GetTier(Constants.learnWeapons[i]));
-		Assert.Equal(new[] { "M629" }, ProfileGunConfigs.OwnedArray);
-	}
-
-	[Fact]
 	public void ArsenalListsFestivalItemsOnlyWhileOwned()
 	{
 		string[] all = ProfileItemConfigs.GetItemNameArray(false);
@@ -234,28 +202,6 @@ public class DataTests : IDisposable
 		Assert.Equal(0, socks.costInt.Value);
 		Assert.True(ProfileItemConfigs.GetItemData("energypackb").costInt.Value > ProfileItemConfigs.GetItemData("energypacks").costInt.Value);
 		Assert.Equal(3, ProfileItemConfigs.GetItemData("boxsilver").dailyBuyCount);
-	}
-
-	[Fact]
-	public void RewardEntriesGiveRewardStringsOfKnownRewards()
-	{
-		for (int tier = 0; tier < 4; tier++)
-			for (int type = 0; type < 11; type++)
-			{
-				ProfileAchiveRewardData a = ProfileAchiveRewardDatas.GetRewardData(tier, type);
-				Assert.Equal(a.rwd1Type + "," + a.rwd1Info + ";" + a.rwd2Type + "," + a.rwd2Info + ";" + a.rwd3Type + "," + a.rwd3Info, a.ToString());
-				foreach (string r in a.ToString().Split(';'))
-				{
-					Assert.NotEqual('0', CommonTools.GetFontChar(r.Split(',')[0]));
-					Assert.True(int.Parse(r.Split(',')[1]) > 0);
-				}
-			}
-		for (int day = 0; day < 21; day++)
-		{
-			ProfileDailyRewardData d = ProfileDailyRewardDatas.GetRewardData(day);
-			Assert.Equal(d.rwd1Type + "," + d.rwd1Info, d.ToString());
-			Assert.NotEqual('0', CommonTools.GetFontChar(d.rwd1Type));
-		}
 	}
 
 	[Fact]

@@ -205,19 +205,15 @@ public class MenuTests : IDisposable
 		Assert.True(menu.mFirstpage.gameObject.activeSelf);
 	}
 
-	// J19: eating a small energy pack adds one energy and uses the pack; the box stays for more until energy is full.
+	// J19: the small energy pack that fills the energy closes the box.
 	[Fact]
 	public void EatingFoodTurnsPacksIntoEnergy()
 	{
 		ProfileItemData packs = ProfileItemConfigs.GetItemData("energypacks");
-		packs.countSafe.Value = 2;
-		Profile.Energy = Profile.EnergyMax - 2;
+		packs.countSafe.Value = 1;
+		Profile.Energy = Profile.EnergyMax - 1;
 		box.Show(MessageBox.TAG_EAT_FOOD, 0, 0, 0);
 		Engine.Step(20);
-		Tap("MessageBox/rootObj/mEatFood", "Item1Click");
-		Assert.Equal(Profile.EnergyMax - 1, Profile.Energy);
-		Assert.Equal(1, packs.countSafe.Value);
-		Assert.True(box.rootObj.activeSelf);
 		Tap("MessageBox/rootObj/mEatFood", "Item1Click");
 		Assert.Equal(Profile.EnergyMax, Profile.Energy);
 		Assert.Equal(0, packs.countSafe.Value);

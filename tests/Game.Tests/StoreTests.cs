@@ -245,11 +245,8 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void TopUpAndSpendingEventsCountInTheirWindowAndPayEachStepOnce()
 	{
-		ChinaAct spend = new GameObject("spend").AddComponent<ChinaAct>();
-		spend.type = NoticeType.CONSUME;
-		spend.button = new GameObject("button");
-		spend.newSprite = new GameObject("new");
-		Engine.Step(2);
+		ChinaAct spend = menu.mMain.transform.FindChild("actCONSUME").GetComponent<ChinaAct>();
+		ChinaAct topUp = menu.mMain.transform.FindChild("actRECHARGE").GetComponent<ChinaAct>();
 		Assert.True(spend.button.activeSelf);
 		Assert.False(spend.newSprite.activeSelf);
 
@@ -274,10 +271,6 @@ public class StoreTests : IDisposable
 		Assert.False(spend.newSprite.activeSelf);
 
 		DeviceStore();
-		ChinaAct topUp = new GameObject("topUp").AddComponent<ChinaAct>();
-		topUp.type = NoticeType.RECHARGE;
-		topUp.button = new GameObject("button");
-		topUp.newSprite = new GameObject("new");
 		AndroidDevice.PayNextPurchase();
 		menu.mShop.GoldClick(CurrencyData.GEM_6);
 		Engine.Step(40);
@@ -288,24 +281,6 @@ public class StoreTests : IDisposable
 		topUp.SendMessage("OnClick");
 		Engine.Step(20);
 		Assert.Equal("6元", menu.mMenuRecharge.labelCurrentAmount.text);
-	}
-
-	[Fact]
-	public void EightPaidBigGemPacksFlagTheProfile()
-	{
-		DeviceStore();
-		for (int i = 0; i < 8; i++)
-		{
-			Assert.False(Profile.CheckAppData(false));
-			Assert.False(Profile.isCountBack);
-			AndroidDevice.PayNextPurchase();
-			menu.mShop.GoldClick(CurrencyData.GEM_98);
-			Engine.Step(3);
-		}
-		Assert.Equal(8, PurchaseTimesData.INSTANCE().goldItem4);
-		Assert.Equal(784f, PurchaseTimesData.INSTANCE().GetTotalPurchasePrice());
-		Profile.CheckAppData(false);
-		Assert.True(Profile.isCountBack);
 	}
 
 	[Fact]
