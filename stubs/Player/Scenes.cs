@@ -206,7 +206,7 @@ public static class Scenes
 		box.mReward.itemSampleTrans = Add<MenuMissionActRewardItem>(box.mReward.gameObject, "itemSample", false).transform;
 		Wire(boxObj);
 		box.mNoMoney.message = "{0}不足，是否花费{1}元购买{2}{0}？";
-		// The level-up panel's shots fire as each bullet is switched on, once the box's pop-in has ended.
+		// The level-up panel: its bullets start hidden (a shot fires as each is switched on); the box's pop-in ends in its TweenEnd.
 		foreach (GameObject bullet in new GameObject[] { box.mLevelUp.bullet1Obj, box.mLevelUp.bullet2Obj, box.mLevelUp.bullet3Obj })
 			bullet.SetActive(false);
 		box.scaleTweener.eventReceiver = box.mLevelUp.gameObject;
