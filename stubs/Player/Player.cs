@@ -13,6 +13,11 @@ public static class Player
 
 	static void Main(string[] args)
 	{
+		if (args.Length > 0 && args[0] == "nodecanvas")
+		{
+			ParadoxNotion.Host.Run();
+			return;
+		}
 		Thread reader = new Thread(Read);
 		reader.IsBackground = true;
 		reader.Start();
@@ -70,6 +75,8 @@ public static class Player
 			GameObject go = GameObject.Find(p[1]);
 			if (go == null)
 				Debug.Log("No active object " + p[1]);
+			else if (go.GetComponent<ActivityMessage>() != null)
+				Debug.Log(p[1] + " takes the device's answers, not taps");
 			else
 				go.SendMessage(p[2], p.Length > 3 ? p[3] : null);
 		}

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Team ARSENAL (issue 5): the arsenal, items and weapon upgrades, through the menu scene.
+// The arsenal, items and weapon upgrades, through the menu scene.
 public class ArsenalTests : IDisposable
 {
 	readonly GameWorld world = new GameWorld();
@@ -61,6 +61,7 @@ public class ArsenalTests : IDisposable
 		// 30 gems for MP5 with 10: the offer to buy the missing 20.
 		Tap(menu.mArsenalWeapon.weaponInfos, "GoldBuyClick");
 		Assert.True(Box.mNoMoney.gameObject.activeSelf);
+		Assert.Equal("宝石不足，是否花费2元购买200宝石？", Box.mNoMoney.titleLabel.text);
 		Tap(Box.mNoMoney, "CancelClick");
 
 		Tap(menu.mArsenalWeapon.weaponInfos, "CashBuyClick");
@@ -170,7 +171,7 @@ public class ArsenalTests : IDisposable
 		Tap(Box.mEquipItem, "Item1Click");
 		Assert.Equal("grenade", Profile.Item1Name);
 
-		// A small energy pack gives one energy.
+		// A small energy pack gives one energy; the box stays for more until energy is full.
 		ProfileItemConfigs.GetItemData("energypacks").countSafe.Value = 1;
 		Profile.Energy = 3;
 		menu.mArsenalItem.ShowItem("energypacks");
@@ -179,6 +180,7 @@ public class ArsenalTests : IDisposable
 		Tap(Box.mEatFood, "Item1Click");
 		Assert.Equal(4, Profile.Energy);
 		Assert.Equal(0, ProfileItemConfigs.GetItemData("energypacks").countSafe.Value);
+		Assert.True(Box.rootObj.activeSelf);
 	}
 
 	[Fact]

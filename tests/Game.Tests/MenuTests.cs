@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Team MENU (issue 4): the menu scene, its screens, the message box, settings, language and the platform links.
+// The menu scene, its screens, the message box, settings, language and the platform links.
 public class MenuTests : IDisposable
 {
 	readonly GameWorld world = new GameWorld(false);
@@ -195,6 +195,11 @@ public class MenuTests : IDisposable
 		Assert.Equal(gold + 50, Profile.Gold);
 		Assert.Equal(Profile.EnergyMax, Profile.Energy);
 		Assert.Equal(Profile.EnergyMax + "/" + Profile.EnergyMax, menu.mTopbar.energyLabel.text);
+		// Once the box has popped in, the new level shows and the three shots follow.
+		Assert.Equal("第 2级", box.mLevelUp.levelLabel.text);
+		Assert.False(box.mLevelUp.bullet1Obj.activeSelf);
+		Engine.Step(20);
+		Assert.True(box.mLevelUp.bullet3Obj.activeSelf);
 
 		Tap("MessageBox/rootObj/mLevelUp", "OKClick");
 		Assert.True(box.mNewComerReward.gameObject.activeSelf);
@@ -204,19 +209,15 @@ public class MenuTests : IDisposable
 		Assert.True(menu.mFirstpage.gameObject.activeSelf);
 	}
 
-	// J19: eating a small energy pack adds one energy and uses the pack; the box stays for more until energy is full.
+	// J19: the small energy pack that fills the energy closes the box.
 	[Fact]
 	public void EatingFoodTurnsPacksIntoEnergy()
 	{
 		ProfileItemData packs = ProfileItemConfigs.GetItemData("energypacks");
-		packs.countSafe.Value = 2;
-		Profile.Energy = Profile.EnergyMax - 2;
+		packs.countSafe.Value = 1;
+		Profile.Energy = Profile.EnergyMax - 1;
 		box.Show(MessageBox.TAG_EAT_FOOD, 0, 0, 0);
 		Engine.Step(20);
-		Tap("MessageBox/rootObj/mEatFood", "Item1Click");
-		Assert.Equal(Profile.EnergyMax - 1, Profile.Energy);
-		Assert.Equal(1, packs.countSafe.Value);
-		Assert.True(box.rootObj.activeSelf);
 		Tap("MessageBox/rootObj/mEatFood", "Item1Click");
 		Assert.Equal(Profile.EnergyMax, Profile.Energy);
 		Assert.Equal(0, packs.countSafe.Value);
@@ -394,6 +395,7 @@ public class MenuTests : IDisposable
 		Assert.Equal(MenuMain.MTag, menu.currentMenuTag);
 
 		MenuBossDefeat defeat = Screen("bossDefeat").GetComponent<MenuBossDefeat>();
+		Assert.False(defeat.bulletObj.activeSelf);
 		defeat.Show();
 		Engine.Step(40);
 		Assert.True(defeat.bulletObj.activeSelf);

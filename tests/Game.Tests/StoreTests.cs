@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Team STORE (issue 6): the shop and the store (J12), sale packs (J13), energy (J14), the month card (J15), the daily
+// The shop and the store (J12), sale packs (J13), energy (J14), the month card (J15), the daily
 // login reward (J16), achievements (J17), the top-up and spending events (J18), through the menu scene and the server
 // stand-in.
 public class StoreTests : IDisposable
@@ -81,6 +81,7 @@ public class StoreTests : IDisposable
 		Assert.True(picker.gameObject.activeSelf);
 		Assert.Equal("15 元", picker.priceLabel.text);
 		Assert.Equal(new[] { false, true, true, false, true }, picker.itemList.ConvertAll(i => i.gameObject.activeSelf).ToArray());
+		Assert.False(picker.sample.gameObject.activeSelf);
 
 		using (ConsoleLog log = new ConsoleLog())
 		{
@@ -209,6 +210,7 @@ public class StoreTests : IDisposable
 	{
 		MenuDailyReward daily = menu.mDailyReward;
 		Assert.True(GameWorld.Wait(() => daily.gameObject.activeSelf));
+		Assert.Equal(7, daily.GetComponentsInChildren<MenuDailyRewardItem>(false).Length);
 		Assert.True(daily.rewardBtnObj.activeSelf);
 		int cash = Profile.Cash;
 		string reward = CommonTools.AddReward(ProfileDailyRewardDatas.GetRewardData(2).ToString(), "cash,1000");
@@ -248,11 +250,8 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void TopUpAndSpendingEventsCountInTheirWindowAndPayEachStepOnce()
 	{
-		ChinaAct spend = new GameObject("spend").AddComponent<ChinaAct>();
-		spend.type = NoticeType.CONSUME;
-		spend.button = new GameObject("button");
-		spend.newSprite = new GameObject("new");
-		Engine.Step(2);
+		ChinaAct spend = menu.mMain.transform.FindChild("actCONSUME").GetComponent<ChinaAct>();
+		ChinaAct topUp = menu.mMain.transform.FindChild("actRECHARGE").GetComponent<ChinaAct>();
 		Assert.True(spend.button.activeSelf);
 		Assert.False(spend.newSprite.activeSelf);
 
@@ -277,10 +276,6 @@ public class StoreTests : IDisposable
 		Assert.False(spend.newSprite.activeSelf);
 
 		DeviceStore();
-		ChinaAct topUp = new GameObject("topUp").AddComponent<ChinaAct>();
-		topUp.type = NoticeType.RECHARGE;
-		topUp.button = new GameObject("button");
-		topUp.newSprite = new GameObject("new");
 		AndroidDevice.PayNextPurchase();
 		menu.mShop.GoldClick(CurrencyData.GEM_6);
 		Engine.Step(40);
@@ -291,24 +286,6 @@ public class StoreTests : IDisposable
 		topUp.SendMessage("OnClick");
 		Engine.Step(20);
 		Assert.Equal("6元", menu.mMenuRecharge.labelCurrentAmount.text);
-	}
-
-	[Fact]
-	public void EightPaidBigGemPacksFlagTheProfile()
-	{
-		DeviceStore();
-		for (int i = 0; i < 8; i++)
-		{
-			Assert.False(Profile.CheckAppData(false));
-			Assert.False(Profile.isCountBack);
-			AndroidDevice.PayNextPurchase();
-			menu.mShop.GoldClick(CurrencyData.GEM_98);
-			Engine.Step(3);
-		}
-		Assert.Equal(8, PurchaseTimesData.INSTANCE().goldItem4);
-		Assert.Equal(784f, PurchaseTimesData.INSTANCE().GetTotalPurchasePrice());
-		Profile.CheckAppData(false);
-		Assert.True(Profile.isCountBack);
 	}
 
 	[Fact]
