@@ -140,6 +140,8 @@ public class ZombieTests : IDisposable
 	[Fact]
 	public void J28_JiFengTiWalksFrenziesAttacksAndDies()
 	{
+		GameMenuController.item1Name = "grenade";
+		ProfileItemConfigs.GetItemData("grenade").countSafe.Value = 1;
 		HeroController hero = LoadMission("activity_00_00");
 		// The activity stage's JiFengTi comes at 10 s (the walkers before it are shot): type 1 "zpolluter" with behaviour 31
 		// "WD.jifengti", hp 150 x 3, damage 8 x 1.5.
@@ -161,8 +163,9 @@ public class ZombieTests : IDisposable
 		Engine.Step(10);
 		Assert.Equal(100f - 12f, hero.hp);
 
-		z.Hit(500f, Vector2.zero, Vector2.zero, 1f);
-		Assert.Equal(104, z.state);
+		// A grenade from the item button, thrown its way, lands by it and kills it (500 against 450).
+		GameObject.Find("GameMenu/gameController/item1View").SendMessage("OnClick");
+		Assert.True(Engine.StepUntil(() => z.state == 104, 60));
 		Engine.Step();
 		Assert.True(z.isDead);
 		Assert.DoesNotContain(z, StgZombieBornDealer.zombies);
@@ -320,7 +323,8 @@ public class ZombieTests : IDisposable
 		// The script starts over.
 		Assert.Equal(100, boss.state);
 
-		// Hits show on the hp bar; the killing hit dismisses it and ends the script, and the boss leaves the stage's zombies.
+		// Hits show on the hp bar; the killing hit dismisses it and ends the script, the boss leaves the stage's zombies and its
+		// death wins the mission.
 		BossHpUI bar = BossHpUI.INSTANCE;
 		boss.Hit(5000f, Vector2.zero, Vector2.zero, 1f);
 		Engine.Step();
@@ -328,10 +332,12 @@ public class ZombieTests : IDisposable
 		boss.Hit(15000f, Vector2.zero, Vector2.zero, 1f);
 		Assert.Equal(105, boss.state);
 		Assert.False(bar.hpSprite.gameObject.activeSelf);
+		Assert.False(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
 		Vector3 at = boss.transform.position;
 		Engine.Step(30);
 		Assert.True(boss.isDead);
 		Assert.DoesNotContain(boss, StgZombieBornDealer.zombies);
+		Assert.True(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
 		Assert.Equal(105, boss.state);
 		Assert.Equal(at, boss.transform.position);
 	}
