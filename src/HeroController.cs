@@ -51,7 +51,7 @@ public class HeroController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Ends the mission once, however often it is called: the reward is credited, the profile keeps
+	/// Ends the mission once, however often it is called: the reward and the kills' are credited, the profile keeps
 	/// the win and the success screen shows it; its continue goes back to the menu.
 	/// </summary>
 	public void MissionCompleted()
@@ -63,14 +63,17 @@ public class HeroController : MonoBehaviour
 		isEnd = true;
 		GameMenu.INSTANCE.gameController.canControl = false;
 
+		// The kills and headshots pay a share of the mission's reward each.
 		int reward = GameStgLoader.baseReward.Value;
-		Profile.UpdateCash(reward);
+		int killReward = (int)(StgZombieBornDealer.INSTANCE.killReward * reward / Constants.killRewardDivideNumber);
+		int headshotReward = (int)(StgZombieBornDealer.INSTANCE.headshotReward * reward / Constants.headShotRewardDivideNumber);
+		Profile.UpdateCash(reward + killReward + headshotReward);
 		KeepProfile(true);
 
 		GameMenuEndSniperSucceed succeed = GameMenu.INSTANCE.sniperSucceed;
 		succeed.missionName = GameStgLoader.missionName;
 		succeed.gameObject.SetActive(true);
-		succeed.SetReward(reward, 0, 0);
+		succeed.SetReward(reward, killReward, headshotReward);
 	}
 
 	/// <summary>

@@ -237,6 +237,7 @@ public class MenuMission : MenuAbs
 		GameStgLoader.baseReward.Value = stgConfig.baseRewardSafe.Value;
 		GameWeaponController.gun1Name = Profile.Gun1Name;
 		GameWeaponController.gun2Name = Profile.Gun2Name;
+		GameWeaponController.dmgReduce = 1f;
 		GameMenuController.item1Name = Profile.Item1Name;
 		GameMenuController.item2Name = Profile.Item2Name;
 		Menu.SetTouchable(false);

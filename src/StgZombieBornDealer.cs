@@ -13,6 +13,9 @@ public class StgZombieBornDealer : MonoBehaviour
 {
 	public static StgZombieBornDealer INSTANCE;
 	public static List<ZombieAbs> zombies = new List<ZombieAbs>();
+	// Kills this close after the one before make a multi-kill.
+	const float multiKillTime = 2f;
+
 	// Stage difficulty: every spawned zombie's hp is multiplied by it.
 	public static float hpMul = 1f;
 	// Set when a wave brings zombies that wait asleep, so a shot has someone to wake.
@@ -22,6 +25,12 @@ public class StgZombieBornDealer : MonoBehaviour
 	[HideInInspector]
 	public int nowCount;
 
+	// The kills and headshots of this mission in reward units: a special zombie (dangerLevel above 1) is worth more.
+	[HideInInspector]
+	public int killReward;
+	[HideInInspector]
+	public int headshotReward;
+
 	// The escort targets by NPC behaviour (NPCBehaviours): the wounded person, the porter.
 	public ZombieTarget[] npcPrefabs;
 
@@ -30,6 +39,8 @@ public class StgZombieBornDealer : MonoBehaviour
 	// Zombies of the stage's own waves: how many they bring, how many are out.
 	int totalCount;
 	int bornCount;
+	int killStreak;
+	float lastKillTime = -100f;
 
 	void Awake()
 	{
@@ -103,6 +114,34 @@ public class StgZombieBornDealer : MonoBehaviour
 	{
 		zombies.Remove(zombie);
 		Profile.killCount.Value++;
+		killReward += zombie.dangerLevel > 1 ? Constants.specialKillReward : Constants.killReward;
+		killStreak = Time.time - lastKillTime <= multiKillTime ? killStreak + 1 : 1;
+		lastKillTime = Time.time;
+		if (killStreak == 3)
+		{
+			Profile.trebleKillCount.Value++;
+		}
+		else if (killStreak == 5)
+		{
+			Profile.quintupleKillCount.Value++;
+		}
+		else if (killStreak == 6)
+		{
+			Profile.mercilessKillCount.Value++;
+		}
+	}
+
+	/// <summary>
+	/// A kill by a shot on the head; a pistol's counts also as a pistol headshot.
+	/// </summary>
+	public void HandleHeadshot(ZombieAbs zombie)
+	{
+		headshotReward += zombie.dangerLevel > 1 ? Constants.specialHeadShotReward : Constants.headShotReward;
+		Profile.headshotCount.Value++;
+		if (ProfileGunConfigs.GetGunType(HeroController.INSTANCE.weaponController.nowWeapon.weaponName) == 0)
+		{
+			Profile.pistolHeadshotCount.Value++;
+		}
 	}
 
 	/// <summary>

@@ -234,20 +234,24 @@ public static class Scenes
 
 	static void Mission()
 	{
-		Root("Hero", typeof(HeroController));
-		// The cameras at the hero's eyes, above the ground he and the zombies stand on.
+		HeroController hero = Root("Hero", typeof(HeroController)).GetComponent<HeroController>();
+		GameWeaponController weapon = hero.weaponController = Add<GameWeaponController>(hero.gameObject, "weaponController");
+		// The cameras at the hero's eyes, above the ground he and the zombies stand on; both turn with the view.
 		GameCameraController camera = Root("Camera", typeof(GameCameraController)).GetComponent<GameCameraController>();
-		Wire(camera.gameObject);
+		camera.mainCameraTrans = Child(camera.gameObject, "mainCamera", true).transform;
+		camera.sceneCamera = Add<Camera>(camera.mainCameraTrans.gameObject, "sceneCamera");
+		camera.gunCamera = Add<Camera>(camera.mainCameraTrans.gameObject, "gunCamera");
 		camera.transform.position = new Vector3(0, 1.7f, 0);
 		camera.sceneCamera.gameObject.AddComponent<ScaleFovByUIRatio>();
 		camera.sceneCamera.gameObject.AddComponent<CameraFPS>();
 		StgZombieBornDealer dealer = Root("Stage", typeof(StgZombieBornDealer)).GetComponent<StgZombieBornDealer>();
 
 		// The escort targets' prefabs (switched off), by NPC behaviour: a person with its animator, agent, hp mark, talk
-		// bubble (with its label) and a body part the hero's shots reach; the porter also has the hands it carries with.
+		// bubble (with its label) and the parts the hero's shots reach; the porter also has the hands it carries with.
 		ZombieTargetPersonWounded wounded = Child(null, "PersonWounded", false, typeof(Animator), typeof(NavMeshAgent), typeof(ZombieTargetPersonWounded)).GetComponent<ZombieTargetPersonWounded>();
-		Add<ZombieTargetPersonWoundedCollider>(wounded.gameObject, "body");
+		Parts(wounded.gameObject, typeof(ZombieTargetPersonWoundedCollider));
 		ZombieTargetPersonPorter porter = Child(null, "PersonPorter", false, typeof(Animator), typeof(NavMeshAgent), typeof(ZombieTargetPersonPorter)).GetComponent<ZombieTargetPersonPorter>();
+		Parts(porter.gameObject, typeof(GameItemInteractive));
 		Wire(wounded.gameObject);
 		Wire(porter.gameObject);
 		foreach (Transform talk in new Transform[] { wounded.talkViewSample, porter.talkViewSample })
@@ -261,6 +265,10 @@ public static class Scenes
 
 		GameObject ui = Root("GameMenu", typeof(UIRoot), typeof(GameMenu));
 		GameMenu menu = ui.GetComponent<GameMenu>();
+		// The touch pad turns the view; the fire button and the change button work the guns.
+		camera.touchPad = Add<GameCameraTouchPad>(ui, "touchPad");
+		weapon.fireButton = Add<GameCameraTouchPad>(ui, "fireButton");
+		weapon.changeButton = Add<GameCameraTouchPad>(ui, "changeButton");
 		Add<GameMenuTopbarGun>(ui, "topbarGun").gameObject.AddComponent<ScaleByUIRatio>();
 		GameMenuEnemyDirection direction = Add<GameMenuEnemyDirection>(ui, "enemyDirection");
 		direction.sampleView = Add<GameMenuEnemyDirectionView>(direction.gameObject, "sampleView", false).transform;
@@ -280,6 +288,7 @@ public static class Scenes
 			{
 				TutorialPress press = Add<TutorialPress>(tutorial.gameObject, "step" + i, false);
 				press.itemObj = press.gameObject;
+				press.target = weapon.fireButton.gameObject;
 				tutorial.steps[i] = press.gameObject;
 			}
 		}
@@ -316,6 +325,11 @@ public static class Scenes
 				case "UI/boxgold_record": go = BoxRecord("boxgold", new float[] { 30, 30, 25, 15 }, "cash,8000", "gold,100", "inject,3", "boxsilver,2"); break;
 				case "Zombie/WuduanBoss1": go = WuduanBoss1(); break;
 				case "Add/WuduanBoss1Ball": go = Root("WuduanBoss1Ball", typeof(GameItemWuduanBossBall)); break;
+				default:
+					// A zombie: its animator, agent and parts; the wave adds its behaviour.
+					if (path.StartsWith("Zombie/"))
+						Parts(go = Root(path.Substring(7), typeof(Animator), typeof(NavMeshAgent)), typeof(ZombieCollider));
+					break;
 			}
 			if (go != null)
 			{
@@ -372,6 +386,7 @@ public static class Scenes
 		foreach (string bone in new string[] { "Bip01 R Hand", "Bip001 Head", "MISSILE" })
 			Child(go, bone, true);
 		go.GetComponent<ZombieWuduanBoss1>().bossDust = Add<MeshFogControl>(go, "dust");
+		Parts(go, typeof(ZombieCollider));
 		LogicRoot logic = Add<LogicRoot>(go, "logic");
 		logic.nodes.Add(new WuduanBoss1MoveNode { bossPosition = new Vector3(20, 0, 40) });
 		logic.nodes.Add(new WuduanBoss1ScaleNode { scale = 1.5f });
@@ -379,6 +394,17 @@ public static class Scenes
 		logic.nodes.Add(new WuduanBoss1HammerNode { duration = 3, damage = 10 });
 		logic.nodes.Add(new WuduanBoss1MissileNode { landPositionList = new List<Vector3> { Vector3.zero, new Vector3(10, 0, 5), new Vector3(-10, 0, 5) } });
 		return go;
+	}
+
+	// The body and the head of someone the hero's shots reach: a ball each, at a person's height.
+	static void Parts(GameObject go, Type part)
+	{
+		Child(go, "body", true, typeof(SphereCollider), part).transform.localPosition = new Vector3(0, 1f, 0);
+		GameObject head = Child(go, "head", true, typeof(SphereCollider), part);
+		head.transform.localPosition = new Vector3(0, 1.65f, 0);
+		head.GetComponent<SphereCollider>().radius = 0.15f;
+		if (part == typeof(ZombieCollider))
+			head.GetComponent<ZombieCollider>().isHead = true;
 	}
 
 	public static GameObject Root(string name, params Type[] components) { return Child(null, name, true, components); }

@@ -1,4 +1,5 @@
-// Stand-in of the Unity engine: the built-in components (Camera, Animator, NavMeshAgent, ParticleSystem, AudioSource, Renderer, Rigidbody) and Physics.
+// Stand-in of the Unity engine: the built-in components (Camera, Animator, NavMeshAgent, ParticleSystem, AudioSource, Renderer, Rigidbody,
+// the colliders) and Physics.
 using System;
 using System.Collections.Generic;
 
@@ -202,8 +203,23 @@ namespace UnityEngine
 		public void AddForce(Vector3 force) { }
 	}
 
+	public class Collider : Component
+	{
+	}
+
+	// The plainest shape: a ball round its object's position, its radius scaled with the object.
+	public class SphereCollider : Collider
+	{
+		public float radius = 0.5f;
+	}
+
 	public struct RaycastHit
 	{
+		public Vector3 point;
+		public float distance;
+		public Collider collider;
+
+		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct LayerMask
@@ -213,13 +229,36 @@ namespace UnityEngine
 		public static int NameToLayer(string layerName) { return Array.IndexOf(builtIn, layerName); }
 	}
 
-	// There are no colliders: a ray hits nothing.
+	// No physics world: a ray is tested against the colliders of the active objects.
 	public static class Physics
 	{
+		// The nearest collider the ray meets within maxDistance, of the objects on the mask's layers.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
-			return false;
+			Vector3 d = direction.normalized;
+			foreach (Component c in Engine.components)
+			{
+				SphereCollider sphere = c as SphereCollider;
+				if (sphere == null || (layerMask & 1 << c.gameObject.layer) == 0 || !c.gameObject.activeInHierarchy)
+					continue;
+				Vector3 scale = c.transform.lossyScale;
+				float r = sphere.radius * Mathf.Max(scale.x, Mathf.Max(scale.y, scale.z));
+				Vector3 oc = origin - c.transform.position;
+				float b = Vector3.Dot(oc, d);
+				float disc = b * b - (oc.sqrMagnitude - r * r);
+				if (disc < 0f)
+					continue;
+				float t = -b - Mathf.Sqrt(disc);
+				if (t < 0f)
+					t = -b + Mathf.Sqrt(disc);
+				if (t < 0f || t > maxDistance || (hitInfo.collider != null && t >= hitInfo.distance))
+					continue;
+				hitInfo.point = origin + d * t;
+				hitInfo.distance = t;
+				hitInfo.collider = sphere;
+			}
+			return hitInfo.collider != null;
 		}
 	}
 }

@@ -431,6 +431,7 @@ namespace UnityEngine
 			map[from] = go;
 			map[from.transform] = go.transform;
 			go.SetActive(from.activeSelf);
+			go.layer = from.layer;
 			go.transform.parent = parent;
 			go.transform.localPosition = from.transform.localPosition;
 			go.transform.localRotation = from.transform.localRotation;

@@ -17,6 +17,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool kept, asset;
 		bool active = true;
+		public int layer;
 		readonly Transform mTransform;
 
 		public GameObject() : this("New Game Object") { }

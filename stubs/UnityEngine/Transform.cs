@@ -57,7 +57,7 @@ namespace UnityEngine
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-		Vector3 lossyScale
+		public Vector3 lossyScale
 		{
 			get
 			{

@@ -15,7 +15,8 @@ sealed class GameWorld : IDisposable
 		typeof(ChinaConfigure), typeof(CurrencyDatas), typeof(NoticeDatas), typeof(NoticeController), typeof(PackageDatas),
 		typeof(PurchaseTimesData), typeof(MoneyRecords), typeof(NoticeProgressDatas), typeof(SaleControl), typeof(IabController),
 		typeof(ResourcesAdv), typeof(LocomotionResources), typeof(GameSplashResource), typeof(DailyRewardData), typeof(MenuShop),
-		typeof(TickCounter), typeof(MenuSetttings), typeof(MenuDailyReward), typeof(Constants), typeof(StgDataMapResource)
+		typeof(TickCounter), typeof(MenuSetttings), typeof(MenuDailyReward), typeof(Constants), typeof(StgDataMapResource),
+		typeof(GameWeaponController)
 	};
 
 	public readonly string prefsPath = Path.Combine(Path.GetTempPath(), "game-prefs-" + Guid.NewGuid().ToString("N") + ".json");

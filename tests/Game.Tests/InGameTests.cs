@@ -25,7 +25,8 @@ public class InGameTests : IDisposable
 		GameStgLoader.stgConfig = config;
 		GameStgLoader.baseReward.Value = 3000;
 		GameWeaponController.gun1Name = "M629";
-		GameWeaponController.gun2Name = string.Empty;
+		// The tutorial's shots are ten times as strong.
+		GameWeaponController.dmgReduce = tutorial ? 0.1f : 1f;
 		GameMenuController.item1Name = item1;
 		GameMenuController.item2Name = item2;
 		Application.LoadLevel("_gameLoader");
@@ -37,6 +38,44 @@ public class InGameTests : IDisposable
 	static string Label(string path)
 	{
 		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+
+	// A drag on the touch pad that turns the view onto the point: 0.1 degree a pixel at sensitivity 1.
+	internal static void Aim(Vector3 point)
+	{
+		Transform view = GameCameraController.INSTANCE.mainCameraTrans;
+		Vector3 d = point - view.position;
+		double yaw = Math.Atan2(d.x, d.z) * 180 / Math.PI;
+		double pitch = -Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI;
+		Vector3 now = view.localEulerAngles;
+		double turn = ((yaw - now.y) % 360 + 540) % 360 - 180;
+		double tilt = pitch - (now.x > 180 ? now.x - 360 : now.x);
+		GameObject.Find("GameMenu/touchPad").SendMessage("OnDrag", new Vector2((float)(turn / 0.1 / Profile.sensitive), (float)(-tilt / 0.1 / Profile.sensitive)));
+	}
+
+	// The view kept on the head of the first zombie, the fire button held while there is one, until done.
+	internal static bool Fight(Func<bool> done, int frames)
+	{
+		GameObject fire = GameObject.Find("GameMenu/fireButton");
+		bool ok = Engine.StepUntil(delegate
+		{
+			bool any = StgZombieBornDealer.zombies.Count > 0;
+			if (any)
+				Aim(StgZombieBornDealer.zombies[0].transform.FindChild("head").position);
+			fire.SendMessage("OnPress", any);
+			return done();
+		}, frames);
+		fire.SendMessage("OnPress", false);
+		return ok;
+	}
+
+	// One shot at the point.
+	internal static void Shoot(Vector3 point)
+	{
+		Aim(point);
+		GameObject.Find("GameMenu/fireButton").SendMessage("OnPress", true);
+		Engine.Step();
+		GameObject.Find("GameMenu/fireButton").SendMessage("OnPress", false);
 	}
 
 	[Fact]
@@ -59,6 +98,71 @@ public class InGameTests : IDisposable
 		Engine.Step(100);
 		Assert.Equal("3000g0c", GameMenu.INSTANCE.sniperSucceed.totalCountTweener.cachedLabel.text);
 		Assert.False(GameMenu.INSTANCE.gameController.canControl);
+	}
+
+	// Held, the fire button fires the gun in hand at its rate; an empty clip reloads from the rest, and with nothing left
+	// the gun stops. The change button takes the other gun.
+	[Fact]
+	public void GunFiresAtItsRateReloadsFromTheRestAndStopsEmpty()
+	{
+		GameWeaponController.gun2Name = "DE";
+		HeroController hero = LoadMission(false, string.Empty, string.Empty);
+		GameObject fire = GameObject.Find("GameMenu/fireButton");
+		fire.SendMessage("OnPress", true);
+		Engine.Step();
+		Assert.Equal("5/18", Label("GameMenu/topbarGun/bulletCountLabel"));
+		// 1.7 shots a second: the clip is empty in 3 s, and reloads for 2.5 s.
+		Engine.Step(30 * 3);
+		Assert.Equal("0/18", Label("GameMenu/topbarGun/bulletCountLabel"));
+		Engine.Step(30 * 2);
+		Assert.Equal("0/18", Label("GameMenu/topbarGun/bulletCountLabel"));
+		Assert.True(Engine.StepUntil(() => Label("GameMenu/topbarGun/bulletCountLabel") == "5/12", 30));
+		Assert.True(Engine.StepUntil(() => Label("GameMenu/topbarGun/bulletCountLabel") == "0/0", 30 * 30));
+		Engine.Step(30 * 5);
+		Assert.Equal("0/0", Label("GameMenu/topbarGun/bulletCountLabel"));
+
+		GameObject.Find("GameMenu/changeButton").SendMessage("OnPress", true);
+		Engine.Step();
+		Assert.Equal("DE", hero.weaponController.nowWeapon.weaponName);
+		Assert.Equal("6/21", Label("GameMenu/topbarGun/bulletCountLabel"));
+	}
+
+	// A shot takes the gun's damage over its slot's divisor (1.7 below the mission's power), doubled by the AP bullets, and
+	// wakes a sleeping zombie. A kill by a shot on the head is a headshot (with a pistol, a pistol headshot too), three kills
+	// in quick succession a treble kill: the achievements show them after a restart.
+	[Fact]
+	public void ShotsHurtByTheGunsDivisorsAndKillsCountHeadshotsAndStreaks()
+	{
+		GameWeaponController.gun1Reduce = 1.7f;
+		HeroController hero = LoadMission(false, string.Empty, string.Empty);
+		ZombieAbs[] zombies = new ZombieAbs[3];
+		for (int i = 0; i < zombies.Length; i++)
+			zombies[i] = ZombieTests.Spawn(0, 0, new Vector3(3 * i - 3, 0, 20));
+		Engine.Step();
+		Shoot(zombies[0].transform.FindChild("body").position);
+		Assert.Equal(100f - 90f / 1.7f, zombies[0].hp, 2);
+		Engine.Step();
+		Assert.Equal(ZombieAbs.STATE_MOVE, zombies[0].state);
+
+		hero.weaponController.DoubleDmgClick();
+		Engine.Step(20);
+		Shoot(zombies[1].transform.FindChild("body").position);
+		Assert.True(zombies[1].hp <= 0);
+		Assert.True(Fight(() => Array.TrueForAll(zombies, z => z.isDead), 30 * 5));
+		Assert.Equal(3, Profile.killCount.Value);
+		Assert.Equal(2, Profile.headshotCount.Value);
+		Assert.Equal(2, Profile.pistolHeadshotCount.Value);
+		Assert.Equal(1, Profile.trebleKillCount.Value);
+
+		hero.Hit(150f, false);
+		world.Restart();
+		ArsenalTests.OpenMenu(world);
+		Menu.INSTANCE.mMain.SendMessage("TrophiesClick");
+		Engine.Step(10);
+		MenuAchivementItem[] rows = Menu.INSTANCE.mAchivement.items;
+		Assert.Equal(2f / 50, rows[1].percent, 3);
+		Assert.Equal(1f / 10, rows[2].percent, 3);
+		Assert.Equal(2f / 20, rows[8].percent, 3);
 	}
 
 	[Fact]
@@ -86,13 +190,25 @@ public class InGameTests : IDisposable
 	[Fact]
 	public void TurnButtonShowsOnlyForZombiesAtLeastEightyDegreesOff()
 	{
-		LoadMission(false, string.Empty, string.Empty);
+		LoadMission(false, "grenade", string.Empty);
+		ProfileItemConfigs.GetItemData("grenade").countSafe.Value = 1;
 		GameObject turn = GameObject.Find("GameMenu/enemyDirection").GetComponent<GameMenuEnemyDirection>().turnButtonObj;
 		ZombieAbs zombie = new GameObject("zombie").AddComponent<ZombieWalkerSlow>();
 		zombie.hp = 100;
 		StgZombieBornDealer.zombies.Clear();
 		StgZombieBornDealer.zombies.Add(zombie);
 		Transform cam = GameCameraController.INSTANCE.mainCameraTrans;
+
+		// A drag turns the view by the settings' sensitivity, 30 degrees up or down at most.
+		GameObject pad = GameObject.Find("GameMenu/touchPad");
+		pad.SendMessage("OnDrag", new Vector2(100, 0));
+		Assert.Equal(10f, cam.localEulerAngles.y, 2);
+		Profile.sensitive = 0.5f;
+		pad.SendMessage("OnDrag", new Vector2(-100, 1000));
+		Assert.Equal(5f, cam.localEulerAngles.y, 2);
+		Assert.Equal(330f, cam.localEulerAngles.x, 2);
+		pad.SendMessage("OnDrag", new Vector2(0, -600));
+		Assert.Equal(0f, cam.localEulerAngles.x, 2);
 
 		// 70 degrees off on the left: an arrow, but no quick turn.
 		zombie.transform.position = cam.position + Quaternion.AngleAxis(-70, Vector3.up) * cam.forward * 10;
@@ -107,6 +223,10 @@ public class InGameTests : IDisposable
 		GameObject.Find("GameMenu/enemyDirection").SendMessage("TurnClick");
 		Engine.Step(30);
 		Assert.NotEqual(yaw, cam.localEulerAngles.y);
+		// The guns look the new way: a grenade thrown now lands by the zombie.
+		GameObject.Find("GameMenu/gameController/item1View").SendMessage("OnClick");
+		Engine.Step(60);
+		Assert.True(zombie.hp <= 0);
 	}
 
 	[Fact]
@@ -120,8 +240,10 @@ public class InGameTests : IDisposable
 		GameObject step1 = tutorial.steps[1];
 		Assert.True(step0.activeSelf);
 
+		// A step presses the fire button while it shows: two shots of the M629's six.
 		step0.SendMessage("OnPress", true);
 		Engine.Step(40);
+		Assert.Equal("4/18", Label("GameMenu/topbarGun/bulletCountLabel"));
 		Assert.False(step0.activeSelf);
 		Assert.True(step1.activeSelf);
 		Assert.Equal(1, Constants.tutorialStep);
@@ -132,12 +254,7 @@ public class InGameTests : IDisposable
 		Assert.False(CEncryptTool.GetBool("4bffx61175f674f5", true));
 
 		// Its zombies shot as they come, the tutorial is won; its continue reaches the menu, on the next main mission.
-		Assert.True(Engine.StepUntil(delegate
-		{
-			foreach (ZombieAbs z in StgZombieBornDealer.zombies.ToArray())
-				z.Hit(1000f, Vector2.zero, Vector2.zero, 1f);
-			return GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf;
-		}, 30 * 40));
+		Assert.True(Fight(() => GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf, 30 * 40));
 		Engine.Step(100);
 		GameMenu.INSTANCE.sniperSucceed.SendMessage("ContinueClick");
 		Assert.True(GameWorld.Wait(() => Menu.INSTANCE != null && GameObject.Find("MenuLoader") == null));

@@ -203,26 +203,22 @@ public class MissionTests : IDisposable
 	}
 
 	[Fact]
-	public void J26_MissionWonWithGrenadesKeepsItsProgressAndTheMapOffersTheNext()
+	public void J26_MissionWonWithTheGunKeepsItsProgressAndTheMapOffersTheNext()
 	{
-		ProfileItemConfigs.GetItemData("grenade").countSafe.Value = 10;
-		Profile.Item1Name = "grenade";
 		ShowMission();
 		int cash = Profile.Cash;
 		Play(CMissionName.MainLine);
 		Assert.Equal("siege_00_00", GameStgLoader.stgConfig.configureName);
 
-		// A grenade each time the zombies come within 12 m: thrown from the hero's eyes, it lies where it lands and blows.
-		GameObject grenadeButton = GameObject.Find("GameMenu/gameController/item1View");
-		for (int i = 0; i < 40 && !GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf; i++)
-		{
-			Engine.StepUntil(() => ZombieWithin(12f) || GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf, 30 * 30);
-			grenadeButton.SendMessage("OnClick");
-			Engine.Step(100);
-		}
-		Assert.True(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
-		Assert.Equal(cash + 1000, Profile.Cash);
-		Assert.InRange(Profile.killCount.Value, 5, 6);
+		// The M629 alone, each zombie shot in the head as it comes: the mission pays 1000, a kill 2 and a headshot 3.33.
+		Assert.True(InGameTests.Fight(() => GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf, 30 * 60));
+		int kills = Profile.killCount.Value;
+		Assert.InRange(kills, 5, 6);
+		Assert.Equal(kills, Profile.headshotCount.Value);
+		int bonus = kills * 2 + (int)(kills * 1000 / 300f);
+		Assert.Equal(cash + 1000 + bonus, Profile.Cash);
+		Engine.Step(100);
+		Assert.Equal("1000g" + bonus + "c", GameMenu.INSTANCE.sniperSucceed.totalCountTweener.cachedLabel.text);
 
 		// Back in the menu: the next main mission is picked, and the 30 experience make level 2.
 		Continue();
@@ -232,16 +228,25 @@ public class MissionTests : IDisposable
 		Assert.Equal("2", Menu.INSTANCE.mTopbar.levelLabel.text);
 
 		// After a restart the map still offers it, and the kills are kept.
-		int kills = Profile.killCount.Value;
 		world.Restart();
 		ArsenalTests.OpenMenu(world);
 		Assert.Equal(1, ProfileStgData.GetStgData(0).selectedMainMissionIndex);
 		Assert.Equal(kills, Profile.killCount.Value);
 	}
 
-	static bool ZombieWithin(float distance)
+	// A sniper mission: its sleeping zombies, 60 m off, are shot with a sniper rifle.
+	[Fact]
+	public void SniperMissionIsWonByShotsAtSixtyMetres()
 	{
-		return StgZombieBornDealer.zombies.Exists(z => Vector3.Distance(z.transform.position, HeroController.INSTANCE.transform.position) < distance);
+		ProfileStgData.GetStgData(0).mainMissionIndex = 3;
+		Profile.Gun2Name = "AWM";
+		ShowMission();
+		Play(CMissionName.Sniper);
+		Assert.Equal("AWM", HeroController.INSTANCE.weaponController.nowWeapon.weaponName);
+		Assert.True(Engine.StepUntil(() => StgZombieBornDealer.zombies.Count == 3, 30 * 5));
+		Assert.InRange(StgZombieBornDealer.zombies[0].transform.position.z, 50f, 70f);
+		Assert.True(InGameTests.Fight(() => GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf, 30 * 30));
+		Assert.Equal(3, Profile.killCount.Value);
 	}
 
 	[Fact]
@@ -251,6 +256,7 @@ public class MissionTests : IDisposable
 		ProfileStgData area0 = ProfileStgData.GetStgData(0);
 		area0.mainMissionIndex = 2;
 		area0.selectedMainMissionIndex = 2;
+		Profile.Gun1Name = "SCAR";
 		ShowMission();
 		HeroController hero = Play(CMissionName.MainLine);
 		hero.MissionCompleted();
@@ -260,17 +266,12 @@ public class MissionTests : IDisposable
 		Assert.False(MenuBossAppear.isToShow);
 		ArsenalTests.Tap(Menu.INSTANCE.mBossAppear, "CloseClick");
 
-		// The boss stage is won when its last zombie, the boss, dies: area 2 opens and the boss-defeated popup shows.
+		// The boss stage, with a SCAR, is won when its last zombie, the boss, dies: area 2 opens and the boss-defeated popup
+		// shows.
 		hero = Play(CMissionName.Boss);
-		Assert.True(Engine.StepUntil(() => StgZombieBornDealer.zombies.Exists(z => z.typeName == "zdoctorboss"), 30 * 20));
-		foreach (ZombieAbs z in StgZombieBornDealer.zombies.ToArray())
-			if (z.typeName != "zdoctorboss")
-				z.Hit(1000f, Vector2.zero, Vector2.zero, 1f);
-		Engine.Step(30 * 5);
+		Assert.True(InGameTests.Fight(() => StgZombieBornDealer.zombies.Exists(z => z.typeName == "zdoctorboss"), 30 * 20));
 		Assert.False(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
-		StgZombieBornDealer.zombies.Find(z => z.typeName == "zdoctorboss").Hit(100000f, Vector2.zero, Vector2.zero, 1f);
-		Engine.Step(2);
-		Assert.True(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
+		Assert.True(InGameTests.Fight(() => GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf, 30 * 30));
 		Assert.Equal(1, ProfileStgData.currentBlock);
 		Assert.Equal(1, Profile.bossKillCount.Value);
 		Continue();

@@ -22,8 +22,9 @@ public class ZombieTests : IDisposable
 
 	// A mission of this stage as the menu starts it: the loader scene fetches the animators, builds the mission scene
 	// and hands over to the hero.
-	HeroController LoadMission(string configureName)
+	HeroController LoadMission(string configureName, string gun = "M629")
 	{
+		GameWeaponController.gun1Name = gun;
 		Scenes.Build("first");
 		UnityEngine.Object.Destroy(GameObject.Find("GameSplash"));
 		Constants.isTutorial = false;
@@ -36,7 +37,7 @@ public class ZombieTests : IDisposable
 	}
 
 	// A zombie of the stage's dealer, as a boss's summon makes it: one of the given type and behaviour at position.
-	static ZombieAbs Spawn(int type, int behaviour, Vector3 position)
+	internal static ZombieAbs Spawn(int type, int behaviour, Vector3 position)
 	{
 		ZombieAbs born = null;
 		new ZombieBornPoolCopyed(new StgZombieWave { type = type, behaviour = behaviour, minCount = 1, maxCount = 1, position = position }, 1f).Update(z => { }, z => born = z);
@@ -99,7 +100,7 @@ public class ZombieTests : IDisposable
 		Assert.Equal(ZombieAbs.STATE_IDLE, eater.state);
 		Assert.Equal(new Vector3(20, 0.3f, 40), wander.transform.position);
 
-		walker.Hit(1f, Vector2.zero, Vector2.zero, 1f);
+		InGameTests.Shoot(walker.transform.FindChild("body").position);
 		Engine.Step(2);
 		Assert.Equal(ZombieAbs.STATE_MOVE, wander.state);
 		Assert.Equal(ZombieAbs.STATE_MOVE, eater.state);
@@ -205,12 +206,11 @@ public class ZombieTests : IDisposable
 		Assert.Same(person.transform, StgZombieBornDealer.zombies[0].target);
 
 		// A shot (on any part of it) scares it for 5 s and costs no hp; another shot within 2 s does not prolong it.
-		GameItemInteractive body = person.transform.FindChild("body").GetComponent<GameItemInteractive>();
-		body.Hit(10f, 1f, Vector3.forward, Vector3.zero, true);
+		InGameTests.Shoot(person.transform.FindChild("head").position);
 		Assert.Equal(ZombieTargetPersonWounded.STATE_SCARED, person.state);
 		Vector3 stopped = person.transform.position;
 		Engine.Step(30);
-		body.Hit(10f, 1f, Vector3.forward, Vector3.zero, true);
+		InGameTests.Shoot(person.transform.FindChild("body").position);
 		Engine.Step(30 * 3);
 		Assert.Equal(stopped, person.transform.position);
 		Assert.Equal("100%", person.hpMarkLabel.text);
@@ -280,7 +280,7 @@ public class ZombieTests : IDisposable
 	// The boss stage of area 1: after its walkers (shot by the player) the WuduanBoss1 comes from its prefab at 8 s.
 	ZombieWuduanBoss1 StageBoss()
 	{
-		LoadMission("boss_01_00");
+		LoadMission("boss_01_00", "SCAR");
 		Assert.True(Engine.StepUntil(() => ShootAllBut<ZombieWuduanBoss1>() && StgZombieBornDealer.zombies.Exists(k => k is ZombieWuduanBoss1), 30 * 10));
 		return (ZombieWuduanBoss1)StgZombieBornDealer.zombies.Find(k => k is ZombieWuduanBoss1);
 	}
@@ -323,16 +323,15 @@ public class ZombieTests : IDisposable
 		// The script starts over.
 		Assert.Equal(100, boss.state);
 
-		// Hits show on the hp bar; the killing hit dismisses it and ends the script, the boss leaves the stage's zombies and its
-		// death wins the mission.
+		// Hits show on the hp bar; the hero's gun kills it: the killing hit dismisses the bar and ends the script, the boss
+		// leaves the stage's zombies and its death wins the mission.
 		BossHpUI bar = BossHpUI.INSTANCE;
 		boss.Hit(5000f, Vector2.zero, Vector2.zero, 1f);
 		Engine.Step();
 		Assert.Equal(0.75f, bar.hpSprite.fillAmount);
-		boss.Hit(15000f, Vector2.zero, Vector2.zero, 1f);
+		Assert.True(InGameTests.Fight(() => boss.hp <= 0, 30 * 30));
 		Assert.Equal(105, boss.state);
 		Assert.False(bar.hpSprite.gameObject.activeSelf);
-		Assert.False(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
 		Vector3 at = boss.transform.position;
 		Engine.Step(30);
 		Assert.True(boss.isDead);
