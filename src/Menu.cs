@@ -73,7 +73,9 @@ public class Menu : MonoBehaviour
 		if (isFromMission)
 		{
 			isFromMission = false;
-			mMission.Show();
+			// After a wipe the data-reverted notice shows alone: its OK quits.
+			if (!MenuDataRevert.isToShow)
+				mMission.Show();
 			ShowPending();
 			return;
 		}

@@ -150,6 +150,8 @@ public class MenuBossAppear : MenuAbs
 			}
 		}
 		
+		// Hidden first: its tag goes back before the weapon screen records its own.
+		Hide();
 		Menu.INSTANCE.mBg.Show();
 		Menu.INSTANCE.mArsenalWeapon.SetWeaponArray(names);
 		
@@ -164,7 +166,6 @@ public class MenuBossAppear : MenuAbs
 		Menu.INSTANCE.mBottomBar.bArsenalWeapon.Show();
 		
 		Menu.INSTANCE.mMission.Hide();
-		Hide();
 		AudioManager.INSTANCE.Play("UI/button1");
 	}
 }

@@ -200,6 +200,8 @@ public class MenuBossDefeat : MenuAbs
 		}
 		
 		
+		// Hidden first: its tag goes back before the weapon screen records its own.
+		Hide();
 		Menu.INSTANCE.mBg.Show();
 		Menu.INSTANCE.mArsenalWeapon.SetWeaponArray(names);
 		
@@ -214,7 +216,6 @@ public class MenuBossDefeat : MenuAbs
 		Menu.INSTANCE.mBottomBar.bArsenalWeapon.Show();
 		
 		Menu.INSTANCE.mMission.Hide();
-		Hide();
 		AudioManager.INSTANCE.Play("UI/button1");
 	}
 }

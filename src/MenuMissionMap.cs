@@ -225,6 +225,17 @@ public class MenuMissionMap : MonoBehaviour {
 	private void MissionPointClick(MenuMissionPoint missionPoint){
 		DisableAllCheck();
 		CheckMissionPoint(missionPoint);
+		// A picked point's type has been seen: its tip clears for good and the next one may show.
+		switch(missionPoint.missionName){
+		case CMissionName.MoneyEasy: ProfileStgData.missionMoneyEasyChecked=true; break;
+		case CMissionName.ACTIVITY: ProfileStgData.missionActivityChecked=true; break;
+		case CMissionName.Boss: ProfileStgData.missionBossChecked=true; break;
+		case CMissionName.WeaponLearn: ProfileStgData.missionWeaponLearnChecked=true; break;
+		case CMissionName.Sniper: ProfileStgData.missionSniperChecked=true; break;
+		}
+		Profile.UpdateTips();
+		CEncryptTool.Save();
+		ResetState();
 	}
 
 	private void MissionPointDownloadEnd(MenuMissionPoint missionPoint){

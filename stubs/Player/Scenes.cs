@@ -184,7 +184,12 @@ public static class Scenes
 			Wire(map.gameObject);
 			for (int i = 0; i < map.missionPoints.Length; i++)
 				map.missionPoints[i].missionName = (CMissionName)i;
+			// The lock text is part of the locked look, which the map shows on a locked area only.
+			map.lockLabel.transform.parent = map.lockedObj.transform;
 		}
+		// The page dots' event markers show once the area's event records arrive.
+		foreach (UISprite act in mission.indexBar.actSprites)
+			act.gameObject.SetActive(false);
 
 		menu.mSettings.sensitiveSlider.startX = -100f;
 		menu.mSettings.sensitiveSlider.endX = 100f;

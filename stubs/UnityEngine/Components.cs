@@ -73,7 +73,8 @@ namespace UnityEngine
 	}
 
 	// No navigation mesh: walks its transform straight toward the destination at speed, or by the velocity set this frame,
-	// turning it the way it goes.
+	// turning it the way it goes. With no velocity set, an object whose script walks it in OnAnimatorMove (the escort people,
+	// the JiFengTi) is only turned toward the destination.
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
@@ -137,6 +138,8 @@ namespace UnityEngine
 				heading = mVelocity;
 				transform.position = transform.position + mVelocity * Time.deltaTime;
 			}
+			else if (hasPath && gameObject.components.Exists(c => c is MonoBehaviour && Engine.Method(c.GetType(), "OnAnimatorMove", false) != null))
+				heading = mDestination - transform.position;
 			else if (hasPath)
 			{
 				Vector3 d = mDestination - transform.position;

@@ -115,6 +115,26 @@ public class MissionTests : IDisposable
 	}
 
 	[Fact]
+	public void J20_NewMissionTipsShowInTurnAndClearOncePicked()
+	{
+		ProfileStgData.GetStgData(0).mainMissionIndex = 3;
+		ShowMission();
+		// One tip at a time: the money mission's; picking its point clears it and the event's shows.
+		Assert.True(ShownMap().moneyEasyTipObj.activeSelf);
+		ArsenalTests.Tap(ShownMap().missionPoints[(int)CMissionName.MoneyEasy], "OnClick");
+		Assert.False(ShownMap().moneyEasyTipObj.activeSelf);
+		Assert.True(ShownMap().activityTipObj.activeSelf);
+
+		// After a restart it stays cleared.
+		world.Restart();
+		ArsenalTests.OpenMenu(world);
+		ProfileStgData.GetStgData(0).mainMissionIndex = 3;
+		ShowMission();
+		Assert.False(ShownMap().moneyEasyTipObj.activeSelf);
+		Assert.True(ShownMap().activityTipObj.activeSelf);
+	}
+
+	[Fact]
 	public void J21_LeaderboardOwnRankMilestoneAndLastEventRewards()
 	{
 		ProfileStgData.GetStgData(0).mainMissionIndex = 2;
@@ -192,14 +212,15 @@ public class MissionTests : IDisposable
 		return HeroController.INSTANCE;
 	}
 
-	// The success screen's continue, then the menu scene as it starts: on the mission map.
+	// The success screen's continue, then the menu scene as it starts: on the mission map, unless the data-reverted notice
+	// is to show.
 	static void Continue()
 	{
 		Engine.Step(100);
 		ArsenalTests.Tap(GameMenu.INSTANCE.sniperSucceed, "ContinueClick");
 		Assert.True(GameWorld.Wait(() => Menu.INSTANCE != null && GameObject.Find("MenuLoader") == null));
 		Engine.Step(30);
-		Assert.True(Mission.gameObject.activeSelf);
+		Assert.Equal(!MenuDataRevert.isToShow, Mission.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -276,10 +297,19 @@ public class MissionTests : IDisposable
 		Continue();
 		Assert.True(Menu.INSTANCE.mBossDefeat.gameObject.activeSelf);
 		Assert.Equal(MenuMissionMap.missionTitle[1], Menu.INSTANCE.mBossDefeat.nextLevelLabel.text);
-		ArsenalTests.Tap(Menu.INSTANCE.mBossDefeat, "CloseClick");
+		// Its Buy (the level-up box over it closed) opens the weapon screen; the back key returns from it to the map, where
+		// area 2 is open: no lock text, and no event marker past it.
+		ArsenalTests.Tap(MessageBox.INSTANCE.mLevelUp, "OKClick");
+		ArsenalTests.Tap(Menu.INSTANCE.mBossDefeat, "BuyClick");
+		Assert.True(Menu.INSTANCE.mArsenalWeapon.gameObject.activeSelf);
+		Engine.Back();
+		Engine.Step(15);
+		Assert.True(Mission.gameObject.activeSelf);
 		MenuMissionMap map = ShownMap();
 		Assert.Equal(1, map.mapIndex);
 		Assert.False(map.lockedObj.activeSelf);
+		Assert.False(map.lockLabel.gameObject.activeInHierarchy);
+		Assert.False(Mission.indexBar.actSprites[2].gameObject.activeSelf);
 
 		// A mission lost: no reward, no progress, and the menu comes back by itself; no prompt is pending.
 		int cash = Profile.Cash;
@@ -324,6 +354,7 @@ public class MissionTests : IDisposable
 		Continue();
 		Assert.True(Menu.INSTANCE.mDataRevert.gameObject.activeSelf);
 		Assert.False(Menu.INSTANCE.mRate.gameObject.activeSelf);
+		Assert.False(Menu.INSTANCE.mDailyWeaponOffer.gameObject.activeSelf);
 		Assert.Equal(string.Empty, CEncryptTool.GetString("tBGjIPfVxieNwpuToDFEm3vsBgG7kgmj", string.Empty));
 	}
 }

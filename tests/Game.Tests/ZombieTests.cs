@@ -192,6 +192,17 @@ public class ZombieTests : IDisposable
 		return Assert.IsType<T>(Assert.Single(ZombieTarget.targets));
 	}
 
+	// Steps until done (at most the given seconds), the player keeping the escort target alive: every zombie is shot down.
+	static bool StepGuarding(Func<bool> done, int seconds)
+	{
+		for (int i = 0; i < 30 * seconds && !done(); i++)
+		{
+			ShootAllBut<ZombieTarget>();
+			Engine.Step();
+		}
+		return done();
+	}
+
 	[Fact]
 	public void J29_WoundedPersonWalksIsScaredAndCompletesTheMission()
 	{
@@ -217,7 +228,10 @@ public class ZombieTests : IDisposable
 		Engine.Step(30 * 2);
 		Assert.Equal(ZombieTargetPersonWounded.STATE_MOVE, person.state);
 
-		Assert.True(Engine.StepUntil(() => person.state == ZombieTargetPersonWounded.STATE_ARRIVED));
+		// Kept alive, it walks the rest of its way (about 38) at its own pace, 0.4 a second, and wins the mission.
+		float resumed = Time.time;
+		Assert.True(StepGuarding(() => person.state == ZombieTargetPersonWounded.STATE_ARRIVED, 120));
+		Assert.InRange(Time.time - resumed, 90f, 100f);
 		Engine.Step(40);
 		Assert.False(GameMenu.INSTANCE.gameController.canControl);
 		Assert.True(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
@@ -230,16 +244,16 @@ public class ZombieTests : IDisposable
 		// it to targetPos2, twice.
 		HeroController hero = LoadMission("money_00_00");
 		ZombieTargetPersonPorter porter = Placed<ZombieTargetPersonPorter>();
-		Assert.True(Engine.StepUntil(() => porter.state == ZombieTargetPersonPorter.STATE_PICKUP));
+		Assert.True(StepGuarding(() => porter.state == ZombieTargetPersonPorter.STATE_PICKUP, 20));
 		Assert.True(Vector3.Distance(porter.transform.position, new Vector3(10, 0, 10)) <= 1f);
 		Engine.Step(15);
 		Assert.Equal(1, porter.itemParentTrans.childCount);
-		Assert.True(Engine.StepUntil(() => porter.state == ZombieTargetPersonPorter.STATE_PUTDOWN));
+		Assert.True(StepGuarding(() => porter.state == ZombieTargetPersonPorter.STATE_PUTDOWN, 30));
 		Assert.True(Vector3.Distance(porter.transform.position, new Vector3(-10, 0, 10)) < 1f);
 		Engine.Step(20);
 		Assert.Equal(0, porter.itemParentTrans.childCount);
 		Assert.True(GameMenu.INSTANCE.gameController.canControl);
-		Assert.True(Engine.StepUntil(() => porter.state == ZombieTargetPersonPorter.STATE_ARRIVED, 30 * 30));
+		Assert.True(StepGuarding(() => porter.state == ZombieTargetPersonPorter.STATE_ARRIVED, 60));
 		Assert.False(GameMenu.INSTANCE.gameController.canControl);
 		Assert.True(GameMenu.INSTANCE.sniperSucceed.gameObject.activeSelf);
 	}
@@ -257,20 +271,11 @@ public class ZombieTests : IDisposable
 		// It stops within 8 of the person, who walks on for the rest of that frame.
 		Assert.True(Vector3.Distance(z.transform.position, person.transform.position) <= 8.1f);
 
-		// Its blows (12 each) cost the person hp; below half the mark turns red. At 0 the mission fails.
-		for (int i = 0; i < 5; i++)
-		{
-			z.SendMessage("AnimatorSeeFrenzyAttack");
-			Engine.Step(20);
-		}
-		Assert.Equal("40%", person.hpMarkLabel.text);
+		// Left to it, the person takes its blows (12 each); below half the mark turns red. At 0 the mission fails.
+		Assert.True(Engine.StepUntil(() => person.hpMarkLabel.text == "40%"));
 		Assert.NotEqual(Color.white, person.colorTweener.to);
 		Assert.Equal(Color.red, person.hpMarkLabel.color);
-		for (int i = 0; i < 5 && GameMenu.INSTANCE.gameController.canControl; i++)
-		{
-			z.SendMessage("AnimatorSeeFrenzyAttack");
-			Engine.Step(20);
-		}
+		Assert.True(Engine.StepUntil(() => !GameMenu.INSTANCE.gameController.canControl));
 		Assert.Equal("0%", person.hpMarkLabel.text);
 		Assert.Equal(100f, hero.hp);
 		Assert.False(GameMenu.INSTANCE.gameController.canControl);
