@@ -66,20 +66,9 @@ public class MenuArsenalFeature : MonoBehaviour
 
 	private void TextRequestEnd(WebTextRequest textRequest)
 	{
+		// Mapped, the data is loaded: Reset goes on as with data at hand.
 		FeatureWeaponDatas.MapJson(textRequest.text.Trim());
-		weaponData = FeatureWeaponDatas.GetFeatureWeaponData();
-		if (weaponData == null)
-		{
-			loadingCircle.Hide();
-		}
-		else if (FeatureWeaponDatas.GetTexture(weaponData.WEAPON_ID) == null)
-		{
-			WebImgRequest.Request(weaponData.IMG_NAME, ImgRequestEnd, ImgRequestFailed);
-		}
-		else
-		{
-			LoadWeapon();
-		}
+		Reset();
 	}
 
 	private void TextRequestFailed(WebTextRequest textRequest)
