@@ -125,7 +125,7 @@ public class StgZombieBornDealer : MonoBehaviour
 		{
 			Profile.quintupleKillCount.Value++;
 		}
-		else if (killStreak == 6)
+		else if (killStreak == 10)
 		{
 			Profile.mercilessKillCount.Value++;
 		}

@@ -129,7 +129,7 @@ public class InGameTests : IDisposable
 
 	// A shot takes the gun's damage over its slot's divisor (1.7 below the mission's power), doubled by the AP bullets, and
 	// wakes a sleeping zombie. A kill by a shot on the head is a headshot (with a pistol, a pistol headshot too), three kills
-	// in quick succession a treble kill: the achievements show them after a restart.
+	// in quick succession a treble kill, ten a ten-kill streak: the achievements show them after a restart.
 	[Fact]
 	public void ShotsHurtByTheGunsDivisorsAndKillsCountHeadshotsAndStreaks()
 	{
@@ -153,6 +153,14 @@ public class InGameTests : IDisposable
 		Assert.Equal(2, Profile.headshotCount.Value);
 		Assert.Equal(2, Profile.pistolHeadshotCount.Value);
 		Assert.Equal(1, Profile.trebleKillCount.Value);
+		// A streak of six quick kills is no ten-kill streak; one of ten is.
+		Engine.Step(30 * 3);
+		for (int i = 1; i <= 10; i++)
+		{
+			ZombieTests.Spawn(0, 0, new Vector3(0, 0, 20)).hp = 0;
+			Engine.Step(2);
+			Assert.Equal(i < 10 ? 0 : 1, Profile.mercilessKillCount.Value);
+		}
 
 		hero.Hit(150f, false);
 		world.Restart();
@@ -161,7 +169,8 @@ public class InGameTests : IDisposable
 		Engine.Step(10);
 		MenuAchivementItem[] rows = Menu.INSTANCE.mAchivement.items;
 		Assert.Equal(2f / 50, rows[1].percent, 3);
-		Assert.Equal(1f / 10, rows[2].percent, 3);
+		Assert.Equal(2f / 10, rows[2].percent, 3);
+		Assert.Equal(1f, rows[4].percent, 3);
 		Assert.Equal(2f / 20, rows[8].percent, 3);
 	}
 
