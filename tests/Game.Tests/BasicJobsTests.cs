@@ -33,20 +33,21 @@ public class BasicJobsTests : IDisposable
 	[Fact]
 	public void TasksSaveAndLoadEachTypeThroughCEncryptTool()
 	{
-		new SaveBoolean { valueA = new BBBool { value = true }, valueB = new BBString { value = "b" } }.Execute();
-		new SaveInt { valueA = new BBInt { value = -42 }, valueB = new BBString { value = "i" } }.Execute();
-		new SaveFloat { valueA = new BBFloat { value = 2.5f }, valueB = new BBString { value = "f" } }.Execute();
-		new SaveString { valueA = new BBString { value = "僵尸 7" }, valueB = new BBString { value = "s" } }.Execute();
+		// Each task ends, so its graph moves on.
+		Assert.Equal(Status.Success, new SaveBoolean { valueA = new BBBool { value = true }, valueB = new BBString { value = "b" } }.Execute());
+		Assert.Equal(Status.Success, new SaveInt { valueA = new BBInt { value = -42 }, valueB = new BBString { value = "i" } }.Execute());
+		Assert.Equal(Status.Success, new SaveFloat { valueA = new BBFloat { value = 2.5f }, valueB = new BBString { value = "f" } }.Execute());
+		Assert.Equal(Status.Success, new SaveString { valueA = new BBString { value = "僵尸 7" }, valueB = new BBString { value = "s" } }.Execute());
 		Assert.Equal("僵尸 7", CEncryptTool.GetString("s"));
 
 		LoadBoolean lb = new LoadBoolean { valueB = new BBString { value = "b" } };
 		LoadInt li = new LoadInt { valueB = new BBString { value = "i" } };
 		LoadFloat lf = new LoadFloat { valueB = new BBString { value = "f" } };
 		LoadString ls = new LoadString { valueB = new BBString { value = "s" } };
-		lb.Execute();
-		li.Execute();
-		lf.Execute();
-		ls.Execute();
+		Assert.Equal(Status.Success, lb.Execute());
+		Assert.Equal(Status.Success, li.Execute());
+		Assert.Equal(Status.Success, lf.Execute());
+		Assert.Equal(Status.Success, ls.Execute());
 		Assert.True(lb.valueA.value);
 		Assert.Equal(-42, li.valueA.value);
 		Assert.Equal(2.5f, lf.valueA.value);
@@ -54,7 +55,7 @@ public class BasicJobsTests : IDisposable
 
 		// An empty key leaves the variable as it was.
 		LoadInt none = new LoadInt { valueA = new BBInt { value = 9 }, valueB = new BBString { value = "" } };
-		none.Execute();
+		Assert.Equal(Status.Success, none.Execute());
 		Assert.Equal(9, none.valueA.value);
 	}
 
@@ -74,23 +75,23 @@ public class BasicJobsTests : IDisposable
 	public void CallMethodSendsTheParameterToTheNamedObject()
 	{
 		Receiver r = new GameObject("Target").AddComponent<Receiver>();
-		new CallMethod
+		Assert.Equal(Status.Success, new CallMethod
 		{
 			objectName = new BBString { value = "Target" },
 			objectMethod = new BBString { value = "Hit" },
 			methodParameter = new BBString { value = "42" },
-		}.Execute();
+		}.Execute());
 		Assert.Equal("42", r.got);
 
 		// An inactive object is not found.
 		r.got = null;
 		r.gameObject.SetActive(false);
-		new CallMethod
+		Assert.Equal(Status.Failure, new CallMethod
 		{
 			objectName = new BBString { value = "Target" },
 			objectMethod = new BBString { value = "Hit" },
 			methodParameter = new BBString { value = "1" },
-		}.Execute();
+		}.Execute());
 		Assert.Null(r.got);
 	}
 

@@ -24,13 +24,16 @@ namespace ParadoxNotion.Design
 				if (go != null) {
 					// The parameter is always passed as a string.
 					go.SendMessage(objectMethod.value, methodParameter.value);
+					EndAction(true);
 				} else {
 					Debug.LogError(objectName.value + " not found");
+					EndAction(false);
 				}
             }
 			else
             {
 				Debug.LogError("Method error");
+				EndAction(false);
 			}
 		}
 	}

@@ -20,6 +20,7 @@ namespace ParadoxNotion.Design
             {
 				valueA.value = CEncryptTool.GetBool(valueB.value, false, true);
 			}
+			EndAction(true);
 		}
 	}
 }

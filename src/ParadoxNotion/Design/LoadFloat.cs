@@ -21,6 +21,7 @@ namespace ParadoxNotion.Design
                 float tmp = CEncryptTool.GetFloat(valueB.value, 0f, true);
 				valueA.value = tmp;
 			}
+			EndAction(true);
 		}
 	}
 }

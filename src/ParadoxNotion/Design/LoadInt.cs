@@ -21,6 +21,7 @@ namespace ParadoxNotion.Design
             {
 				valueA.value = CEncryptTool.GetInt(valueB.value, 0, true);
 			}
+			EndAction(true);
 		}
 	}
 }

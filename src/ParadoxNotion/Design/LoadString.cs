@@ -20,6 +20,7 @@ namespace ParadoxNotion.Design
             {
 				valueA.value = CEncryptTool.GetString(valueB.value, string.Empty, true);
 			}
+			EndAction(true);
 		}
 	}
 }

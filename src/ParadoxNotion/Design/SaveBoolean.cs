@@ -21,6 +21,7 @@ namespace ParadoxNotion.Design
             {
 				CEncryptTool.SetObject(valueB.value, valueA.value, true);
 			}
+			EndAction(true);
 		}
 	}
 }

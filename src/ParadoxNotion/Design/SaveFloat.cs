@@ -22,6 +22,7 @@ namespace ParadoxNotion.Design
                 string tmp = CEncryptTool.EncodeObject(valueA.value);
 				CEncryptTool.SetObject(valueB.value, valueA.value, true);
 			}
+			EndAction(true);
 		}
 	}
 }
