@@ -50,9 +50,9 @@ public sealed class Base64
     public static string DecodeBase64(Encoding encode, string result)
     {
         string decode = string.Empty;
-        byte[] bytes = Convert.FromBase64String(result);
         try
         {
+            byte[] bytes = Convert.FromBase64String(result);
             decode = encode.GetString(bytes);
         }
         catch (Exception e)

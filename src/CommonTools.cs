@@ -215,8 +215,8 @@ public class CommonTools{
 			//75 + (seconds - 3600) / 720 * 5
 			return 75 +5 * Mathf.CeilToInt((seconds - 3600) / 720);	
 		}
-		//100 + (seconds - 3600) /1200 * 5
-		return 100 + 5 * Mathf.CeilToInt((seconds - 3600) / 1200);
+		//100 + (seconds - 7200) /1200 * 5
+		return 100 + 5 * Mathf.CeilToInt((seconds - 7200) / 1200);
 	}
 	
 	static int[] expNeedArray = new int[]{30,30,60, 90,100,105,110,115,120,125,130,135,140,145,150};
@@ -329,7 +329,7 @@ public class CommonTools{
 			}
 		}
 		// Drops the last newline.
-		s = s.Substring(0, s.Length - 1);
+		s = s.Substring(0, Mathf.Max(0, s.Length - 1));
 		return s;
 	}
 	

@@ -145,6 +145,9 @@ public class MenuMissionMap : MonoBehaviour {
 				Clear();
 				sniper.enabled=true;
 				break;
+			case CMissionName.ACTIVITY:
+				Clear();
+				break;
 			}
 
  			// New-mission hints appear only on the first area, at most one at a time, in this

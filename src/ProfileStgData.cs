@@ -180,6 +180,9 @@ public class ProfileStgData
                     case CMissionName.WeaponLearn:
                         selectedWeaponLearnMissionIndex = Mathf.Clamp(weaponLearnMissionIndex, 0, weaponCount);
                         break;
+                    case CMissionName.ACTIVITY:
+                        selectedMoneyHardMissionIndex = Mathf.Clamp(moneyHardMissionIndex, 0, moneyHardCount);
+                        break;
                 }
             }
             else {

@@ -132,6 +132,13 @@ public class MissionTests : IDisposable
 		ShowMission();
 		Assert.False(ShownMap().moneyEasyTipObj.activeSelf);
 		Assert.True(ShownMap().activityTipObj.activeSelf);
+
+		// The event's point has no highlight of its own: picking it puts out the money mission's.
+		ArsenalTests.Tap(ShownMap().missionPoints[(int)CMissionName.MoneyEasy], "OnClick");
+		Assert.True(ShownMap().money.enabled);
+		ArsenalTests.Tap(ShownMap().missionPoints[(int)CMissionName.ACTIVITY], "OnClick");
+		Assert.Equal((int)CMissionName.ACTIVITY, ProfileStgData.GetStgData(0).selectedMissionType);
+		Assert.False(ShownMap().money.enabled);
 	}
 
 	[Fact]
