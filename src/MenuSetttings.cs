@@ -125,13 +125,14 @@ public class MenuSetttings : MenuAbs
 		AudioManager.INSTANCE.Play("UI/button2");
 		AndroidInputNameBox.Show(Profile.userName, "修改名字", "请修改你的用户名,可用(A-Z,a-z)等字符", delegate(AndroidInputNameBox inputbox)
 		{
-			// An empty name does nothing. A name the word filter rejects shows a toast, but the
-			// changed flag is still set and the current name is still posted.
+			// An empty name does nothing. A name the word filter rejects shows a toast and changes
+			// nothing either.
 			if (inputbox.text.Length > 0)
 			{
 				if (BadWord.ContainBad(inputbox.text))
 				{
 					Toast.Show("请输入健康词汇", 3);
+					return;
 				}
 				else
 				{

@@ -519,6 +519,7 @@ public class MessageBox : MenuAbs {
                 Profile.UpdateGold(-mCount);
                 // At least one gem particle is shown, even for a price of 1.
                 Menu.INSTANCE.goldEffect.ShowJewel(Mathf.Clamp(mCount,1, 30));
+                Menu.INSTANCE.mTopbar.RefreshMoney();
                 break;
             case TAG_DOWNLOAD_ASSETS:
                 var temss = mDownloadAssets.downloadAssets.Split(",".ToCharArray(),System.StringSplitOptions.RemoveEmptyEntries);

@@ -20,6 +20,9 @@ public class TickCounter : MonoBehaviour
 
     public string tag = string.Empty;
 
+    // The key the counter is kept under in map (its object's name carries a prefix).
+    private string key = string.Empty;
+
     public static Dictionary<string, TickCounter> map = new Dictionary<string, TickCounter>();
 
     void Awake()
@@ -32,6 +35,7 @@ public class TickCounter : MonoBehaviour
         DontDestroyOnLoad(obj);
         TickCounter failureCounter = obj.AddComponent<TickCounter>();
         failureCounter.tag = tag;
+        failureCounter.key = name;
         failureCounter.TickAction = tickAction;
         failureCounter.EndAction = endAction;
         failureCounter.StartDate = NoticeDatas.GetApplicationDate(long.Parse(startDate));
@@ -85,10 +89,10 @@ public class TickCounter : MonoBehaviour
 
         if (nowMinusEnd < 0)
         {
-            if (map.ContainsKey(name))
-                map[name] = null;
+            if (map.ContainsKey(key))
+                map[key] = null;
             if (EndAction != null)
-                EndAction(name);
+                EndAction(key);
             if (EndLogic != null)
             {
                 EndLogic();
@@ -98,10 +102,10 @@ public class TickCounter : MonoBehaviour
 
         if (nowMinusStart < 0)
         {
-            if (map.ContainsKey(name))
-                map[name] = null;
+            if (map.ContainsKey(key))
+                map[key] = null;
             if (EarlyAction != null)
-                EarlyAction(name);
+                EarlyAction(key);
             Destroy(gameObject);
         }
     }
