@@ -853,10 +853,10 @@ public class Profile {
 			// Read before DeleteAll and written back after it, so these two values survive the
 			// reset.
 			string data = PlayerPrefs.GetString("4bffb61175f674f5");
-			int backupTutorial = PlayerPrefs.GetInt("YnrMl1H0DP7znvXGMGrKtlOlzZQX4bPq");
+			string backupTutorial = PlayerPrefs.GetString("YnrMl1H0DP7znvXGMGrKtlOlzZQX4bPq");
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetString("4bffb61175f674f5", data);
-			PlayerPrefs.SetInt("YnrMl1H0DP7znvXGMGrKtlOlzZQX4bPq", backupTutorial);
+			PlayerPrefs.SetString("YnrMl1H0DP7znvXGMGrKtlOlzZQX4bPq", backupTutorial);
 
 			// The starting pistol and the first stage must be set before UpdateAll, which persists
 			// them.

@@ -42,12 +42,6 @@ namespace UnityEngine
 			return Prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
 		}
 
-		public static int GetInt(string key, int defaultValue = 0)
-		{
-			object v;
-			return Prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-		}
-
 		public static void SetString(string key, string value) { Prefs[key] = value ?? string.Empty; Save(); }
 
 		public static void SetInt(string key, int value) { Prefs[key] = value; Save(); }

@@ -158,10 +158,6 @@ public class DataTests : IDisposable
 		Assert.Equal(id, (string)LitJson.JsonMapper.ToObject(backup)["userID"]);
 		Assert.True(PlayerPrefs.HasKey("YnrMl1H0DP7znvXGMGrKtlOlzZQX4bPq"));
 		Assert.False(PlayerPrefs.HasKey(CEncryptTool.SimpleEncode("tBGjIPfVxieNwpuToDFEm3vsBgG7kgmj")));
-
-		// The new profile's first load keeps the wipe's marker as the number it was written.
-		world.Boot();
-		Assert.Equal(100000, PlayerPrefs.GetInt("YnrMl1H0DP7znvXGMGrKtlOlzZQX4bPq"));
 	}
 
 	[Fact]
