@@ -26,14 +26,17 @@ public class DailyRewardData
     private static void LoadDataEnd(WebTextRequest textRequest)
     {
         string text = textRequest.text.Trim();
-        JsonData jsonData = JsonMapper.ToObject(text);
         if (!MenuDailyReward.isDebug)
         {
+            // A reply that is not JSON or lacks a field fails the load.
             try {
+                JsonData jsonData = JsonMapper.ToObject(text);
                 dailyRewardLastTime = jsonData["dailyRewardLastTime"].ToString();
                 dailyRewardCount = jsonData["dailyRewardCount"].ToString();
                 currTime = jsonData["currTime"].ToString();
             } catch (Exception exc) {
+                LoadDataFailed(textRequest);
+                return;
             }
         } else {
             // Debug path: the last claim is set one day back so the reward looks available.

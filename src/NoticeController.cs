@@ -81,8 +81,15 @@ public class NoticeController : MonoBehaviour
     void TimeRequestEnd(WebTextRequest request)
     {
         // Server time in milliseconds minus time since startup gives the launch instant, e.g.
-        // server 1,000,000 and 12.5 s running gives 987,500.
-        NoticeDatas.ApplicationLaunchTime = NoticeDatas.GetApplicationDate(long.Parse(request.text.Trim()) - (long)(Time.realtimeSinceStartup * 1000));
+        // server 1,000,000 and 12.5 s running gives 987,500. A reply that is not a number counts
+        // as a failed request.
+        long serverTime;
+        if (!long.TryParse(request.text.Trim(), out serverTime))
+        {
+            TimeRequestFailed(request);
+            return;
+        }
+        NoticeDatas.ApplicationLaunchTime = NoticeDatas.GetApplicationDate(serverTime - (long)(Time.realtimeSinceStartup * 1000));
         TimeData.isTimeSet = true;
         LoadContactData();
         LoadTwoYuanShowControl();

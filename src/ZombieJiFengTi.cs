@@ -393,11 +393,12 @@ public class ZombieJiFengTi : ZombieAbs
 		
 		lastAttackTime = Time.time;
 		
-		// The camera gets the force as it was before the vertical and depth parts are cleared.
+		// The camera gets the force without its vertical and depth parts, 1.2 times as strong; the
+		// zombie's own force stays as it is, so every attack pushes alike.
 		Vector3 tempAF = attackForce;
-		attackForce.y = 0; //没有竖直扣血
-		attackForce.z = 0;
-		attackForce *= 1.2f;
+		tempAF.y = 0; //没有竖直扣血
+		tempAF.z = 0;
+		tempAF *= 1.2f;
 
 		if (target == null || target == HeroController.INSTANCE.transform)
 		{

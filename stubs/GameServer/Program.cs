@@ -46,15 +46,15 @@ static class Program
 		context.Response.OutputStream.Write(body, 0, body.Length);
 	}
 
-	// k=time is the clock in milliseconds; a gift or activation code is always refused; any other key
-	// answers data/<k>_<para>.txt, else data/<k>.txt ("$now" in it is the clock), else "error".
+	// k=time is the clock in milliseconds (unless there is a data/time.txt); a gift or activation code is always
+	// refused; any other key answers data/<k>_<para>.txt, else data/<k>.txt ("$now" in it is the clock), else "error".
 	static string Query(string k, string para)
 	{
 		if (k == null) {
 			return "error";
 		}
 		string now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString();
-		if (k == "time") {
+		if (k == "time" && !File.Exists(Path.Combine(dataDir, "time.txt"))) {
 			return now;
 		}
 		if (k == "gift") {

@@ -104,6 +104,15 @@ public class StartTests : IDisposable
 		world.server = null;
 		world.Boot();
 		Assert.Equal("800000000", NoticeDatas.contactData.QQ);
+
+		// A time reply that is not a number counts as none: the other loads still run and the time request ends.
+		string data = GameServerHost.CopyData();
+		File.WriteAllText(Path.Combine(data, "time.txt"), "busy");
+		world.server = new GameServerHost(data);
+		world.Boot();
+		GameObject.Find("GameSplash").SetActive(false);
+		Assert.True(GameWorld.Wait(() => NoticeController.isWebTextLoaded && NoticeDatas.isLoaded && !NoticeDatas.isOnload));
+		Directory.Delete(data, true);
 	}
 
 	[Fact]

@@ -223,6 +223,19 @@ public class StoreTests : IDisposable
 				cashReward = int.Parse(r.Substring(5));
 		Assert.Equal(cash + cashReward, Profile.Cash);
 		Assert.False(daily.rewardBtnObj.activeSelf);
+
+		// A reply that is not JSON (an error page) fails the load: the wait ends with a toast.
+		string data = GameServerHost.CopyData();
+		System.IO.File.WriteAllText(System.IO.Path.Combine(data, "dlyrwd.txt"), "<html>busy</html>");
+		world.server.Dispose();
+		world.server = new GameServerHost(data);
+		using (ConsoleLog log = new ConsoleLog())
+		{
+			menu.mMain.DailyRewardClick();
+			Assert.True(GameWorld.Wait(() => log.Text.Contains("无法获得每日奖励数据")));
+		}
+		Assert.Equal(0, menu.mLoadController.Semaphore);
+		System.IO.Directory.Delete(data, true);
 	}
 
 	[Fact]

@@ -164,6 +164,20 @@ public class ZombieTests : IDisposable
 		Engine.Step(10);
 		Assert.Equal(100f - 12f, hero.hp);
 
+		// Each later blow pushes the camera as hard as the one before: the zombie's force does not grow.
+		Transform cam = GameCameraController.INSTANCE.mainCameraTrans;
+		List<float> pushes = new List<float>();
+		for (int i = 0; i < 30 * 20 && pushes.Count < 3; i++)
+		{
+			float hp = hero.hp, x = cam.localPosition.x;
+			ShootAllBut<ZombieJiFengTi>();
+			Engine.Step();
+			if (hero.hp < hp)
+				pushes.Add(cam.localPosition.x - x);
+		}
+		Assert.Equal(3, pushes.Count);
+		Assert.Equal(pushes[0], pushes[2], 3);
+
 		// A grenade from the item button, thrown its way, lands by it and kills it (500 against 450).
 		GameObject.Find("GameMenu/gameController/item1View").SendMessage("OnClick");
 		Assert.True(Engine.StepUntil(() => z.state == 104, 60));
