@@ -21,7 +21,6 @@ public class AtlasResources : MonoBehaviour {
 
 	static void LoadSuccess(AssetBundleLoader assetloader)
 	{
-		LoadSuccess ();
 		ab = assetloader.www.assetBundle;
 		int len = INSTANCE.atlasList.Length;
 		for(int i=0;i<len;i++)
@@ -38,6 +37,7 @@ public class AtlasResources : MonoBehaviour {
 				Debug.Log("no need load "+atlas.name);
 			}
 		}
+		LoadSuccess ();
 	}
 	static void LoadFailed(AssetBundleLoader assetloader){
 		isLoad = false;

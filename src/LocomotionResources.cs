@@ -17,6 +17,8 @@ public class LocomotionResources {
 			loader.loadEnd = LoadEnd;
 			loader.loadFailed = ab=>{
 				isDoing = false;
+				if(HeroController.INSTANCE != null)
+					HeroController.INSTANCE.gameObject.SetActive(true);
 			};
 			loader.Load();
 			if(HeroController.INSTANCE != null)
@@ -55,7 +57,10 @@ public class LocomotionResources {
 		}
 
 		if(assetbundle==null)
+		{
 			Debug.Log("assetbundle not load");
+			return;
+		}
 		controllerDict.Add(name , assetbundle.Load(name  , typeof(RuntimeAnimatorController)) as RuntimeAnimatorController );
 		if(controllerDict[name] == null)
 		{

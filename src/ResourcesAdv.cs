@@ -29,8 +29,8 @@ public class ResourcesAdv {
 	}
 	
 	static void LoadSuccess(AssetBundleLoader assetloader){
-		LoadSuccess();
 		bundleList.Add(assetloader.bundle);
+		LoadSuccess();
 	}
 
 	static void LoadFailed(AssetBundleLoader assetloader){
