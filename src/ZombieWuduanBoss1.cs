@@ -734,12 +734,12 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
 
     void AnimatorEventAttackEnd()
     {
-        // The camera push uses the full vector before y and z are zeroed. The stored x is then
-        // scaled by 1.2 on every call, so it compounds: 1, 1.2, 1.44.
+        // The camera push is the force without its y and z, 1.2 times as strong; the stored force
+        // stays as it is, so every swing pushes alike.
         Vector3 quakeVec = attackForce;
-        attackForce.y = 0;
-        attackForce.z = 0;
-        attackForce = attackForce * 1.2f;
+        quakeVec.y = 0;
+        quakeVec.z = 0;
+        quakeVec = quakeVec * 1.2f;
         if (target == null || target == HeroController.INSTANCE.transform)
         {
             {
