@@ -25,14 +25,16 @@ public class BigLoadingCircle : MonoBehaviour
 		panelTween.to = 1;
 		panelTween.ResetFactor();
 		panelTween.ResetStart();
+		// Cleared so a HideEnd left by an earlier Hide does not deactivate the circle once shown.
+		panelTween.callWhenFinished = string.Empty;
 		panelTween.Play(true);
 	}
 	
 	public void Hide()
 	{
 		speed = slowSpeed;
-		// The fade starts from the sprite's current alpha, so hiding mid-fade does not jump.
-		panelTween.from = sprite.alpha;
+		// The fade starts from the panel's current alpha, so hiding mid-fade does not jump.
+		panelTween.from = panelTween.alpha;
 		panelTween.to = 0;
 		panelTween.delay = 0;
 		panelTween.ResetFactor();

@@ -172,7 +172,7 @@ public class CTweenTransform : AbsTween
                     float ut = (1 - p) * (1 - p);
 
                     // Cubic curve that starts at fromV3 for p = 0 and ends at toV3 for p = 1.
-                    SetTransform(ut * (1 - p) * fromV3 + 3 * tt * (1 - p) * BezierPoint1 + 3 * ut * t * BezierPoint2 + tt * p * toV3, Lerp(fromT.localScale, toT.localScale, p), SLerp(fromT.rotation, toT.rotation, p));
+                    SetTransform(ut * (1 - p) * fromV3 + 3 * ut * t * BezierPoint1 + 3 * tt * (1 - p) * BezierPoint2 + tt * p * toV3, Lerp(fromT.localScale, toT.localScale, p), SLerp(fromT.rotation, toT.rotation, p));
                     break;
                 case ReverseType.Target_Reverse:
                 case ReverseType.Target_Reverse_TwoFuction:
@@ -182,14 +182,14 @@ public class CTweenTransform : AbsTween
                         tt = p * p;
                         ut = (1 - p) * (1 - p);
                         // Same curve run from toV3 back to fromV3.
-                        SetTransform(ut * (1 - p) * toV3 + 3 * tt * (1 - p) * BezierPoint2 + 3 * ut * t * BezierPoint1 + tt * p * fromV3, Lerp(toT.localScale, fromT.localScale, p), SLerp(toT.rotation, fromT.rotation, p));
+                        SetTransform(ut * (1 - p) * toV3 + 3 * ut * t * BezierPoint2 + 3 * tt * (1 - p) * BezierPoint1 + tt * p * fromV3, Lerp(toT.localScale, fromT.localScale, p), SLerp(toT.rotation, fromT.rotation, p));
                     }
                     else
                     {
                         t = p;
                         tt = p * p;
                         ut = (1 - p) * (1 - p);
-                        SetTransform(ut * (1 - p) * fromV3 + 3 * tt * (1 - p) * BezierPoint1 + 3 * ut * t * BezierPoint2 + tt * p * toV3, Lerp(fromT.localScale, toT.localScale, p), SLerp(fromT.rotation, toT.rotation, p));
+                        SetTransform(ut * (1 - p) * fromV3 + 3 * ut * t * BezierPoint1 + 3 * tt * (1 - p) * BezierPoint2 + tt * p * toV3, Lerp(fromT.localScale, toT.localScale, p), SLerp(fromT.rotation, toT.rotation, p));
                     }
                     break;
             }

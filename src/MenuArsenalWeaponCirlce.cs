@@ -28,6 +28,8 @@ public class MenuArsenalWeaponCirlce : MonoBehaviour {
         alphaTweener.to = 0.392f;
         alphaTweener.ResetFactor();
         alphaTweener.ResetStart();
+        // Cleared so a HideEnd left by an earlier Hide does not deactivate the circle once shown.
+        alphaTweener.callWhenFinished = string.Empty;
         alphaTweener.Play(true);
     }
 

@@ -115,6 +115,7 @@ public class MenuBottomBarUpgradeWeapon : MenuAbs
 			clipRange.x = panelWidth / 2;
 			clipRange.z = panelWidth + 100;
 			dragPanelTweener.offset = 0;
+			panel.clipRange = clipRange;
 		}
 		else
 		{

@@ -29,6 +29,8 @@ public class MenuUpgradeCircle : MonoBehaviour
 		alphaTweener.to = 0.392f;
 		alphaTweener.ResetFactor();
 		alphaTweener.ResetStart();
+		// Cleared so a HideEnd left by an earlier Hide does not deactivate the ring once shown.
+		alphaTweener.callWhenFinished = string.Empty;
 		alphaTweener.Play(true);
 	}
 

@@ -229,9 +229,12 @@ public class ArsenalTests : IDisposable
 		MenuUpgrade upgrade = menu.mUpgrade;
 		Profile.UpdateCash(10000 - Profile.Cash);
 		Profile.UpdateGold(100 - Profile.Gold);
+		ProfileGunData.GetGunData("MP5").isOwned = true;
 		OpenFirstPage();
 		Tap(menu.mFirstpage, "UpgradesClick");
 		Assert.Equal("M629", upgrade.weaponName);
+		// Two guns and the add tab: the bar's clip spans five tabs and a half.
+		Assert.Equal(1100f, menu.mBottomBar.bUpgradeWeapon.panel.clipRange.z);
 		ProfileGunData m629 = ProfileGunData.GetGunData("M629");
 
 		// Stock level 1 takes no time: coins raise it at once.
@@ -269,6 +272,14 @@ public class ArsenalTests : IDisposable
 		Tap(upgrade.weaponInfos.textureButtons[1], "OnClick");
 		Assert.Equal(2, m629.textureLevel);
 		Assert.True(upgrade.weaponInfos.textureButtons[1].checkedObj.activeSelf);
+
+		// On a slow server the ring turns on while the other gun downloads.
+		using (new SlowServer())
+		{
+			Tap(menu.mBottomBar.bUpgradeWeapon, "WeaponTabClick", Array.IndexOf(ProfileGunConfigs.OwnedArray, "MP5"));
+			Assert.Equal("MP5", upgrade.weaponName);
+			Assert.True(upgrade.loadingCircle.gameObject.activeSelf);
+		}
 	}
 
 	[Fact]

@@ -170,5 +170,12 @@ public class BasicJobsTests : IDisposable
 		Engine.Step(5, 0.1f);
 		Assert.Equal(10f, go.transform.position.x, 3);
 		Assert.Equal(0f, go.transform.position.z, 3);
+
+		// Near the start the first control point pulls hardest: with the second one on the line, 0.3 of the way is
+		// 3 * 0.7 * 0.7 * 0.3 * 4 off it.
+		tween.BezierRadius2 = 0f;
+		tween.begin();
+		Engine.Step(3, 0.1f);
+		Assert.Equal(-1.764f, go.transform.position.z, 3);
 	}
 }

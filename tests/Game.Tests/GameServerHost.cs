@@ -98,3 +98,23 @@ public sealed class GameServerHost : IDisposable
 		}
 	}
 }
+
+// A server that takes the requests and does not answer, as on a slow network: in place of the stand-in until disposed,
+// when its requests fail.
+public sealed class SlowServer : IDisposable
+{
+	readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+	readonly string host = Environment.GetEnvironmentVariable("GAME_HOST");
+
+	public SlowServer()
+	{
+		listener.Start();
+		Environment.SetEnvironmentVariable("GAME_HOST", listener.LocalEndpoint.ToString());
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("GAME_HOST", host);
+		listener.Stop();
+	}
+}

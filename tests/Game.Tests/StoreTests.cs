@@ -198,6 +198,14 @@ public class StoreTests : IDisposable
 
 		Engine.Step(40);
 		MessageBox.INSTANCE.OKClick();
+		// On a slow server the circle turns on until the answer comes; a failed one hides it.
+		using (new SlowServer())
+		{
+			menu.mMenuMonthCard.SendMessage("RecieveCard");
+			Engine.Step(15);
+			Assert.True(menu.bigLoadingCircle.gameObject.activeSelf);
+		}
+		Assert.True(GameWorld.Wait(() => !menu.bigLoadingCircle.gameObject.activeSelf));
 		menu.mMenuMonthCard.SendMessage("RecieveCard");
 		Assert.True(GameWorld.Wait(() => card.localData.recievedCount == 1));
 		Assert.Equal(gold + 3600, Profile.Gold);
