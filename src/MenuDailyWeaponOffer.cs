@@ -179,6 +179,7 @@ public class MenuDailyWeaponOffer : MenuAbs
     void LoadFailed(MenuWeaponLoader loader)
     {
         Debug.LogError(loader.failedError);
+        loadingCircle.Hide();
         loader.ReleaseAndDestroyWeapon();
     }
 

@@ -193,7 +193,7 @@ public class MenuUpgradeProps : UnityEngine.MonoBehaviour {
 
         if (reloadChanged) {
             float dReload = reload2 - reload1;
-            this.reloadLabel.text = Constants.FormatFloat(reload1, false, 2) + segStr + Constants.FormatFloat(dReload, false, 2);
+            this.reloadLabel.text = Constants.FormatFloat(reload1, false, 2) + segStr + Constants.FormatFloat(dReload, true, 2);
             this.reloadProp.TweenTo(this.ClampReload(reload1), this.ClampReload(reload2));
         }
         else {

@@ -120,12 +120,14 @@ public class NormalPackSales : MenuAbs {
             int remain = (int)currentData.duration - pass;
             if (remain <= 0) {
                 Hide ();
+                // Stopped so the next refresh does not hide it again while it fades out.
+                enabled = false;
                 if (autoHideAct != null) {
                     autoHideAct ();
                     autoHideAct = null;
                 }
             }
-            timeLabel.text = CommonTools.FormatTime (remain);
+            timeLabel.text = CommonTools.FormatTime (Mathf.Max (0, remain));
         } else {
             Hide ();
             if (autoHideAct != null) {
