@@ -84,7 +84,7 @@ class ZombieBornPool
     {
         Transform zombieObj = zombieDealer.CreateZombie(PrefabResources.Get("Zombie/" + typeItem.name));
         // The offset falls within a square of half-width range around position, raised 0.3 units.
-        zombieObj.position = position + new Vector3((float)UnityEngine.Random.Range(-range, range), .3f, (float)UnityEngine.Random.Range(-range, range));
+        zombieObj.position = position + new Vector3(UnityEngine.Random.Range(-range, range), .3f, UnityEngine.Random.Range(-range, range));
         // The int overload gives whole degrees from 0 to 359.
         zombieObj.eulerAngles = new Vector3(0, UnityEngine.Random.Range(0, 360), 0);
         ZombieAbs zombie = AddBehaviour(zombieDealer, zombieObj.gameObject);
