@@ -40,7 +40,7 @@ public class ZombieJiFengTi : ZombieAbs
 
 		dangerLevel = 10;
 
-		state = 0;
+		state = STATE_IDLE;
 		
 		desireSpeed = UnityEngine.Random.Range(startSpeedMin, startSpeedMax);
 		

@@ -256,7 +256,7 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
                 dir.y = 0;
                 rotation = Quaternion.Slerp(rotation, Quaternion.LookRotation(dir), 0.05f);
                 break;
-            case 0:
+            case STATE_IDLE:
                 ProcessIdle();
 
                 break;
@@ -265,7 +265,7 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
                 
                 ProcessMove();
                 break;
-            case 2:
+            case STATE_ATTACK:
                 timer += Time.deltaTime;
                 ProcessAttack();
                 break;
@@ -346,7 +346,7 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
 
     void OnActionEnd()
     {
-        ChangeState(0);
+        ChangeState(STATE_IDLE);
         // Never drops below zero.
         checkCallCount = Mathf.Max(0, checkCallCount - 1);
     }
@@ -368,7 +368,7 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
                     rotation = AbsTween.SLerp(rotation, Quaternion.LookRotation(desiredVelocity), 0.05f);
                 }
                 break;
-            case 2:
+            case STATE_ATTACK:
                 {
                     Vector3 targetPoint = HeroController.INSTANCE.transform.position;
                     Vector3 dir = targetPoint - this.transform.position;
@@ -482,7 +482,7 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
                     // 0.5 seconds when attackInterval is 2 and the start is 0.5.
                     timer = attackInterval - startAttackInterval;
                 }
-                ChangeState(2);
+                ChangeState(STATE_ATTACK);
             };
         if (attackEndAct != null)
         {
