@@ -349,8 +349,7 @@ public class ZombieJiFengTi : ZombieAbs
 		}
 		
 		//闪烁效果
-		float val = 0.1f;
-		SetMultiImage(val);
+		SetMultiImage(0.1f);
 		// Each hit without a stagger lowers attackedSeed by 0.2, so staggers get more likely; a
 		// stagger resets it to attackedSeedMax.
 		if (UnityEngine.Random.Range(0f, 1f) > attackedSeed && Time.time - lastAttackedTime > minAttackedInterval)

@@ -671,8 +671,7 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
             anim.SetFloat("Speed", currentSpeed);
         }
 
-        float seed = 0.1f;
-            SetMultiImage(seed);
+        SetMultiImage(0.1f);
     }
 
     public override void PlayDieAnim()
