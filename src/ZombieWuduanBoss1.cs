@@ -209,15 +209,15 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
         anim.speed = UnityEngine.Random.Range(0.9f, 1.1f);
         slowdownDistance = 10;
         // Every descendant is scanned. If several share a name, the last one found wins.
-        Transform[] ym = this.GetComponentsInChildren<Transform>();
-        for (int i = 0; i < ym.Length; i++)
+        Transform[] children = this.GetComponentsInChildren<Transform>();
+        for (int i = 0; i < children.Length; i++)
         {
-            if (ym[i].name.Equals("Bip01 R Hand"))
+            if (children[i].name.Equals("Bip01 R Hand"))
             {
-                rightHandTrans = ym[i];
-            }else if (ym[i].name.Equals("MISSILE"))
+                rightHandTrans = children[i];
+            }else if (children[i].name.Equals("MISSILE"))
             {
-                missileTransform = ym[i];
+                missileTransform = children[i];
             }
         }
 
@@ -706,11 +706,11 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
         {
             var point = missilePointList[i];
 
-            Transform transform = Instantiate(PrefabResources.Get("Add/WuduanBoss1Ball")) as Transform;
-            var item2 = transform.GetComponent<GameItemWuduanBossBall>();
-            item2.transform.position = missileTransform.position;
-            item2.gameObject.SetActive(true);
-            item2.Shoot(point, missileRange, missileDamage, () =>
+            Transform ballTrans = Instantiate(PrefabResources.Get("Add/WuduanBoss1Ball")) as Transform;
+            var ball = ballTrans.GetComponent<GameItemWuduanBossBall>();
+            ball.transform.position = missileTransform.position;
+            ball.gameObject.SetActive(true);
+            ball.Shoot(point, missileRange, missileDamage, () =>
             {
 
             }, () => 
@@ -764,10 +764,10 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
         }
         else
         {
-            ZombieTarget zombie = ZombieTarget.Get(this.transform.position);
-            if (zombie != null)
+            ZombieTarget zt = ZombieTarget.Get(this.transform.position);
+            if (zt != null)
             {
-                zombie.Hit(attackDmg);
+                zt.Hit(attackDmg);
             }
 
         }
