@@ -45,8 +45,8 @@ public abstract class ZombieAbs : MonoBehaviour
 	protected float slowdownDistance = 2f;
 	protected float repathDistance = 1f;
 	protected float walkSoundTimer;
-	protected float ran = 1f;
-	protected float yb = 1f;
+	protected float walkSoundInterval = 1f;
+	protected float stepSoundInterval = 1f;
 	protected Vector3 attackForce = new Vector3(0.5f, 0.5f, 0.5f);
 	protected float attackedSeed = 0.5f;
 	protected float attackedSeedMax = 0.7f;
@@ -129,10 +129,10 @@ public abstract class ZombieAbs : MonoBehaviour
 			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(way), 0.2f);
 		}
 		walkSoundTimer += Time.deltaTime;
-		if (walkSoundTimer >= ran)
+		if (walkSoundTimer >= walkSoundInterval)
 		{
 			walkSoundTimer = 0;
-			ran = UnityEngine.Random.Range(0.5f, 3f);
+			walkSoundInterval = UnityEngine.Random.Range(0.5f, 3f);
 			ZombieAudioManager.Play("Zombie/walk" + TypeSuffix(typeName), ZombieAudioType.WALK);
 		}
 		if (Vector3.Distance(t.position, transform.position) <= slowdownDistance)

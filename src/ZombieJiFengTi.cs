@@ -208,10 +208,10 @@ public class ZombieJiFengTi : ZombieAbs
 		}
 		
 		//走路声音
-		if (walkSoundTimer >= ran)
+		if (walkSoundTimer >= walkSoundInterval)
 		{
 			walkSoundTimer = 0;
-			ran = UnityEngine.Random.Range(0.5f, 3f);
+			walkSoundInterval = UnityEngine.Random.Range(0.5f, 3f);
 			ZombieAudioManager.Play("Zombie/zpolluter/wander", ZombieAudioType.WALK);
 		}
 	}
@@ -279,10 +279,10 @@ public class ZombieJiFengTi : ZombieAbs
 		anim.SetFloat("Speed", currentSpeed);
 		
 		//走路声音
-		if (walkSoundTimer >= ran)
+		if (walkSoundTimer >= walkSoundInterval)
 		{
 			walkSoundTimer = 0;
-			ran = UnityEngine.Random.Range(0.5f, 3f);
+			walkSoundInterval = UnityEngine.Random.Range(0.5f, 3f);
 			ZombieAudioManager.Play("Zombie/zpolluter/wander", ZombieAudioType.WALK);
 		}
 	}

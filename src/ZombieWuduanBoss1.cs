@@ -540,11 +540,11 @@ public class ZombieWuduanBoss1 : ZombieAbs, BossInterface
                 checkTimeCount = 0;
             }
 
-            if (walkSoundTimer >= yb)
+            if (walkSoundTimer >= stepSoundInterval)
             {
                 walkSoundTimer = 0;
                 // Step sounds are spaced at random between 0.5 and 3 seconds.
-                yb = UnityEngine.Random.Range(0.5f, 3f);
+                stepSoundInterval = UnityEngine.Random.Range(0.5f, 3f);
             }
 
             anim.SetFloat("Speed", currentSpeed);
