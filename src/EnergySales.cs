@@ -108,10 +108,10 @@ public class EnergySales : MenuAbs {
       MessageBox.BuyItemFromTag = MTag;
 
       MessageBox.INSTANCE.setItemName("energypackb");
-      MessageBox.INSTANCE.Show(4, 1, bigPrice, bigItem.index);    //item操作支付，由消息框统一操作
+      MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_ITEM, MessageBox.TYPE_GOLD, bigPrice, bigItem.index);    //item操作支付，由消息框统一操作
     } else {
       // Too little gold shows the shortfall, e.g. price 80 with 50 gold gives 30.
-      MessageBox.INSTANCE.Show(170, 1, (bigPrice - Profile.Gold), 0);
+      MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_GOLD, (bigPrice - Profile.Gold), 0);
     }
   }
 
@@ -122,9 +122,9 @@ public class EnergySales : MenuAbs {
     if (Profile.Gold >= smalPrice) {
       MessageBox.INSTANCE.setItemName("energypacks");
       MessageBox.BuyItemFromTag = MTag;
-      MessageBox.INSTANCE.Show(4, 1, smalPrice, smalItem.index);    //item操作支付，由消息框统一操作
+      MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_ITEM, MessageBox.TYPE_GOLD, smalPrice, smalItem.index);    //item操作支付，由消息框统一操作
     } else {
-      MessageBox.INSTANCE.Show(170, 1, (smalPrice - Profile.Gold), 0);
+      MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_GOLD, (smalPrice - Profile.Gold), 0);
     }
   }
 
@@ -141,7 +141,7 @@ public class EnergySales : MenuAbs {
       MessageBoxEatFood.EatNoFoodAct = (string packName) => {
         Menu.INSTANCE.mEnergySales.Show();
       };
-      MessageBox.INSTANCE.Show(30, 0, 0, 0);
+      MessageBox.INSTANCE.Show(MessageBox.TAG_EAT_FOOD, 0, 0, 0);
     }
   }
 }
