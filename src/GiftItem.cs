@@ -20,7 +20,7 @@ public class GiftItem
 	/// </summary>
 	public void Reward()
 	{
-		MessageBox.INSTANCE.ShowWithMsg(100,0,0,0,reward);
+		MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD,0,0,0,reward);
 	}
 	
 	/// <summary>
