@@ -22,7 +22,7 @@ public class DayOnceSales : MenuAbs {
   /// <summary>
   /// Package index used both for display data and the purchase request.
   /// </summary>
-  private int packageIndex = 14;
+  private int packageIndex = PackageDatas.DayOnceIndex;
 
   /// <summary>
   /// Menu tag active before this panel opened; Hide restores it.
