@@ -46,12 +46,12 @@ public class CommonTools{
 	}
 	
 	public static Vector3 StringToVector3(string str){
-		string[] array = str.Split(new char[]{','});
+		string[] parts = str.Split(new char[]{','});
 		Vector3 vec = Vector3.zero;
 		try{
-		vec.x = float.Parse(array[0]);
-		vec.y = float.Parse(array[1]);
-		vec.z = float.Parse(array[2]);
+		vec.x = float.Parse(parts[0]);
+		vec.y = float.Parse(parts[1]);
+		vec.z = float.Parse(parts[2]);
 		}catch(Exception e){
 			Debug.LogException(e);
 		}
@@ -286,16 +286,14 @@ public class CommonTools{
 				tmpNum = 0;
 			}
 			if(rewardMap.ContainsKey(tmpName[0])){
-				int num = rewardMap[tmpName[0]];
-				rewardMap[tmpName[0]] = num + tmpNum;
+				rewardMap[tmpName[0]] += tmpNum;
 			}else{
 				rewardMap.Add(tmpName[0], tmpNum);	
 			}
 		}
 		
-		Dictionary<string,int>.KeyCollection g = rewardMap.Keys;
 		string newReward = string.Empty;
-		foreach (string s in g){
+		foreach (string s in rewardMap.Keys){
 			newReward += s + "," + rewardMap[s] + ";";
 		}
 		// Drops the ';' after the last pair.
@@ -463,9 +461,7 @@ public class CommonTools{
         byte[] fromBytes = fromEncoding.GetBytes(fromString);
         byte[] toBytes = Encoding.Convert(fromEncoding, toEncoding, fromBytes);
 
-        string toString = toEncoding.GetString(toBytes);
-
-        return toString;
+        return toEncoding.GetString(toBytes);
     }
 	
 	/// <summary>
