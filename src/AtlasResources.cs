@@ -44,9 +44,8 @@ public class AtlasResources : MonoBehaviour {
 	}
 	public static Texture Load(string name){
 		if(ab.Contains(name)){
-			GameObject obj = ab.Load (name,typeof(GameObject)) as GameObject;
-			Texture tex = obj.GetComponent<UIAtlas>().spriteMaterial.GetTexture("_MainTex");
-			return tex;
+			GameObject atlasObject = ab.Load (name,typeof(GameObject)) as GameObject;
+			return atlasObject.GetComponent<UIAtlas>().spriteMaterial.GetTexture("_MainTex");
 		}
 		return null;
 	}
