@@ -13,11 +13,11 @@ public class LocalizationResources {
 
 		System.IO.TextReader reader = null;
 		
-		string fileName2 = gameDir + fileName;
-		TextAsset text = Resources.Load(fileName2 , typeof(TextAsset)) as TextAsset;
+		string resourcePath = gameDir + fileName;
+		TextAsset text = Resources.Load(resourcePath , typeof(TextAsset)) as TextAsset;
 		if(text == null)
 		{
-			Debug.LogError("Not Exist TextAsset Resource : " + fileName2);
+			Debug.LogError("Not Exist TextAsset Resource : " + resourcePath);
 			return;
 		}
 		reader = new System.IO.StringReader( text.text );
