@@ -18,8 +18,7 @@ namespace ParadoxNotion.Design
 			// current value.
 			if (valueB.value != null && !valueB.value.ToString().Equals(string.Empty))
             {
-                float tmp = CEncryptTool.GetFloat(valueB.value, 0f, true);
-				valueA.value = tmp;
+				valueA.value = CEncryptTool.GetFloat(valueB.value, 0f, true);
 			}
 			EndAction(true);
 		}
