@@ -80,8 +80,8 @@ public class CTweenTransform : AbsTween
         }
         else if (bezierLineType == BezierLineType.Random)
         {
-            Vector3 vCross = toV3 - fromV3;
-            Vector3 v3 = Quaternion.AngleAxis(angle, vCross) * Vector3.up;
+            Vector3 path = toV3 - fromV3;
+            Vector3 v3 = Quaternion.AngleAxis(angle, path) * Vector3.up;
             BezierPoint1 = Vector3.Lerp(fromV3, toV3, BezierLength1) + v3 * BezierRadius1;
             BezierPoint2 = Vector3.Lerp(fromV3, toV3, BezierLength2) - v3 * BezierRadius2;
         }
