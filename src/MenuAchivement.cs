@@ -246,7 +246,7 @@ public class MenuAchivement : MenuAbs
 	{
 		ProfileAchiveRewardData rdata = ProfileAchiveRewardDatas.GetRewardData(this.checkedItem.achiveIndex,this.checkedItem.achiveType);
 		
-		MessageBox.INSTANCE.ShowWithMsg(100,0,0,0,rdata.ToString());
+		MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD,0,0,0,rdata.ToString());
 		Profile.achivRewardState[this.checkedItem.achiveIndex,this.checkedItem.achiveType] = 1;
 		Profile.UpdateAchivStateAll();
 		for(int i =0 ;i< this.items.Length; i++)

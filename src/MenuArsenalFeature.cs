@@ -236,12 +236,12 @@ public class MenuArsenalFeature : MonoBehaviour
 				int num = Mathf.RoundToInt(gun.origianlData.upgradeGold.Value * (1f - weaponData.CUTOFF_RATE_FLOAT));
 				if (Profile.Gold >= num)
 				{
-					MessageBox.INSTANCE.Show(20, 1, num, 0);
+					MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_FEATURE_WEAPON, MessageBox.TYPE_GOLD, num, 0);
 				}
 				else
 				{
 					// The second argument is the shortfall in gold, not the price.
-					MessageBox.INSTANCE.Show(170, 1, num - Profile.Gold, 0);
+					MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_GOLD, num - Profile.Gold, 0);
 				}
 				AudioManager.INSTANCE.Play("UI/button2");
 			}
@@ -276,7 +276,7 @@ public class MenuArsenalFeature : MonoBehaviour
 		Profile.UpdateEqiupment();
 		if (MessageBoxDownloadAssets.IsNeedDownload(weaponData.WEAPON_ID))
 		{
-			MessageBox.INSTANCE.ShowWithMsg(171, 0, 0, 0, weaponData.WEAPON_ID);
+			MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_DOWNLOAD_ASSETS, 0, 0, 0, weaponData.WEAPON_ID);
 		}
 		else
 		{

@@ -448,12 +448,12 @@ public class MenuArsenalItem : MenuAbs
 		{
 			if (!itemName.StartsWith("box") && !Profile.Item1Name.Equals(itemName) && !Profile.Item2Name.Equals(itemName))
 			{
-				MessageBox.INSTANCE.Show(5, 1, 0, 0);
+				MessageBox.INSTANCE.Show(MessageBox.TAG_EQUIP_ITEM, 1, 0, 0);
 			}
 		}
 		else if (Profile.Energy < Profile.EnergyMax)
 		{
-			MessageBox.INSTANCE.Show(30, 0, 0, 0);
+			MessageBox.INSTANCE.Show(MessageBox.TAG_EAT_FOOD, 0, 0, 0);
 		}
 		bool flag = false;
 		switch (itemName)
@@ -518,18 +518,18 @@ public class MenuArsenalItem : MenuAbs
 		if (Profile.Gold >= num)
 		{
 			MessageBox.BuyItemFromTag = TAG;
-			MessageBox.INSTANCE.Show(4, 1, num, itemData.index);
+			MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_ITEM, MessageBox.TYPE_GOLD, num, itemData.index);
 		}
 		else
 		{
-			MessageBox.INSTANCE.Show(170, 1, num - Profile.Gold, 0);
+			MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_GOLD, num - Profile.Gold, 0);
 		}
 		AudioManager.INSTANCE.Play("UI/button2");
 	}
 
 	public void EquipClick()
 	{
-		MessageBox.INSTANCE.Show(5, 1, 0, 0);
+		MessageBox.INSTANCE.Show(MessageBox.TAG_EQUIP_ITEM, 1, 0, 0);
 		AudioManager.INSTANCE.Play("UI/button2");
 	}
 
@@ -539,12 +539,12 @@ public class MenuArsenalItem : MenuAbs
 		{
 			if (Profile.Energy >= Profile.EnergyMax)
 			{
-				MessageBox.INSTANCE.Show(31, 0, 0, 0);
+				MessageBox.INSTANCE.Show(MessageBox.TAG_ENERGY_IS_FULL, 0, 0, 0);
 				AudioManager.INSTANCE.Play("Effect/error");
 			}
 			else
 			{
-				MessageBox.INSTANCE.Show(30, 0, 0, 0);
+				MessageBox.INSTANCE.Show(MessageBox.TAG_EAT_FOOD, 0, 0, 0);
 			}
 		}
 		else if (itemName.StartsWith("box"))
@@ -588,7 +588,7 @@ public class MenuArsenalItem : MenuAbs
 		{
 			// One weighted reward string is drawn per use and passed to the message box.
 			string parms = festivalPackageReward.RandomValue();
-			MessageBox.INSTANCE.ShowWithMsg(100, 0, 0, 0, parms);
+			MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, parms);
 			ProfileItemData itemData2 = ProfileItemConfigs.GetItemData(itemName);
 			itemData2.countSafe.Value--;
 			Profile.UpdateItem(itemName);

@@ -119,6 +119,6 @@ public class MenuArsenalItemBox : MonoBehaviour {
         }
         // Saves the updated open counts before the reward message is shown.
         Profile.UpdateBase();
-        MessageBox.INSTANCE.ShowWithMsg(1 * 100, 0, 0, 0, prize);
+        MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, prize);
     }
 }

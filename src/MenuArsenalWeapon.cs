@@ -126,23 +126,23 @@ public class MenuArsenalWeapon : MenuAbs {
         {
             if (Profile.Cash >= price)
             {
-                MessageBox.INSTANCE.Show(1, 0, price, 0);
+                MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_WEAPON, MessageBox.TYPE_CASH, price, 0);
             }
             else
             {
                 // Code 170 shows the shortfall, e.g. price 500 with 320 cash passes 180.
-                MessageBox.INSTANCE.Show(1 * 100 + 70, 0, price - Profile.Cash, 0);
+                MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_CASH, price - Profile.Cash, 0);
             }
         }
         else
         {
             if (Profile.Cash >= price)
             {
-                MessageBox.INSTANCE.Show(1, 0, price, 0);
+                MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_WEAPON, MessageBox.TYPE_CASH, price, 0);
             }
             else
             {
-                MessageBox.INSTANCE.Show(1 * 100 + 70, 0, price - Profile.Cash, 0);
+                MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_CASH, price - Profile.Cash, 0);
             }
         }
         AudioManager.INSTANCE.Play("UI/button2");
@@ -155,12 +155,12 @@ public class MenuArsenalWeapon : MenuAbs {
         int price = Mathf.RoundToInt(gunLevels.origianlData.upgradeGold.Value);
         if (Profile.Gold >= price)
         {
-            MessageBox.INSTANCE.Show(1, 1, price, 0);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_WEAPON, MessageBox.TYPE_GOLD, price, 0);
         }
         else
         {
             // Same shortfall dialog as cash, with currency 1 for gold.
-            MessageBox.INSTANCE.Show(1 * 100 + 70, 1, price - Profile.Gold, 0);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_GOLD, price - Profile.Gold, 0);
         }
         AudioManager.INSTANCE.Play("UI/button2");
     }
@@ -174,7 +174,7 @@ public class MenuArsenalWeapon : MenuAbs {
         weaponInfos.SetPrice(weaponName, 0, 0);
         Menu.INSTANCE.mBottomBar.bArsenalWeapon.ResetEquip();
         Menu.INSTANCE.mBottomBar.bWeaponTypeBar.ResetOwn();
-        MessageBox.INSTANCE.Show(3, 0, 0, 0);
+        MessageBox.INSTANCE.Show(MessageBox.TAG_EQUIP_WEAPON_ARSENAL, 0, 0, 0);
     }
 
     public void RefreshWeaponAfterPackageBuy()
@@ -225,7 +225,7 @@ public class MenuArsenalWeapon : MenuAbs {
 
     public void EquipWeaponClick()
     {
-        MessageBox.INSTANCE.Show(3, 0, 0, 0);
+        MessageBox.INSTANCE.Show(MessageBox.TAG_EQUIP_WEAPON_ARSENAL, 0, 0, 0);
         AudioManager.INSTANCE.Play("UI/button2");
     }
 

@@ -94,7 +94,7 @@ public class MenuConsume : MenuAbs {
   /// instead of rebuilding the whole list.
   /// </summary>
   public void Reward(int index) {
-    MessageBox.INSTANCE.ShowWithMsg(100, 0, 0, 0, progressStepData.value[index].Reward);
+    MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, progressStepData.value[index].Reward);
 
     // The claim flag is set and saved before the row is redrawn, so the row switches from the
     // button to the claimed mark.

@@ -126,7 +126,7 @@ public class MenuDailyReward : MenuAbs
         // then redraws from whatever count that leaves.
         string tips = CommonTools.AddReward(data.ToString(), DailyRewardData.rewardAdd);
 
-        MessageBox.INSTANCE.ShowWithMsg(100, 0, 0, 0, tips);
+        MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, tips);
 
         DailyRewardData.ResetData();
         ResetItems();

@@ -279,7 +279,7 @@ public class MenuDailyWeaponOffer : MenuAbs
 
     public void CloseClick()
     {
-        MessageBox.INSTANCE.Show(52, 0, 0, 0);
+        MessageBox.INSTANCE.Show(MessageBox.TAG_CANCEL_WEAPON_DAILY_OFFER, 0, 0, 0);
     }
 
     public override void BackClick()
@@ -297,12 +297,12 @@ public class MenuDailyWeaponOffer : MenuAbs
         if (Profile.Gold < priceInt)
         {
             // The amount passed is the gold still needed.
-            MessageBox.INSTANCE.Show(170, 1, (priceInt - Profile.Gold), 0);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_GOLD, (priceInt - Profile.Gold), 0);
         }
         else
         {
             MessageBox.INSTANCE.setItemName(weaponName);
-            MessageBox.INSTANCE.Show(51, 1, priceInt, 0);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_WEAPON_DAILY_OFFER, MessageBox.TYPE_GOLD, priceInt, 0);
         }
     }
 
