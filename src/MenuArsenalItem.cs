@@ -381,26 +381,26 @@ public class MenuArsenalItem : MenuAbs
 	{
 		Menu.INSTANCE.mArsenalItem.Hide();
 		Menu.INSTANCE.mBottomBar.bWeaponTypeBar.Hide();
-		// The return target is chosen by preMenuTag: 1, 11, 12 and 0 each have their own screen,
-		// and any other value goes back to the arsenal.
-		if (Menu.INSTANCE.preMenuTag == 1)
+		// The return target is chosen by preMenuTag: the first page, upgrade, mission and main
+		// tags each have their own screen, and any other value goes back to the arsenal.
+		if (Menu.INSTANCE.preMenuTag == MenuFirstpage.MTag)
 		{
 			Menu.INSTANCE.mFirstpage.Show();
 			Menu.INSTANCE.mBottomBar.bFirstpage.Show();
 		}
-		else if (Menu.INSTANCE.preMenuTag == 11)
+		else if (Menu.INSTANCE.preMenuTag == MenuUpgrade.MTag)
 		{
 			Menu.INSTANCE.mUpgrade.Show();
 			Menu.INSTANCE.mBg.Show();
 			Menu.INSTANCE.mBottomBar.bUpgrade.Show();
 			Menu.INSTANCE.mBottomBar.bUpgradeWeapon.Show();
 		}
-		else if (Menu.INSTANCE.preMenuTag == 12)
+		else if (Menu.INSTANCE.preMenuTag == MenuMission.MTag)
 		{
 			Menu.INSTANCE.mMission.Show();
 			Menu.INSTANCE.mBottomBar.Hide();
 		}
-		else if (Menu.INSTANCE.preMenuTag == 0)
+		else if (Menu.INSTANCE.preMenuTag == MenuMain.MTag)
 		{
 			Menu.INSTANCE.mMain.Show();
 			Menu.INSTANCE.mBottomBar.bMain.Show();
@@ -480,7 +480,7 @@ public class MenuArsenalItem : MenuAbs
 
 	private void Update()
 	{
-		if (Input.GetKeyDown(KeyCode.Escape) && Menu.isTouchable && !Constants.isTutorial && Menu.INSTANCE.currentMenuTag == 101)
+		if (Input.GetKeyDown(KeyCode.Escape) && Menu.isTouchable && !Constants.isTutorial && Menu.INSTANCE.currentMenuTag == MTag)
 		{
 			if (MessageBox.INSTANCE.rootObj.activeSelf)
 			{

@@ -122,7 +122,7 @@ public class MenuArsenalWeapon : MenuAbs {
         int price = Mathf.RoundToInt(gunLevels.origianlData.upgradeCash.Value);
         int type = ProfileGunConfigs.GetGunType(weaponName);
         // Both branches currently open the same dialogs regardless of gun type.
-        if (type == 3)
+        if (type == (int)GunType.Sniper)
         {
             if (Profile.Cash >= price)
             {
@@ -375,24 +375,24 @@ public class MenuArsenalWeapon : MenuAbs {
     {
         Menu.INSTANCE.mArsenalWeapon.Hide();
         // Returns to the menu given by preMenuTag; unknown tags go to the arsenal.
-        if (Menu.INSTANCE.preMenuTag == 1)
+        if (Menu.INSTANCE.preMenuTag == MenuFirstpage.MTag)
         {
             Menu.INSTANCE.mFirstpage.Show();
             Menu.INSTANCE.mBottomBar.bFirstpage.Show();
         }
-        else if (Menu.INSTANCE.preMenuTag == 11)
+        else if (Menu.INSTANCE.preMenuTag == MenuUpgrade.MTag)
         {
             Menu.INSTANCE.mUpgrade.Show();
             Menu.INSTANCE.mBg.Show();
             Menu.INSTANCE.mBottomBar.bUpgrade.Show();
             Menu.INSTANCE.mBottomBar.bUpgradeWeapon.Show();
         }
-        else if (Menu.INSTANCE.preMenuTag == 12)
+        else if (Menu.INSTANCE.preMenuTag == MenuMission.MTag)
         {
             Menu.INSTANCE.mMission.Show();
             Menu.INSTANCE.mBottomBar.Hide();
         }
-        else if (Menu.INSTANCE.preMenuTag == 0)
+        else if (Menu.INSTANCE.preMenuTag == MenuMain.MTag)
         {
             Menu.INSTANCE.mMain.Show();
             Menu.INSTANCE.mBottomBar.bMain.Show();
