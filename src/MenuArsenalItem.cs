@@ -177,26 +177,24 @@ public class MenuArsenalItem : MenuAbs
 		}
 		infoContentLabel.text = WordResources.GetWord(itemData.intro, Profile.Language);
 		float propsDiscount = MenuShop.discountData.GetPropsDiscount(itemName);
-		float num = itemData.costInt.Value;
-		float num2 = num;
-		float num3 = 0f;
-		bool flag = false;
+		float price = itemData.costInt.Value;
+		float prePrice = price;
 		// Discounts of 0.01 or less count as none, so the old price and cut-off badge stay hidden.
-		flag = propsDiscount > 0.01f;
-		if (flag)
+		bool hasDiscount = propsDiscount > 0.01f;
+		if (hasDiscount)
 		{
 			// The discount divides the price rather than subtracting from it, and the price never
 			// drops below 1. For example, a cost of 100 with discount 0.25 gives 100 / 1.25 = 80.
-			num = Mathf.Max((int)(num / (1f + propsDiscount)), 1);
+			price = Mathf.Max((int)(price / (1f + propsDiscount)), 1);
 		}
 		// This is the ratio on a ten-point scale, truncated to one decimal. For 80 of 100 it gives
 		// (int)(8000 / 100) / 10 = 8.
-		num3 = (int)(100f * num / num2) / 10f;
-		prePriceObject.SetActive(flag);
-		cutOffObject.SetActive(flag);
-		cutOffLabel.text = num3 + "折";
-		priceLabel.text = num + string.Empty;
-		prePriceLabel.text = num2 + string.Empty;
+		float cutOff = (int)(100f * price / prePrice) / 10f;
+		prePriceObject.SetActive(hasDiscount);
+		cutOffObject.SetActive(hasDiscount);
+		cutOffLabel.text = cutOff + "折";
+		priceLabel.text = price + string.Empty;
+		prePriceLabel.text = prePrice + string.Empty;
 		// These items are shown but cannot be bought. BuyClick still blocks only "boxgold".
 		switch (itemName)
 		{
@@ -275,21 +273,21 @@ public class MenuArsenalItem : MenuAbs
 		if (itemData.dailyBuyCount > 0 && Profile.isRiverCrab)
 		{
 			remainBuyCountLabel.gameObject.SetActive(true);
-			int num4 = 0;
+			int remainBuyCount = 0;
 			switch (itemName)
 			{
 			case "boxcopper":
-				num4 = itemData.dailyBuyCount - Profile.dailyCopperBoxBuyCount;
+				remainBuyCount = itemData.dailyBuyCount - Profile.dailyCopperBoxBuyCount;
 				break;
 			case "boxsilver":
-				num4 = itemData.dailyBuyCount - Profile.dailySilverBoxBuyCount;
+				remainBuyCount = itemData.dailyBuyCount - Profile.dailySilverBoxBuyCount;
 				break;
 			}
 			// The remaining count is clamped to 0, so counts above the limit never show a negative
 			// number.
-			num4 = Mathf.Max(0, num4);
-			remainBuyCountLabel.text = "今日剩余购买次数:" + num4 + "次";
-			if (num4 <= 0)
+			remainBuyCount = Mathf.Max(0, remainBuyCount);
+			remainBuyCountLabel.text = "今日剩余购买次数:" + remainBuyCount + "次";
+			if (remainBuyCount <= 0)
 			{
 				buyBtnObj.SetActive(false);
 			}
@@ -302,24 +300,24 @@ public class MenuArsenalItem : MenuAbs
 		{
 			return;
 		}
-		int num5 = 0;
+		int remainUseCount = 0;
 		switch (itemName)
 		{
 		case "boxcopper":
-			num5 = itemData.dailyUseCount - Profile.dailyCopperBoxUseCount;
+			remainUseCount = itemData.dailyUseCount - Profile.dailyCopperBoxUseCount;
 			break;
 		case "boxsilver":
-			num5 = itemData.dailyUseCount - Profile.dailySilverBoxUseCount;
+			remainUseCount = itemData.dailyUseCount - Profile.dailySilverBoxUseCount;
 			break;
 		case "boxgold":
-			num5 = itemData.dailyUseCount - Profile.dailyGoldBoxUseCount;
+			remainUseCount = itemData.dailyUseCount - Profile.dailyGoldBoxUseCount;
 			break;
 		}
-		num5 = Mathf.Max(0, num5);
-		remainUseCountLabel.text = "今日剩余使用次数:" + num5 + "次";
+		remainUseCount = Mathf.Max(0, remainUseCount);
+		remainUseCountLabel.text = "今日剩余使用次数:" + remainUseCount + "次";
 		// When the limit is used up, the label is shown even if none are owned. With uses left, it
 		// is shown only when at least one is owned.
-		if (num5 <= 0)
+		if (remainUseCount <= 0)
 		{
 			useBtnObj.SetActive(false);
 			remainUseCountLabel.gameObject.SetActive(true);
@@ -455,7 +453,7 @@ public class MenuArsenalItem : MenuAbs
 		{
 			MessageBox.INSTANCE.Show(MessageBox.TAG_EAT_FOOD, 0, 0, 0);
 		}
-		bool flag = false;
+		bool isRecorded = false;
 		switch (itemName)
 		{
 		case "ammobox":
@@ -463,10 +461,10 @@ public class MenuArsenalItem : MenuAbs
 		case "bullet":
 		case "grenade":
 		case "inject":
-			flag = true;
+			isRecorded = true;
 			break;
 		}
-		if (flag)
+		if (isRecorded)
 		{
 			RecordUtil.recordEvent("Buy_Items", itemName);
 		}
@@ -514,15 +512,15 @@ public class MenuArsenalItem : MenuAbs
 		ProfileItemData itemData = ProfileItemConfigs.GetItemData(itemName);
 		// This computes the same discounted price as ResetInfo, floored to at least 1.
 		float propsDiscount = MenuShop.discountData.GetPropsDiscount(itemName);
-		int num = (int)Mathf.Max(1f, itemData.costInt.Value / (1f + (propsDiscount > 0.01f ? propsDiscount : 0f)));
-		if (Profile.Gold >= num)
+		int price = (int)Mathf.Max(1f, itemData.costInt.Value / (1f + (propsDiscount > 0.01f ? propsDiscount : 0f)));
+		if (Profile.Gold >= price)
 		{
 			MessageBox.BuyItemFromTag = TAG;
-			MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_ITEM, MessageBox.TYPE_GOLD, num, itemData.index);
+			MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_ITEM, MessageBox.TYPE_GOLD, price, itemData.index);
 		}
 		else
 		{
-			MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_GOLD, num - Profile.Gold, 0);
+			MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_GOLD, price - Profile.Gold, 0);
 		}
 		AudioManager.INSTANCE.Play("UI/button2");
 	}
@@ -556,12 +554,12 @@ public class MenuArsenalItem : MenuAbs
 			Menu.SetTouchable(false);
 			// A copy of the model plays the open animation while the original is hidden.
 			// RefreshBox shows the original again.
-			Transform transform = UnityEngine.Object.Instantiate(itemTrans) as Transform;
-			transform.position = itemTrans.position;
-			transform.localScale = itemTrans.localScale;
-			transform.rotation = itemTrans.rotation;
-			MenuArsenalItemBox component = transform.GetComponent<MenuArsenalItemBox>();
-			component.Open();
+			Transform boxTrans = UnityEngine.Object.Instantiate(itemTrans) as Transform;
+			boxTrans.position = itemTrans.position;
+			boxTrans.localScale = itemTrans.localScale;
+			boxTrans.rotation = itemTrans.rotation;
+			MenuArsenalItemBox itemBox = boxTrans.GetComponent<MenuArsenalItemBox>();
+			itemBox.Open();
 			itemTrans.gameObject.SetActive(false);
 			ProfileItemData itemData = ProfileItemConfigs.GetItemData(itemName);
 			// One box is consumed and its daily use counter is raised before the screen refreshes.
@@ -589,8 +587,8 @@ public class MenuArsenalItem : MenuAbs
 			// One weighted reward string is drawn per use and passed to the message box.
 			string parms = festivalPackageReward.RandomValue();
 			MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, parms);
-			ProfileItemData itemData2 = ProfileItemConfigs.GetItemData(itemName);
-			itemData2.countSafe.Value--;
+			ProfileItemData itemData = ProfileItemConfigs.GetItemData(itemName);
+			itemData.countSafe.Value--;
 			Profile.UpdateItem(itemName);
 			ResetInfo();
 		}
@@ -599,12 +597,12 @@ public class MenuArsenalItem : MenuAbs
 
 	public void RefreshBox()
 	{
-		TweenPosition component = itemTrans.gameObject.GetComponent<TweenPosition>();
-		if (component != null)
+		TweenPosition posTweener = itemTrans.gameObject.GetComponent<TweenPosition>();
+		if (posTweener != null)
 		{
-			component.ResetStart();
-			component.ResetFactor();
-			component.Play(true);
+			posTweener.ResetStart();
+			posTweener.ResetFactor();
+			posTweener.Play(true);
 		}
 		itemTrans.gameObject.SetActive(true);
 	}
