@@ -233,15 +233,15 @@ public class MenuArsenalFeature : MonoBehaviour
 			{
 				// This uses the same rounding as ShowContent, so the charged amount matches the
 				// displayed sale price.
-				int num = Mathf.RoundToInt(gun.origianlData.upgradeGold.Value * (1f - weaponData.CUTOFF_RATE_FLOAT));
-				if (Profile.Gold >= num)
+				int price = Mathf.RoundToInt(gun.origianlData.upgradeGold.Value * (1f - weaponData.CUTOFF_RATE_FLOAT));
+				if (Profile.Gold >= price)
 				{
-					MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_FEATURE_WEAPON, MessageBox.TYPE_GOLD, num, 0);
+					MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_FEATURE_WEAPON, MessageBox.TYPE_GOLD, price, 0);
 				}
 				else
 				{
-					// The second argument is the shortfall in gold, not the price.
-					MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_GOLD, num - Profile.Gold, 0);
+					// The amount passed is the shortfall in gold, not the price.
+					MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_GOLD, price - Profile.Gold, 0);
 				}
 				AudioManager.INSTANCE.Play("UI/button2");
 			}
