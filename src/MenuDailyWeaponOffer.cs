@@ -236,15 +236,15 @@ public class MenuDailyWeaponOffer : MenuAbs
 
         Profile.UpdateGun(weaponName);
 
-        int target = ProfileGunConfigs.GetGunType(weaponName);
+        int gunType = ProfileGunConfigs.GetGunType(weaponName);
         int gunIndex = 0;
 
-        var array = ProfileGunConfigs.GetGunArray(target);
+        var gunArray = ProfileGunConfigs.GetGunArray(gunType);
 
         // gunIndex stays 0 if the name is absent, and the last match wins.
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < gunArray.Length; i++)
         {
-            if (weaponName.Equals(array[i]))
+            if (weaponName.Equals(gunArray[i]))
             {
                 gunIndex = i;
             }
@@ -252,11 +252,11 @@ public class MenuDailyWeaponOffer : MenuAbs
 
         Hide();
         Menu.INSTANCE.mMission.Hide();
-        Menu.INSTANCE.mArsenalWeapon.SetWeaponArray(array);
+        Menu.INSTANCE.mArsenalWeapon.SetWeaponArray(gunArray);
 
-        Menu.INSTANCE.mBottomBar.bWeaponTypeBar.SetCheck(target);
+        Menu.INSTANCE.mBottomBar.bWeaponTypeBar.SetCheck(gunType);
         Menu.INSTANCE.mArsenalWeapon.Show(weaponName);
-        Menu.INSTANCE.mBottomBar.bArsenalWeapon.SetWeapons(array, gunIndex);
+        Menu.INSTANCE.mBottomBar.bArsenalWeapon.SetWeapons(gunArray, gunIndex);
 
         Menu.INSTANCE.mBottomBar.Show();
         Menu.INSTANCE.mBottomBar.bWeaponTypeBar.Show();
