@@ -70,16 +70,16 @@ public class MenuAchivement : MenuAbs
 	void ResetItems(int defaultCheck)
 	{
 		int defaultFirst = defaultCheck;
-		bool b = false;
+		bool isFound = false;
 		for(int i =0 ;i< items.Length; i++)
 		{
 			this.items[i].Refresh();
 			// A reward state of 1 marks a claimed reward; any other value counts as unclaimed
 			// here.
-			if(!b && items[i].isReached && Profile.achivRewardState[items[i].achiveIndex,items[i].achiveType] != 1)
+			if(!isFound && items[i].isReached && Profile.achivRewardState[items[i].achiveIndex,items[i].achiveType] != 1)
 			{
 				defaultFirst = i;
-				b = true;
+				isFound = true;
 			}
 		}
 		SetCheck(items[defaultFirst]);
