@@ -160,7 +160,7 @@ public class MenuBottomBarUpgradeWeapon : MenuAbs
 		if(index == -1)
 		{
 			// M249 is used when the block is not 0 to 2. If the name is missing from ARifleArray,
-			// blockIndex stays 0.
+			// rifleIndex stays 0.
 			string rifleName = "M249";
 			switch(ProfileStgData.currentBlock)
 			{
@@ -175,12 +175,12 @@ public class MenuBottomBarUpgradeWeapon : MenuAbs
 				break;
 			}
 			string[] arifles = ProfileGunConfigs.ARifleArray;
-			int blockIndex = 0;
+			int rifleIndex = 0;
 			for(int i = 0; i < arifles.Length; i++)
 			{
 				if(arifles[i].Equals(rifleName))
 				{
-					blockIndex = i;
+					rifleIndex = i;
 					break;
 				}
 			}
@@ -196,7 +196,7 @@ public class MenuBottomBarUpgradeWeapon : MenuAbs
 			Menu.INSTANCE.mArsenalWeapon.Show(rifleName);
 			Menu.INSTANCE.mBottomBar.Show();
 			Menu.INSTANCE.mBottomBar.bWeaponTypeBar.Show();
-			Menu.INSTANCE.mBottomBar.bArsenalWeapon.SetWeapons(arifles, blockIndex);
+			Menu.INSTANCE.mBottomBar.bArsenalWeapon.SetWeapons(arifles, rifleIndex);
 			Menu.INSTANCE.mBottomBar.bArsenalWeapon.Show();
 		}
 		else
