@@ -70,16 +70,16 @@ public class MenuAchivement : MenuAbs
 	void ResetItems(int defaultCheck)
 	{
 		int defaultFirst = defaultCheck;
-		bool b = false;
+		bool isFound = false;
 		for(int i =0 ;i< items.Length; i++)
 		{
 			this.items[i].Refresh();
 			// A reward state of 1 marks a claimed reward; any other value counts as unclaimed
 			// here.
-			if(!b && items[i].isReached && Profile.achivRewardState[items[i].achiveIndex,items[i].achiveType] != 1)
+			if(!isFound && items[i].isReached && Profile.achivRewardState[items[i].achiveIndex,items[i].achiveType] != 1)
 			{
 				defaultFirst = i;
-				b = true;
+				isFound = true;
 			}
 		}
 		SetCheck(items[defaultFirst]);
@@ -246,7 +246,7 @@ public class MenuAchivement : MenuAbs
 	{
 		ProfileAchiveRewardData rdata = ProfileAchiveRewardDatas.GetRewardData(this.checkedItem.achiveIndex,this.checkedItem.achiveType);
 		
-		MessageBox.INSTANCE.ShowWithMsg(100,0,0,0,rdata.ToString());
+		MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD,0,0,0,rdata.ToString());
 		Profile.achivRewardState[this.checkedItem.achiveIndex,this.checkedItem.achiveType] = 1;
 		Profile.UpdateAchivStateAll();
 		for(int i =0 ;i< this.items.Length; i++)

@@ -122,27 +122,27 @@ public class MenuArsenalWeapon : MenuAbs {
         int price = Mathf.RoundToInt(gunLevels.origianlData.upgradeCash.Value);
         int type = ProfileGunConfigs.GetGunType(weaponName);
         // Both branches currently open the same dialogs regardless of gun type.
-        if (type == 3)
+        if (type == (int)GunType.Sniper)
         {
             if (Profile.Cash >= price)
             {
-                MessageBox.INSTANCE.Show(1, 0, price, 0);
+                MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_WEAPON, MessageBox.TYPE_CASH, price, 0);
             }
             else
             {
                 // Code 170 shows the shortfall, e.g. price 500 with 320 cash passes 180.
-                MessageBox.INSTANCE.Show(1 * 100 + 70, 0, price - Profile.Cash, 0);
+                MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_CASH, price - Profile.Cash, 0);
             }
         }
         else
         {
             if (Profile.Cash >= price)
             {
-                MessageBox.INSTANCE.Show(1, 0, price, 0);
+                MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_WEAPON, MessageBox.TYPE_CASH, price, 0);
             }
             else
             {
-                MessageBox.INSTANCE.Show(1 * 100 + 70, 0, price - Profile.Cash, 0);
+                MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_CASH, price - Profile.Cash, 0);
             }
         }
         AudioManager.INSTANCE.Play("UI/button2");
@@ -155,12 +155,12 @@ public class MenuArsenalWeapon : MenuAbs {
         int price = Mathf.RoundToInt(gunLevels.origianlData.upgradeGold.Value);
         if (Profile.Gold >= price)
         {
-            MessageBox.INSTANCE.Show(1, 1, price, 0);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_WEAPON, MessageBox.TYPE_GOLD, price, 0);
         }
         else
         {
             // Same shortfall dialog as cash, with currency 1 for gold.
-            MessageBox.INSTANCE.Show(1 * 100 + 70, 1, price - Profile.Gold, 0);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY_AND_BUY, MessageBox.TYPE_GOLD, price - Profile.Gold, 0);
         }
         AudioManager.INSTANCE.Play("UI/button2");
     }
@@ -174,7 +174,7 @@ public class MenuArsenalWeapon : MenuAbs {
         weaponInfos.SetPrice(weaponName, 0, 0);
         Menu.INSTANCE.mBottomBar.bArsenalWeapon.ResetEquip();
         Menu.INSTANCE.mBottomBar.bWeaponTypeBar.ResetOwn();
-        MessageBox.INSTANCE.Show(3, 0, 0, 0);
+        MessageBox.INSTANCE.Show(MessageBox.TAG_EQUIP_WEAPON_ARSENAL, 0, 0, 0);
     }
 
     public void RefreshWeaponAfterPackageBuy()
@@ -225,7 +225,7 @@ public class MenuArsenalWeapon : MenuAbs {
 
     public void EquipWeaponClick()
     {
-        MessageBox.INSTANCE.Show(3, 0, 0, 0);
+        MessageBox.INSTANCE.Show(MessageBox.TAG_EQUIP_WEAPON_ARSENAL, 0, 0, 0);
         AudioManager.INSTANCE.Play("UI/button2");
     }
 
@@ -375,24 +375,24 @@ public class MenuArsenalWeapon : MenuAbs {
     {
         Menu.INSTANCE.mArsenalWeapon.Hide();
         // Returns to the menu given by preMenuTag; unknown tags go to the arsenal.
-        if (Menu.INSTANCE.preMenuTag == 1)
+        if (Menu.INSTANCE.preMenuTag == MenuFirstpage.MTag)
         {
             Menu.INSTANCE.mFirstpage.Show();
             Menu.INSTANCE.mBottomBar.bFirstpage.Show();
         }
-        else if (Menu.INSTANCE.preMenuTag == 11)
+        else if (Menu.INSTANCE.preMenuTag == MenuUpgrade.MTag)
         {
             Menu.INSTANCE.mUpgrade.Show();
             Menu.INSTANCE.mBg.Show();
             Menu.INSTANCE.mBottomBar.bUpgrade.Show();
             Menu.INSTANCE.mBottomBar.bUpgradeWeapon.Show();
         }
-        else if (Menu.INSTANCE.preMenuTag == 12)
+        else if (Menu.INSTANCE.preMenuTag == MenuMission.MTag)
         {
             Menu.INSTANCE.mMission.Show();
             Menu.INSTANCE.mBottomBar.Hide();
         }
-        else if (Menu.INSTANCE.preMenuTag == 0)
+        else if (Menu.INSTANCE.preMenuTag == MenuMain.MTag)
         {
             Menu.INSTANCE.mMain.Show();
             Menu.INSTANCE.mBottomBar.bMain.Show();
