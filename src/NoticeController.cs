@@ -265,13 +265,13 @@ public class NoticeController : MonoBehaviour
         if (tagArray.Length > 0)
         {
             string curVersion = Constants.gameVersionCode + string.Empty;
-            int laL = tagArray.Length;
-            if (laL > 0)
+            int count = tagArray.Length;
+            if (count > 0)
             {
-                Profile.qqsKey = tagArray[laL - 1];
+                Profile.qqsKey = tagArray[count - 1];
             }
 
-            for (int i = 0; i < laL - 1; i++)
+            for (int i = 0; i < count - 1; i++)
             {
                 if (tagArray[i].Equals(curVersion))
                 {
