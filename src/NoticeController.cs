@@ -184,7 +184,7 @@ public class NoticeController : MonoBehaviour
         text = text.Replace(" ", ",");
         string[] tagArray = text.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
         // Hidden by default; shown only when the current version code is listed.
-        CurrencyDatas.GetGemByIndex(5).isForceHide = true;
+        CurrencyDatas.GetGemByIndex(CurrencyData.GEM_2).isForceHide = true;
 
         if (tagArray.Length > 0)
         {
@@ -193,7 +193,7 @@ public class NoticeController : MonoBehaviour
             {
                 if (t.Equals(curVersion))
                 {
-                    CurrencyDatas.GetGemByIndex(5).isForceHide = false;
+                    CurrencyDatas.GetGemByIndex(CurrencyData.GEM_2).isForceHide = false;
                     Debug.Log("TwoYuan " + Constants.gameVersionCode + " : " + text);
                     break;
                 }
