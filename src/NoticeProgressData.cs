@@ -14,7 +14,7 @@ public class NoticeProgressData
 
     public void OnNoticeProgressRemove()
     {
-        if (noticeType == 1)
+        if (noticeType == NoticeDatas.FestivalType)
         {
             int packageIndex = NoticeDatas.GetFestivalPackageIndex(tag);
             if (packageIndex >= 0)
@@ -22,11 +22,11 @@ public class NoticeProgressData
                 PurchaseTimesData.INSTANCE().ResetPackagePurchaseTimes(packageIndex);
             }
         }
-        else if (noticeType == 3)
+        else if (noticeType == (int)NoticeType.RECHARGE)
         {
             progress = 0;
         }
-        else if (noticeType == 2)
+        else if (noticeType == (int)NoticeType.CONSUME)
         {
             progress = 0;
         }
