@@ -97,7 +97,7 @@ public class Profile {
 	/// 3507941, and the getter subtracts the constant back. Write through the property, not the
 	/// field.
 	/// </summary>
-	private static int _gold = 3507841 + 100;
+	private static int _gold = mGoldNumber + 100;
 	public static int Gold {
 		get {
 			return _gold - mGoldNumber;
@@ -108,7 +108,7 @@ public class Profile {
 	/// <summary>
 	/// Same offset scheme as gold: Cash 10000 is held as 5733048.
 	/// </summary>
-	private static int _cash = 5723048 + 10000;
+	private static int _cash = mCashNumber + 10000;
 	public static int Cash {
 		get {
 			return _cash - mCashNumber;
@@ -116,7 +116,7 @@ public class Profile {
 			_cash = value + mCashNumber;
 		}
 	}
-	private static int _exp = 1347581;
+	private static int _exp = mExpNumber;
 	public static int Exp {
 		get {
 			return _exp - mExpNumber;
@@ -130,7 +130,7 @@ public class Profile {
 	/// <summary>
 	/// Energy starts at 8, which matches the default EnergyMax.
 	/// </summary>
-	private static int _energy = 706 + 8;
+	private static int _energy = mEnergyNumber + 8;
 	public static int Energy {
 		get {
 			return _energy - mEnergyNumber;
