@@ -589,7 +589,7 @@ public class Profile {
 #region save load stg data
 	
 	public static void UpdateStgAll(){
-		int stgCount = 4;
+		int stgCount = ProfileStgData.totalMap;
 		for(int i = 0; i < stgCount; i++){
 			UpdateStg(i);
 		}
@@ -616,7 +616,7 @@ public class Profile {
 	}
 	
 	public static void LoadStgAll(){
-		int stgCount = 4;
+		int stgCount = ProfileStgData.totalMap;
 		for(int i = 0; i < stgCount; i++){
 			LoadStg(i);
 		}
