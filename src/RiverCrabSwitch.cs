@@ -33,7 +33,7 @@ public class RiverCrabSwitch : MonoBehaviour {
 			if (tr != null){
 				return tr.GetComponent<T>();
 			}else{
-				return (T)null;	
+				return null;	
 			}
 		}
 	}
