@@ -56,9 +56,6 @@ public class ScaleCamSizeByUIRatio:MonoBehaviour
     {
       x = 1f / x;
     }
-    float y = 3;
-    y = size * x;
-
-    this.camera.orthographicSize = y;
+    this.camera.orthographicSize = size * x;
   }
 }
