@@ -33,20 +33,20 @@ public class TickCounter : MonoBehaviour
     {
         GameObject obj = new GameObject("TickCount_" + name);
         DontDestroyOnLoad(obj);
-        TickCounter failureCounter = obj.AddComponent<TickCounter>();
-        failureCounter.tag = tag;
-        failureCounter.key = name;
-        failureCounter.TickAction = tickAction;
-        failureCounter.EndAction = endAction;
-        failureCounter.StartDate = NoticeDatas.GetApplicationDate(long.Parse(startDate));
-        failureCounter.EarlyAction = earlyAction;
-        failureCounter.duration = long.Parse(EndDate) - long.Parse(startDate);
-        failureCounter.Update();
+        TickCounter counter = obj.AddComponent<TickCounter>();
+        counter.tag = tag;
+        counter.key = name;
+        counter.TickAction = tickAction;
+        counter.EndAction = endAction;
+        counter.StartDate = NoticeDatas.GetApplicationDate(long.Parse(startDate));
+        counter.EarlyAction = earlyAction;
+        counter.duration = long.Parse(EndDate) - long.Parse(startDate);
+        counter.Update();
         if (map.ContainsKey(name))
-            map[name] = failureCounter;
+            map[name] = counter;
         else
-            map.Add(name, failureCounter);
-        return failureCounter;
+            map.Add(name, counter);
+        return counter;
     }
 
     public static void AddTickAction(string name, System.Action<int, string> newAct)
