@@ -80,8 +80,9 @@ public class MessageBox : MenuAbs {
 	private Action okAction = null;
 
     /// <summary>
-    /// Set by the caller before a TAG_BUY_ITEM dialog. 101 sends the purchase result to the item
-    /// arsenal and 2109 to the energy sales screen; any other value only charges the gems.
+    /// Set by the caller before a TAG_BUY_ITEM dialog. MenuArsenalItem.MTag sends the purchase result
+    /// to the item arsenal and EnergySales.MTag to the energy sales screen; any other value only
+    /// charges the gems.
     /// </summary>
     public static int BuyItemFromTag;
     public static MessageBox INSTANCE = null;
@@ -270,9 +271,8 @@ public class MessageBox : MenuAbs {
 			
 			case TAG_LEVEL_UP:
 				mLevelUp.gameObject.SetActive(true);
-                // TAG_SUGGESTION is used here as an amount, so a level-up adds 50 gems. Energy is
-                // also refilled to max.
-                Profile.UpdateGold(TAG_SUGGESTION);
+                // A level-up adds levelUpGold gems and refills energy to max.
+                Profile.UpdateGold(Constants.levelUpGold);
 				Profile.Energy = Profile.EnergyMax;
 				Profile.UpdateEnergy();
 				Menu.INSTANCE.mTopbar.RefreshMoney();
@@ -408,11 +408,11 @@ public class MessageBox : MenuAbs {
 				Menu.INSTANCE.goldEffect.ShowJewel(Mathf.Min(mCount,10));
 				Menu.INSTANCE.mTopbar.RefreshMoney();
                 Debug.Log(BuyItemFromTag);
-                if (BuyItemFromTag == 101)
+                if (BuyItemFromTag == MenuArsenalItem.MTag)
                 {
                     Menu.INSTANCE.mArsenalItem.BuyItemEnd();
                 }
-                else if (BuyItemFromTag == 2109)
+                else if (BuyItemFromTag == EnergySales.MTag)
                 {
                     Menu.INSTANCE.mEnergySales.BuyEneryEnd();
                 }
@@ -499,9 +499,7 @@ public class MessageBox : MenuAbs {
                 break;
 
 			case TAG_EAT_FOOD:
-				// 101 is compared with currentMenuTag here, the same value that BuyItemFromTag
-				// uses for the item arsenal.
-				if (Menu.INSTANCE.currentMenuTag == 101)
+				if (Menu.INSTANCE.currentMenuTag == MenuArsenalItem.MTag)
 				{
 					Menu.INSTANCE.mArsenalItem.ResetInfo();
 				}
@@ -582,7 +580,7 @@ public class MessageBox : MenuAbs {
 			break;
 		
 		case TAG_EAT_FOOD:
-			if (Menu.INSTANCE.currentMenuTag == 101)
+			if (Menu.INSTANCE.currentMenuTag == MenuArsenalItem.MTag)
 			{
 				Menu.INSTANCE.mArsenalItem.ResetInfo();
 			}
