@@ -520,7 +520,6 @@ public class MessageBox : MenuAbs {
                 Menu.INSTANCE.mTopbar.RefreshMoney();
                 break;
             case TAG_DOWNLOAD_ASSETS:
-                var temss = mDownloadAssets.downloadAssets.Split(",".ToCharArray(),System.StringSplitOptions.RemoveEmptyEntries);
                 Menu.INSTANCE.RefreshAll();
                 break;
             case TAG_JOIN_QQs:
