@@ -71,10 +71,10 @@ public class MessageBoxLevelUp : MonoBehaviour
     {
         MessageBox.INSTANCE.OKClick();
         AudioManager.INSTANCE.Play("UI/button1");
-        // Reaching level 2 chains straight into another popup, id 130.
+        // Reaching level 2 chains straight into the new-comer reward popup.
         if (level == 2)
         {
-            MessageBox.INSTANCE.Show(130, 0, 0, 0);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_NEW_COMER_REWARD, 0, 0, 0);
         }
     }
 }
