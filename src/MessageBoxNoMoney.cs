@@ -21,9 +21,9 @@ public class MessageBoxNoMoney : MonoBehaviour
         }
         moneyData = CurrencyDatas.GetCurrencyForSomeMoney(type, moneyAmount);
         Debug.Log("moneyData " + moneyData.price);
-        titleLabel.text = string.Format(message, (int)type == 0 ? "金币" : "宝石", moneyData.price, moneyData.amount + moneyData.amountAdd);
+        titleLabel.text = string.Format(message, type == CurrencyType.Gold ? "金币" : "宝石", moneyData.price, moneyData.amount + moneyData.amountAdd);
 
-        iconSprite.spriteName = ((int)type == 0 ? "menu_cash_" : "menu_gold_") + (moneyData.index + 1);
+        iconSprite.spriteName = (type == CurrencyType.Gold ? "menu_cash_" : "menu_gold_") + (moneyData.index + 1);
         iconSprite.MakePixelPerfect();
 
         Vector3 scale = iconSprite.transform.localScale;
