@@ -23,11 +23,11 @@ public class MessageBoxEatFood : MonoBehaviour
 
     private void OnEnable()
     {
-        int num1 = ProfileItemConfigs.GetItemData(item1Name).countSafe.Value;
-        int num2 = ProfileItemConfigs.GetItemData(item2Name).countSafe.Value;
+        int count1 = ProfileItemConfigs.GetItemData(item1Name).countSafe.Value;
+        int count2 = ProfileItemConfigs.GetItemData(item2Name).countSafe.Value;
         // NGUI colour tag, so a count of zero or less shows in red.
-        item1Label.text = (num1 <= 0 ? "[ff0000]" : string.Empty) + num1;
-        item2Label.text = (num2 <= 0 ? "[ff0000]" : string.Empty) + num2;
+        item1Label.text = (count1 <= 0 ? "[ff0000]" : string.Empty) + count1;
+        item2Label.text = (count2 <= 0 ? "[ff0000]" : string.Empty) + count2;
     }
 
 	public void Item1Click()
@@ -63,8 +63,8 @@ public class MessageBoxEatFood : MonoBehaviour
                 MessageBox.INSTANCE.OKClick();
             }
 
-            int num = data.countSafe.Value;
-            item1Label.text = (num <= 0 ? "[ff0000]" : string.Empty) + num;
+            int count = data.countSafe.Value;
+            item1Label.text = (count <= 0 ? "[ff0000]" : string.Empty) + count;
             Menu.INSTANCE.mTopbar.ResetEnergy();
         }
         else
@@ -104,8 +104,8 @@ public class MessageBoxEatFood : MonoBehaviour
                 MessageBox.INSTANCE.OKClick();
             }
 
-            int num = data.countSafe.Value;
-            item2Label.text = (num <= 0 ? "[ff0000]" : string.Empty) + num;
+            int count = data.countSafe.Value;
+            item2Label.text = (count <= 0 ? "[ff0000]" : string.Empty) + count;
             Menu.INSTANCE.mTopbar.ResetEnergy();
         }
         else
