@@ -28,8 +28,8 @@ public class MessageBoxEquipGun : MonoBehaviour
 		gun1Texture.gameObject.SetActive(false);
 		gun2Texture.gameObject.SetActive(false);
 
-		bool b1 = false;
-		bool b2 = false;
+		bool previewGun1 = false;
+		bool previewGun2 = false;
 		// A slot is only previewed when its gun needs no download. Otherwise the slot shows the
 		// add sprite.
 		if(!Profile.Gun1Name.Equals(string.Empty))
@@ -37,7 +37,7 @@ public class MessageBoxEquipGun : MonoBehaviour
 			loader1 = MenuWeaponLoader.GetLoader(Profile.Gun1Name);
 			if(!loader1.shouldDownload)
 			{
-				b1 = true;
+				previewGun1 = true;
 				loader1.loadFailedDelegate = LoadFailed1;
 				loader1.loadEndDelegate = LoadEnd1;
 				loader1.instantiateEndDelegate = InstantiateEnd1;
@@ -49,7 +49,7 @@ public class MessageBoxEquipGun : MonoBehaviour
 			loader2 = MenuWeaponLoader.GetLoader(Profile.Gun2Name);
 			if(!loader2.shouldDownload)
 			{
-				b2 = true;
+				previewGun2 = true;
 				loader2.loadFailedDelegate = LoadFailed2;
 				loader2.loadEndDelegate = LoadEnd2;
 				loader2.instantiateEndDelegate = InstantiateEnd2;
@@ -57,7 +57,7 @@ public class MessageBoxEquipGun : MonoBehaviour
 			}
 		}
 
-		if(b1)
+		if(previewGun1)
 		{
 			addSpriteObj1.SetActive(false);
 		}
@@ -65,7 +65,7 @@ public class MessageBoxEquipGun : MonoBehaviour
 		{
 			addSpriteObj1.SetActive(true);
 		}
-		if(b2)
+		if(previewGun2)
 		{
 			addSpriteObj2.SetActive(false);
 		}

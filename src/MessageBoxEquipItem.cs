@@ -19,7 +19,7 @@ public class MessageBoxEquipItem : MonoBehaviour
 		titleLabel.text = title;
 		contentLabel.text = content;
 
-		bool b1 = false;
+		bool hasItem1 = false;
 		if(!Profile.Item1Name.Equals(string.Empty))
 		{
 			ProfileItemData itemData = ProfileItemConfigs.GetItemData(Profile.Item1Name);
@@ -32,11 +32,11 @@ public class MessageBoxEquipItem : MonoBehaviour
 			}
 			else
 			{
-				b1 = true;
+				hasItem1 = true;
 			}
 		}
 		
-		bool b2 = false;
+		bool hasItem2 = false;
 		if(!Profile.Item2Name.Equals(string.Empty))
 		{
 			ProfileItemData itemData = ProfileItemConfigs.GetItemData(Profile.Item2Name);
@@ -47,11 +47,11 @@ public class MessageBoxEquipItem : MonoBehaviour
 			}
 			else
 			{
-				b2 = true;
+				hasItem2 = true;
 			}
 		}
 		
-		if(b1)
+		if(hasItem1)
 		{
 			addSpriteObj1.SetActive(false);
 			item1Sprite.gameObject.SetActive(true);
@@ -63,7 +63,7 @@ public class MessageBoxEquipItem : MonoBehaviour
 			addSpriteObj1.SetActive(true);
 			item1Sprite.gameObject.SetActive(false);
 		}
-		if(b2)
+		if(hasItem2)
 		{
 			addSpriteObj2.SetActive(false);
 			item2Sprite.gameObject.SetActive(true);
