@@ -34,14 +34,14 @@ public class MessageBoxReward : MonoBehaviour
 		
 		int index = 0;
 		
-		string[] strArray = msg.Split(';');
-		int len = strArray.Length;
+		string[] entries = msg.Split(';');
+		int len = entries.Length;
 		
-		string[] type = new string[strArray.Length];
-        string[] info = new string[strArray.Length];
+		string[] type = new string[entries.Length];
+        string[] info = new string[entries.Length];
         for( int i=0; i<len; i++)
 		{
-			string[] itemInfo = strArray[i].Split(',');
+			string[] itemInfo = entries[i].Split(',');
 			// An entry without a comma gets an empty type and value instead of failing the whole
 			// message.
 			try
@@ -83,9 +83,8 @@ public class MessageBoxReward : MonoBehaviour
 				
 				// Five-digit names keep alphabetical order equal to entry order.
 				itemList[i].name = (10000+index).ToString();
-                bool b = itemList[i].SetReward(type[i], info[i]);
                 // Credit only rewards that the row accepted for display.
-                if (b) { Reward(type[i], info[i]); }
+                if (itemList[i].SetReward(type[i], info[i])) { Reward(type[i], info[i]); }
 				++index;
 			}
 			else
@@ -108,7 +107,7 @@ public class MessageBoxReward : MonoBehaviour
     private void Reward(string type, string info)
     {
         type = type.ToLower();
-        string itemName = type.ToUpper();
+        string gunName = type.ToUpper();
 
         int count = 0;
         try
@@ -125,19 +124,17 @@ public class MessageBoxReward : MonoBehaviour
             case "cash":
                 Profile.UpdateCash(count);
                 Menu.INSTANCE.mTopbar.RefreshMoney();
-                CAPABILITY.GoldEffect goldEffect = Menu.INSTANCE.goldEffect;
                 // One coin per started 300, capped at 25: 600 gives 3, 0 gives 1, 7200 or more
                 // gives 25.
-                int c = Mathf.Min(25, ((count + 300) / 300));
-                goldEffect.ShowGoldFall(c);
+                int coinCount = Mathf.Min(25, ((count + 300) / 300));
+                Menu.INSTANCE.goldEffect.ShowGoldFall(coinCount);
                 break;
             case "gold":
                 Profile.UpdateGold(count);
                 Menu.INSTANCE.mTopbar.RefreshMoney();
-                CAPABILITY.GoldEffect jewelEffect = Menu.INSTANCE.goldEffect;
                 // Same curve per 10: 35 gives 4, 240 or more gives 25.
-                int c2 = Mathf.Min(25, ((count + 10) / 10));
-                jewelEffect.ShowJewelFall(c2);
+                int jewelCount = Mathf.Min(25, ((count + 10) / 10));
+                Menu.INSTANCE.goldEffect.ShowJewelFall(jewelCount);
                 break;
             case "grenade":
             case "bloodbox":
@@ -182,9 +179,9 @@ public class MessageBoxReward : MonoBehaviour
             case "awm":
             case "m200":
             case "msr":
-                ProfileGunData gunData = ProfileGunData.GetGunData(itemName);
+                ProfileGunData gunData = ProfileGunData.GetGunData(gunName);
                 gunData.isOwned = true;
-                Profile.UpdateGun(itemName);
+                Profile.UpdateGun(gunName);
                 AudioManager.INSTANCE.Play("UI/equip");
                 break;
         }
