@@ -151,7 +151,7 @@ public class MessageBoxDownloadAssets : MonoBehaviour
 	{
 		// Progress across all bundles. For example, with 4 bundles, index 1 and value 0.5 give 1.5
 		// / 4 = 0.375. Max(1, …) keeps the divisor from being zero.
-		float f = (currentDownloadIndex + value) /((float) Mathf.Max(1, needDownloadAsset.Count));
+		float f = (currentDownloadIndex + value) / Mathf.Max(1, needDownloadAsset.Count);
 		f = Mathf.Clamp01(f);
 		loadingbar.fillAmount = f;
 	}
