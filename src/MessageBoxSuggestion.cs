@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public class MessageBoxSuggestion : MonoBehaviour {
@@ -15,7 +14,6 @@ public class MessageBoxSuggestion : MonoBehaviour {
         // 战力不足强制进行关卡
         if (GameStgLoader.missionName == CMissionName.MainLine)
         {
-            Dictionary<string, string> dictionary = new Dictionary<string, string>();
             ProfileStgData stgData = ProfileStgData.GetStgData(ProfileStgData.selectedCurrentBlock);
             // Codes stay distinct only while mainMissionIndex is below 100.
             int nowChapter = ProfileStgData.selectedCurrentBlock * 100 + stgData.mainMissionIndex;
