@@ -10,23 +10,23 @@ public class MenuMissionActLeaderBoarderItem : MonoBehaviour {
     public UILabel nameLabel;
     public UILabel scoreLabel;
 
-    private string text1 = string.Empty;
-    private string text2 = string.Empty;
+    private string nameText = string.Empty;
+    private string scoreText = string.Empty;
 
     public void Set(int index, MissionActOtherPlayerData opData) {
-        text1 = index + "   " + opData.playerName;
-        nameLabel.text = text1;
+        nameText = index + "   " + opData.playerName;
+        nameLabel.text = nameText;
 
-        text2 = opData.score + "$";
-        scoreLabel.text = text2;
+        scoreText = opData.score + "$";
+        scoreLabel.text = scoreText;
     }
 
     /// <summary>
     /// Restores the texts that OnDisable cleared, so a row re-shown by culling looks unchanged.
     /// </summary>
     void OnEnable() {
-        nameLabel.text = text1;
-        scoreLabel.text = text2;
+        nameLabel.text = nameText;
+        scoreLabel.text = scoreText;
     }
 
     void OnDisable() {
