@@ -166,7 +166,7 @@ public class MenuMissionActLeaderBoardPrev : MonoBehaviour {
         }
 
         // The message text is built before ClearReward empties the history data.
-        MessageBox.INSTANCE.ShowWithMsg(100, 0, 0, 0, historyData.GetRewardString());
+        MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, historyData.GetRewardString());
 
         historyData.ClearReward();
         for (int i = 0; i < rewardItems.Length; i++) {

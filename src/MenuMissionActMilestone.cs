@@ -71,7 +71,7 @@ public class MenuMissionActMilestone : MonoBehaviour {
 
 
             List<MissionActMilestoneRewardData> rewardDataList = actData.MILESTONE_REWARDS_INFOS;
-            MessageBox.INSTANCE.ShowWithMsg(100, 0, 0, 0, rewardDataList[rewardIndex].ToString());
+            MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, rewardDataList[rewardIndex].ToString());
 
             Menu.INSTANCE.mMission.RefreshAll();
         } else {

@@ -85,7 +85,7 @@ public class MenuRecharge : MenuAbs {
   /// twice from this panel.
   /// </summary>
   public void Reward(int index) {
-    MessageBox.INSTANCE.ShowWithMsg(100, 0, 0, 0, rechargeItemData.value[index].Reward);
+    MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, rechargeItemData.value[index].Reward);
 
     rechargeData.recieved[index] = 1;
     NoticeProgressDatas.INSTANCE.Save();

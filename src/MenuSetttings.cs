@@ -209,7 +209,7 @@ public class MenuSetttings : MenuAbs
 
 	public void ClickQQs()
 	{
-		MessageBox.INSTANCE.Show(172, 0, 0, 0);
+		MessageBox.INSTANCE.Show(MessageBox.TAG_JOIN_QQs, 0, 0, 0);
 	}
 
 	public void LanguageClick()
@@ -220,7 +220,7 @@ public class MenuSetttings : MenuAbs
 
 	private void ClearClick()
 	{
-		MessageBox.INSTANCE.ShowWithAction(161, 0, 0, 0, delegate
+		MessageBox.INSTANCE.ShowWithAction(MessageBox.TAG_CLEAR_CACHE, 0, 0, 0, delegate
 		{
 			LocomotionResources.Clear();
 			AssetBundleStorer.ReleaseAll();

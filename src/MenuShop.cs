@@ -372,7 +372,7 @@ public class MenuShop : MenuAbs
 	
 	public void TipsClick()
 	{
-		MessageBox.INSTANCE.Show(160, 0, 0, 0);
+		MessageBox.INSTANCE.Show(MessageBox.TAG_ENERGY_UPGRADE, 0, 0, 0);
 		AudioManager.INSTANCE.Play("UI/button2");
 	}
 	
