@@ -161,7 +161,7 @@ public class MenuMissionMap : MonoBehaviour {
                 sniperTipObj.SetActive(false);
 
                 ProfileStgData data0 = ProfileStgData.GetStgData(0);
-                int activityIndex0 = data0.GetIndex(CMissionName.MainLine);
+                int mainLineIndex0 = data0.GetIndex(CMissionName.MainLine);
                 ProfileStgData data = ProfileStgData.GetStgData(mapIndex);
 
                 int mainLineIndex = data.GetIndex(CMissionName.MainLine);
@@ -171,7 +171,7 @@ public class MenuMissionMap : MonoBehaviour {
                     {
                         moneyEasyTipObj.SetActive(true);
                     }
-                    else if (!ProfileStgData.missionActivityChecked && activityIndex0 >= MenuMissionPoint.ACTIVITY_APPEAR_LEVEL)
+                    else if (!ProfileStgData.missionActivityChecked && mainLineIndex0 >= MenuMissionPoint.ACTIVITY_APPEAR_LEVEL)
                     {
                         activityTipObj.SetActive(true);
                     }
@@ -179,11 +179,11 @@ public class MenuMissionMap : MonoBehaviour {
                     {
                         bossTipObj.SetActive(true);
                     }
-                    else if (!ProfileStgData.missionWeaponLearnChecked && activityIndex0 >= MenuMissionPoint.DAILY_CHALLENGE_APPEAR_LEVEL)
+                    else if (!ProfileStgData.missionWeaponLearnChecked && mainLineIndex0 >= MenuMissionPoint.DAILY_CHALLENGE_APPEAR_LEVEL)
                     {
                         weaponLearnTipObj.SetActive(true);
                     }
-                    else if (!ProfileStgData.missionSniperChecked && activityIndex0 >= MenuMissionPoint.SNIPER_APPEAR_LEVEL)
+                    else if (!ProfileStgData.missionSniperChecked && mainLineIndex0 >= MenuMissionPoint.SNIPER_APPEAR_LEVEL)
                     {
                         sniperTipObj.SetActive(true);
                     }
