@@ -66,7 +66,7 @@ public class MenuMissionMap : MonoBehaviour {
 		mapIndex=findex;
 		foreach(MenuMissionPoint mp in missionPoints){
 			mp.mapIndex=findex;
-            if (findex < 3)
+            if (findex < ProfileStgData.totalBlock)
             {
                 // Point positions come from mapPoints indexed by area and then by the point's
                 // mission type, so each inner array needs an entry for every CMissionName value
@@ -100,7 +100,7 @@ public class MenuMissionMap : MonoBehaviour {
 		DisableAllCheck();
 		// Index 3 and above is the final stage: its points stay hidden and only the final-stage
 		// info is shown.
-		if(mapIndex >= 3)
+		if(mapIndex >= ProfileStgData.totalBlock)
 		{
 			Menu.INSTANCE.mMission.missionInfo.SetFinalStgInfo();
 			return;
