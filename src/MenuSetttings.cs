@@ -165,10 +165,10 @@ public class MenuSetttings : MenuAbs
 		Menu.INSTANCE.mLoadController.RemoveLoader();
 	}
 	
-	public void SensitiveChange(float alpha)
+	public void SensitiveChange(float percent)
 	{
 		// Turns the slider's 0..1 fraction back into the stored 0..2 range, e.g. 0.25 becomes 0.5.
-		Profile.sensitive = Mathf.Lerp(0, 2, alpha);
+		Profile.sensitive = Mathf.Lerp(0, 2, percent);
 		Profile.UpdateSettings();
 		Refresh();
 	}
