@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class MenuSetttings : MenuAbs
@@ -150,7 +149,7 @@ public class MenuSetttings : MenuAbs
 			// Each AddLoader must be matched by one RemoveLoader, so both the success and failure
 			// callbacks remove it.
 			Menu.INSTANCE.mLoadController.AddLoader();
-			WebTextRequestPost.Request(WebURLUtil.MAIN_SERVER + "i?k=addPlayer&para=" + Profile.userID + IabController.URLAddString(), Profile.userName, new Action<WebTextRequestPost>(EditNamePostEnd), new Action<WebTextRequestPost>(EditNamePostFailed));
+			WebTextRequestPost.Request(WebURLUtil.MAIN_SERVER + "i?k=addPlayer&para=" + Profile.userID + IabController.URLAddString(), Profile.userName, EditNamePostEnd, EditNamePostFailed);
 
 		}, 10);
 	}
