@@ -297,8 +297,8 @@ public class MenuShop : MenuAbs
 		// being shown.
 		if (packageObj.activeInHierarchy)
 		{
-			UIDraggablePanel popupList = Menu.INSTANCE.mShop.packageObj.GetComponent<UIDraggablePanel>();
-			popupList.ResetPosition();
+			UIDraggablePanel draggablePanel = Menu.INSTANCE.mShop.packageObj.GetComponent<UIDraggablePanel>();
+			draggablePanel.ResetPosition();
 		}
 	}
 	
