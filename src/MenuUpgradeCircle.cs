@@ -10,7 +10,7 @@ public class MenuUpgradeCircle : MonoBehaviour
 
 	public TweenUIAlpha alphaTweener;
 
-	private float speed = 150f;
+	private float speed = slowSpeed;
 
 	private void Update()
 	{
@@ -22,7 +22,7 @@ public class MenuUpgradeCircle : MonoBehaviour
 	public void Show()
 	{
 		base.gameObject.SetActive(value: true);
-		speed = 600f;
+		speed = fastSpeed;
 		// Starting from the current alpha lets a fade interrupted midway continue smoothly instead
 		// of jumping.
 		alphaTweener.from = sprite.alpha;
@@ -36,7 +36,7 @@ public class MenuUpgradeCircle : MonoBehaviour
 
 	public void Hide()
 	{
-		speed = 150f;
+		speed = slowSpeed;
 		alphaTweener.from = sprite.alpha;
 		alphaTweener.to = 0f;
 		alphaTweener.ResetFactor();
