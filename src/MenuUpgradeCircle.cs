@@ -21,7 +21,7 @@ public class MenuUpgradeCircle : MonoBehaviour
 
 	public void Show()
 	{
-		base.gameObject.SetActive(value: true);
+		gameObject.SetActive(true);
 		speed = fastSpeed;
 		// Starting from the current alpha lets a fade interrupted midway continue smoothly instead
 		// of jumping.
@@ -42,18 +42,18 @@ public class MenuUpgradeCircle : MonoBehaviour
 		alphaTweener.ResetFactor();
 		alphaTweener.ResetStart();
 		// The object is deactivated only once the fade-out finishes, via HideEnd.
-		alphaTweener.eventReceiver = base.gameObject;
+		alphaTweener.eventReceiver = gameObject;
 		alphaTweener.callWhenFinished = "HideEnd";
 		alphaTweener.Play(true);
 	}
 
 	public void SetVisible(bool isVisible)
 	{
-		base.gameObject.SetActive(isVisible);
+		gameObject.SetActive(isVisible);
 	}
 
 	public void HideEnd()
 	{
-		base.gameObject.SetActive(value: false);
+		gameObject.SetActive(false);
 	}
 }
