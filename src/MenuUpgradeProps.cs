@@ -152,8 +152,8 @@ public class MenuUpgradeProps : UnityEngine.MonoBehaviour {
         if (frateChanged) {
             // Casting each float to decimal first rounds it to about 7 significant digits, so the
             // difference is taken on those rounded values.
-            decimal f1 = (decimal)frate2 - (decimal)frate1;
-            this.frateLabel.text = Constants.FormatFloat(frate1, false, 2) + segStr + Constants.FormatFloat((float)f1, true, 2);
+            decimal dFrate = (decimal)frate2 - (decimal)frate1;
+            this.frateLabel.text = Constants.FormatFloat(frate1, false, 2) + segStr + Constants.FormatFloat((float)dFrate, true, 2);
             this.frateProp.TweenTo(this.ClampFrate(frate1), this.ClampFrate(frate2));
         }
         else {
