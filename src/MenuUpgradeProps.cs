@@ -222,7 +222,7 @@ public class MenuUpgradeProps : UnityEngine.MonoBehaviour {
     }
 
     private float ClampZoom(float zoom) {
-        return zoom / maxFrate;
+        return zoom / maxZoom;
     }
 
     private float ClampClip(float clip) {
