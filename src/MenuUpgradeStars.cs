@@ -49,14 +49,14 @@ public class MenuUpgradeStars : UnityEngine.MonoBehaviour {
 
         // currentCount must stay below sprites.Length. The star is activated and the grid
         // repositioned before reading tp.position, so the slide ends at its grid slot.
-        UnityEngine.GameObject i = this.sprites[this.currentCount].gameObject;
+        UnityEngine.GameObject starObj = this.sprites[this.currentCount].gameObject;
         this.currentCount++;
-        i.SetActive(true);
+        starObj.SetActive(true);
         this.ResetGrid();
 
-        TweenPosition tp = i.GetComponent<TweenPosition>();
+        TweenPosition tp = starObj.GetComponent<TweenPosition>();
         if (tp == null) {
-            tp = i.AddComponent<TweenPosition>();
+            tp = starObj.AddComponent<TweenPosition>();
         }
         // The star slides in from 500 units right while shrinking from 1000 to 30 and fading in,
         // all over 0.15 s.
@@ -70,9 +70,9 @@ public class MenuUpgradeStars : UnityEngine.MonoBehaviour {
         tp.eventReceiver = this.gameObject;
         tp.Play(true);
 
-        TweenScale ts = i.GetComponent<TweenScale>();
+        TweenScale ts = starObj.GetComponent<TweenScale>();
         if (ts == null) {
-            ts = i.AddComponent<TweenScale>();
+            ts = starObj.AddComponent<TweenScale>();
         }
         ts.from = new UnityEngine.Vector3(1000f, 1000f, 1f);
         ts.to = new UnityEngine.Vector3(30f, 30f, 1f);
@@ -81,9 +81,9 @@ public class MenuUpgradeStars : UnityEngine.MonoBehaviour {
         ts.ResetFactor();
         ts.Play(true);
 
-        TweenUIAlpha ta = i.GetComponent<TweenUIAlpha>();
+        TweenUIAlpha ta = starObj.GetComponent<TweenUIAlpha>();
         if (ta == null) {
-            ta = i.AddComponent<TweenUIAlpha>();
+            ta = starObj.AddComponent<TweenUIAlpha>();
         }
         ta.from = 0f;
         ta.to = 1f;
