@@ -11,9 +11,9 @@ public class MenuVersionChecker : MenuAbs
 	public TweenScale scaleTweener;
 	
 	/// <summary>
-	/// Starting at -60 makes the first Update send a check immediately.
+	/// Starting at -interval makes the first Update send a check immediately.
 	/// </summary>
-	private float lastCheckTime = -60;
+	private float lastCheckTime = -interval;
 
 	public override void Show()
 	{
