@@ -15,9 +15,9 @@ public class MenuSettingsSlider : MonoBehaviour
 	{
 		// Settings store sensitivity in 0..2; this maps it back to 0..1 along the track, e.g. 1.5
 		// gives 0.75, three quarters of the way from startX to endX.
-		float clamp01 = Mathf.InverseLerp(0, 2, value);
-		float f = Mathf.Lerp(startX, endX, clamp01);
-		thumbTrans.localPosition = new Vector3(f, 0f, 0f) + basePos;
+		float fraction = Mathf.InverseLerp(0, 2, value);
+		float thumbX = Mathf.Lerp(startX, endX, fraction);
+		thumbTrans.localPosition = new Vector3(thumbX, 0f, 0f) + basePos;
 	}
 	
 	/// <summary>
