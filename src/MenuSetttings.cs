@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class MenuSetttings : MenuAbs
@@ -150,7 +149,7 @@ public class MenuSetttings : MenuAbs
 			// Each AddLoader must be matched by one RemoveLoader, so both the success and failure
 			// callbacks remove it.
 			Menu.INSTANCE.mLoadController.AddLoader();
-			WebTextRequestPost.Request(WebURLUtil.MAIN_SERVER + "i?k=addPlayer&para=" + Profile.userID + IabController.URLAddString(), Profile.userName, new Action<WebTextRequestPost>(EditNamePostEnd), new Action<WebTextRequestPost>(EditNamePostFailed));
+			WebTextRequestPost.Request(WebURLUtil.MAIN_SERVER + "i?k=addPlayer&para=" + Profile.userID + IabController.URLAddString(), Profile.userName, EditNamePostEnd, EditNamePostFailed);
 
 		}, 10);
 	}
@@ -165,10 +164,10 @@ public class MenuSetttings : MenuAbs
 		Menu.INSTANCE.mLoadController.RemoveLoader();
 	}
 	
-	public void SensitiveChange(float alpha)
+	public void SensitiveChange(float percent)
 	{
 		// Turns the slider's 0..1 fraction back into the stored 0..2 range, e.g. 0.25 becomes 0.5.
-		Profile.sensitive = Mathf.Lerp(0, 2, alpha);
+		Profile.sensitive = Mathf.Lerp(0, 2, percent);
 		Profile.UpdateSettings();
 		Refresh();
 	}
@@ -209,7 +208,7 @@ public class MenuSetttings : MenuAbs
 
 	public void ClickQQs()
 	{
-		MessageBox.INSTANCE.Show(172, 0, 0, 0);
+		MessageBox.INSTANCE.Show(MessageBox.TAG_JOIN_QQs, 0, 0, 0);
 	}
 
 	public void LanguageClick()
@@ -220,7 +219,7 @@ public class MenuSetttings : MenuAbs
 
 	private void ClearClick()
 	{
-		MessageBox.INSTANCE.ShowWithAction(161, 0, 0, 0, delegate
+		MessageBox.INSTANCE.ShowWithAction(MessageBox.TAG_CLEAR_CACHE, 0, 0, 0, delegate
 		{
 			LocomotionResources.Clear();
 			AssetBundleStorer.ReleaseAll();

@@ -10,7 +10,7 @@ public class MenuUpgradeCircle : MonoBehaviour
 
 	public TweenUIAlpha alphaTweener;
 
-	private float speed = 150f;
+	private float speed = slowSpeed;
 
 	private void Update()
 	{
@@ -21,8 +21,8 @@ public class MenuUpgradeCircle : MonoBehaviour
 
 	public void Show()
 	{
-		base.gameObject.SetActive(value: true);
-		speed = 600f;
+		gameObject.SetActive(true);
+		speed = fastSpeed;
 		// Starting from the current alpha lets a fade interrupted midway continue smoothly instead
 		// of jumping.
 		alphaTweener.from = sprite.alpha;
@@ -36,24 +36,24 @@ public class MenuUpgradeCircle : MonoBehaviour
 
 	public void Hide()
 	{
-		speed = 150f;
+		speed = slowSpeed;
 		alphaTweener.from = sprite.alpha;
 		alphaTweener.to = 0f;
 		alphaTweener.ResetFactor();
 		alphaTweener.ResetStart();
 		// The object is deactivated only once the fade-out finishes, via HideEnd.
-		alphaTweener.eventReceiver = base.gameObject;
+		alphaTweener.eventReceiver = gameObject;
 		alphaTweener.callWhenFinished = "HideEnd";
 		alphaTweener.Play(true);
 	}
 
 	public void SetVisible(bool isVisible)
 	{
-		base.gameObject.SetActive(isVisible);
+		gameObject.SetActive(isVisible);
 	}
 
 	public void HideEnd()
 	{
-		base.gameObject.SetActive(value: false);
+		gameObject.SetActive(false);
 	}
 }
